@@ -1,0 +1,20 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// Map state kept across scenes; SeasonId is a one-shot request that the story map scene clears
+/// after reading.
+/// </summary>
+public class DoubtTwoStoryMapSession
+{
+    public StoryMapTab Tab { get;  set; }
+    public SeasonId? SeasonId { get; set; }
+    public int? EpisodeId { get; set; }
+    public StoryMapCommonDto CommonDto { get; set; }
+    public IList<StoryMapDoubtDto> DoubtDtoList { get; set; }
+    public int PurchaseEpilogueSetRateId { get; set; }
+    public bool IsDisplayEndPopup { get; set; }
+    public bool IsClearAnimationPlayed { get; set; }
+    public string RoundPlayWarningMessage { get; set; }
+    public int EpisodeTypeId { get; set; }
+    public StoryMapEventTabDto EventTab { get; set; }
+}

@@ -1,0 +1,7 @@
+namespace LANNEZO.Core
+{
+    /// <summary>
+    /// Receives OK or NG, whichever dialog button was chosen.
+    /// </summary>
+    public delegate void DialogMethod(DialogResult result);
+}

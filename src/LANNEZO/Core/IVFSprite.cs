@@ -1,0 +1,11 @@
+namespace LANNEZO.Core
+{
+    /// <summary>
+    /// Atlas plus SpriteName together identify one sprite.
+    /// </summary>
+    public interface IVFSprite
+    {
+        IVFResourceAtlas Atlas { get; }
+        string SpriteName { get; }
+    }
+}

@@ -1,0 +1,62 @@
+using LANNEZO.Core;
+
+/// <summary>
+/// Singleton atlas: a private constructor and one static instance, loaded by name from
+/// ResourceDirectory.OtokoFileAtlas.
+/// </summary>
+public class OtokoFileAtlas : AbstractVFResourceAtlas
+{
+  private const string AtlasName = "OtokoFileAtlas";
+
+  private OtokoFileAtlas()
+  {
+  }
+
+  protected override string Name
+  {
+    get { return AtlasName; }
+  }
+
+  protected override IVFLocalDirectory LocalDir
+  {
+    get { return ResourceDirectory.OtokoFileAtlas; }
+  }
+
+  /// <summary>
+  /// Static fields initialize in textual order, so this must stay above the sprite fields. Moved
+  /// below them, GetSprite would be called on null during type initialization.
+  /// </summary>
+  public static readonly IVFResourceAtlas ResourceAtlas = new OtokoFileAtlas();
+
+  private class Sprite : VFSprite
+  {
+    public Sprite(string name) : base(ResourceAtlas, name)
+    {
+    }
+  }
+
+  public static readonly IVFSprite FileButton = ResourceAtlas.GetSprite("button_otokofile_file");
+
+  public static readonly IVFSprite StillButton = ResourceAtlas.GetSprite("button_otokofile_still");
+
+  public static readonly IVFSprite StoryButton = ResourceAtlas.GetSprite("button_otokofile_story");
+
+  public static readonly IVFSprite VoiceButtonDefault = ResourceAtlas.GetSprite("button_otokofile_voice");
+  public static readonly IVFSprite VoiceButton0 = ResourceAtlas.GetSprite("button_otokofile_voice_0");
+  public static readonly IVFSprite VoiceButton1 = ResourceAtlas.GetSprite("button_otokofile_voice_1");
+  public static readonly IVFSprite VoiceButton2 = ResourceAtlas.GetSprite("button_otokofile_voice_2");
+  public static readonly IVFSprite VoiceButton3 = ResourceAtlas.GetSprite("button_otokofile_voice_3");
+
+  public static readonly IVFSprite TitleLine = ResourceAtlas.GetSprite("object_otokofile_title_line_slice");
+
+  public static readonly IVFSprite Rarity = ResourceAtlas.GetSprite("object_otokofile_rarity_slice");
+
+  public static readonly IVFSprite FileNumber = ResourceAtlas.GetSprite("object_otokofile_number_slice");
+
+  public static readonly IVFSprite GetCondition = ResourceAtlas.GetSprite("object_otokofile_get_hurdle_slice");
+
+  public static readonly IVFSprite NoStoryIcon = ResourceAtlas.GetSprite("object_otokofile_no_story");
+
+  public static readonly IVFSprite NoVoiceIcon = ResourceAtlas.GetSprite("object_otokofile_no_voice");
+
+}

@@ -1,0 +1,15 @@
+using System;
+using LANNEZO.Core;
+
+public class WebViewPopupBuildHelper
+{
+    public static void Create(string url, Action afterClosePopup = null)
+    {
+        VFSceneManager.IsBackKeyEnabled = false;
+
+        var builder = new WebViewBuilder();
+        builder.Url = url;
+        builder.ClosePopupAction = afterClosePopup;
+        builder.Create();
+    }
+}
