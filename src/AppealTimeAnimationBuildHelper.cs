@@ -1,7 +1,6 @@
 using System.Collections;
 using UnityEngine;
 using LANNEZO.Core;
-using Message = Master_.Message;
 
 /// <summary>
 /// Static state shared by the start, selection and result phases. Each Is...Destroy flag is polled

@@ -1,10 +1,7 @@
 using System;
 using System.Linq;
 using UnityEngine;
-using LANNEZO.AssetManifest;
 using LANNEZO.Core;
-using LANNEZO.Event;
-using LANNEZO.Extension;
 
 /// <summary>
 /// Static helpers for the stamina and coin checks, the question and result requests, and the checks

@@ -1,8 +1,6 @@
 using System;
 using UnityEngine;
-using LANNEZO.AssetManifest;
 using LANNEZO.Core;
-using LANNEZO.Extension;
 
 /// <summary>
 /// Builds the result images: an optional character image, the comment image, a tap button and a

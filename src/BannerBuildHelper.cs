@@ -95,7 +95,7 @@ public static class BannerBuildHelper
                                                     PopUpAtlas.ButtonPopupYes, PopUpAtlas.ButtonPopupNO, () =>
             {
                 // With no connection, confirming closes the popup without opening the store.
-                if (ConnectionUtil.GetConnectionType() == ConnectionType.NON)
+                if (ConnectionUtil.GetConnectionType() == ConnectionUtil.Type.Offline)
                 {
                     return;
                 }

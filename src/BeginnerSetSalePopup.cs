@@ -33,7 +33,7 @@ public class BeginnerSetSalePopup : IMyPagePopup
         mask.NameAndDepth = Depth.Mask;
         mask.Sprite = PopUpAtlas.CommonMaskBackground;
         mask.SpriteType = UIBasicSprite.Type.Sliced;
-        mask.LocalPosition = new VFPosition(VFPositionType.Center, position: 0f);
+        mask.LocalPosition = new VFPosition(VFPositionType.Center, null, 0f);
         // The mask is sized from ScreenUtil so it covers the whole screen behind the popup.
         mask.Height = ScreenUtil.MaskHeight;
         mask.Width = ScreenUtil.MaskWidth;

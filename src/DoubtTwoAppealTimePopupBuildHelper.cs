@@ -330,7 +330,7 @@ public static class DoubtTwoAppealTimePopupBuildHelper {
         maskObjectBuilder.Sprite = PopUpAtlas.CommonMaskBackground;
         maskObjectBuilder.SpriteType = UIBasicSprite.Type.Sliced;
         maskObjectBuilder.LocalPosition = new VFPosition (
-            type: VFPositionType.Center
+            pointType: VFPositionType.Center
         );
         // The mask is centred and sized from ScreenUtil, independent of where the popup background
         // is placed.

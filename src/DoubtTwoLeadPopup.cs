@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using LANNEZO.Core;
-using LANNEZO.Character;
 
 /// <summary>
 /// Invites the player into the second story season. The start button moves to the story map, and

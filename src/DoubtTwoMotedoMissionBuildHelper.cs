@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using UnityEngine;
 using LANNEZO.Core;
-using LANNEZO.Character;
 
 public static class DoubtTwoMotedoMissionBuildHelper
 {

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using LANNEZO.Core;
-using Util;
-using WebCgi;
 
 public class DoubtTwoMyPageScene : AbstractVFScene
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using LANNEZO.Core;
-using LANNEZO.ScopeAction;
 
 /// <summary>
 /// Static builder for the status popup. All state lives in static fields, so only one popup can be

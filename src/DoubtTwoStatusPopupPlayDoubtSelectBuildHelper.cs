@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using LANNEZO.Component;
 using LANNEZO.Core;
 
 /// <summary>

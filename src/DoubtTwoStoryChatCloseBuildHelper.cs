@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using LANNEZO.Component;
 using LANNEZO.Core;
 
 public class DoubtTwoStoryChatReadMarkDto

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using LANNEZO.Core;
-using LANNEZO.Extensions;
 //_no_namespace_
 public static class DoubtTwoStoryChatPostBuildHelper
 {

@@ -42,7 +42,7 @@ public class EarlyClearPopup : IMyPagePopup
         mask.NameAndDepth = Depth.Mask;
         mask.Sprite = PopUpAtlas.CommonMaskBackground;
         mask.SpriteType = UIBasicSprite.Type.Sliced;
-        mask.LocalPosition = new VFPosition(VFPositionType.Center, position: 0f);
+        mask.LocalPosition = new VFPosition(VFPositionType.Center, null, 0f);
         mask.Height = ScreenUtil.MaskHeight;
         mask.Width = ScreenUtil.MaskWidth;
         return mask;

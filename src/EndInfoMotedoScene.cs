@@ -83,12 +83,13 @@ public class EndInfoMotedoScene : AbstractVFScene
 	/// <returns>The start button builder.</returns>
 	private IVFGameObjectBuilder CreateStartButtonBuilder()
 	{
-		return VFButtonBuilder.New
+		var builder = VFButtonBuilder.New
 			.SetNameAndDepth(Depth.Label)
 			.SetTexture(EndInfoMotedoTexture.StartButton)
 			.SetLocalPosition(new VFPosition(4, -293, 0))
-			.SetSE(ResourceSE.SE_01)
-			.AddSetting((GameObject gameObject) => ButtonUtility.PressedScaleUpEffect(gameObject))
+			.SetSE(ResourceSE.SE_01);
+		builder.AddSetting += (GameObject gameObject) => ButtonUtility.PressedScaleUpEffect(gameObject);
+		return builder
 			.AddOnClick(() => StoryManager.AfterGettingStoryInfoProcess(true)); // クリア時の情報表示から、遷移してきたのでクリアのフラグを知らせる
 	}
 

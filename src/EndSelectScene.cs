@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using LANNEZO.Core;
 using UnityEngine;
-using Message = Master_.Message;
 
 /// <summary>
 /// Lists the endings as stacked rows. The DAO callback must have stored Dto before PanelList is

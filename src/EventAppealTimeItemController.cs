@@ -1,12 +1,8 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using UISpriteEx;
 using UnityEngine;
 using LANNEZO.Core;
-using LANNEZO.Network;
-using LANNEZO.UI;
-using LANNEZO.UI.Message;
 
 /// <summary>
 /// Drives the countdown gauge and footer item bar of the timed choice screen. Init must run before

@@ -32,7 +32,7 @@ public static class EventEndRankPopupBuildHelper {
         builder.NameAndDepth = Depth.Mask;
         builder.Sprite = PopUpAtlas.CommonMaskBackground;
         builder.SpriteType = UIBasicSprite.Type.Sliced;
-        builder.LocalPosition = new VFPosition(VFPositionType.Center, 0);
+        builder.LocalPosition = new VFPosition(VFPositionType.Center, null, 0);
         builder.Height = ScreenUtil.MaskHeight;
         builder.Width = ScreenUtil.MaskWidth;
         return builder;

@@ -2,11 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using LovelaceCommon;
 using LANNEZO.Core;
-using MUF.TouchPhone.OtherPanel.Atlas;
-using MUF.TouchPhone.Popup.Atlas;
-using MUF.TouchPhone.Scene;
 
 /// <summary>
 /// Screen where the player picks a character route. All state is static and is shared by the

@@ -48,7 +48,7 @@ public static class EventStorySelectionReplayAttentionBuildHelper
         {
             NameAndDepth = Depth.Mask,
             Sprite = PopUpAtlas.CommonMaskBackground,
-            LocalPosition = new VFPosition(),
+            LocalPosition = new VFPosition(0, 0),
             Height = VFSettingManager.Config.BaseHeight + 100,
             Width = VFSettingManager.Config.BaseWidth + 100
         };

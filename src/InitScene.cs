@@ -1,7 +1,5 @@
 using UnityEngine;
 using LANNEZO.Core;
-using LANNEZO.Api;
-using LANNEZO.Runtime;
 
 public class InitScene : AbstractVFScene
 {

@@ -64,7 +64,7 @@ public static class JudgeForecastPopupBuildHelper
 
     private static IVFGameObjectBuilder CreateMaskBuilder()
     {
-        IVFGameObjectBuilder mask = new VFGameObjectBuilder();
+        VFGameObjectBuilder mask = new VFGameObjectBuilder();
         mask.NameAndDepth = Depth.Mask;
         mask.Sprite = PopUpAtlas.CommonMaskBackground;
         // 100 units larger than the base resolution on each axis.
@@ -75,7 +75,7 @@ public static class JudgeForecastPopupBuildHelper
 
     private static IVFGameObjectBuilder CreateBackgroundBuilder(Action close)
     {
-        IVFGameObjectBuilder background = new VFGameObjectBuilder();
+        VFGameObjectBuilder background = new VFGameObjectBuilder();
         background.NameAndDepth = Depth.Background;
         background.Texture = JudgeForecastTexture.ForecastPopupBase;
         background.LocalPosition = new VFPosition(0, 11, 0);
@@ -100,7 +100,7 @@ public static class JudgeForecastPopupBuildHelper
 
     private static IVFGameObjectBuilder CreateApproachHeaderBuilder()
     {
-        IVFGameObjectBuilder header = new VFGameObjectBuilder();
+        VFGameObjectBuilder header = new VFGameObjectBuilder();
         header.NameAndDepth = Depth.ApproachHeader;
         header.Texture = new DlTexture(JudgeForecastScene.Dto.ForecastList[SelectedIndex].PlanPlateFileName);
         header.LocalPosition = new VFPosition(-3, 192, 0);
@@ -110,7 +110,7 @@ public static class JudgeForecastPopupBuildHelper
 
     private static IVFGameObjectBuilder CreateCharaNamePlateBuilder(VFPosition position, JudgeForecastCharaDto dto, Action close)
     {
-        IVFButtonBuilder namePlate = new VFButtonBuilder();
+        VFButtonBuilder namePlate = new VFButtonBuilder();
         namePlate.NameAndDepth = Depth.NamePlate;
         namePlate.Texture = new DlTexture(dto.CharaNameplateFileName);
         namePlate.LocalPosition = position;
@@ -148,7 +148,7 @@ public static class JudgeForecastPopupBuildHelper
 
     private static IVFGameObjectBuilder CreateCloseButtonBuilder(Action action)
     {
-        IVFButtonBuilder close = new VFButtonBuilder();
+        VFButtonBuilder close = new VFButtonBuilder();
         close.NameAndDepth = Depth.CloseButton;
         close.Sprite = StoryMapDoubtEndExplainAtlas.CloseButton;
         close.LocalPosition = new VFPosition(5, -294, 0);

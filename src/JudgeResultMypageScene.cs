@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using LANNEZO.Core;
-using LANNEZO.Core.UI;
 using System.IO;
 
 /// <summary>

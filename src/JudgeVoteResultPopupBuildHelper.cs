@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using LANNEZO.Core;
-using BestHTTP;
 using LitJson;
 
 /// <summary>

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using UnityEngine;
-using LANNEZO.Data;
 using LANNEZO.Core;
 
 /// <summary>

@@ -1,11 +1,5 @@
 using LANNEZO.Core;
-using LANNEZO.Rule;
 using System;
-using Uniya;
-using Uniya.Rule;
-using Uniya.ResourceRule;
-using TMPro;
-using PushNotificationControls;
 using UnityEngine;
 
 public static class MotedoMissionBuildHelper {

@@ -5,8 +5,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Text.RegularExpressions;
 using LANNEZO.Core;
-using LANNEZO.Api;
-using LANNEZO.Runtime;
 
 /// <summary>
 /// Builds the name-entry popup for both first registration and later edits. The names and IsDestroy

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using LANNEZO.Core;
-using LANNEZO.Api;
-using LANNEZO.Runtime;
 
 /// <summary>
 /// First-registration scene: a background panel with the name popup opened as a new registration.

@@ -61,7 +61,7 @@ public static class PopupBuildHelper
 	/// <summary>
 	/// OK共通ポップアップ生成
 	/// </summary>
-	public static void CreateCommonOKPopup(IVFMessage message, IVFSprite spriteOK, Action callback = null, IVFSprite mask = null)
+	public static void CreateCommonOKPopup(IVFMessage message, IVFSprite spriteOK = null, Action callback = null, IVFSprite mask = null)
 	{
 		// メッセージ
 		IList<IVFGameObjectBuilder> builderList = new List<IVFGameObjectBuilder>();

@@ -3,12 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System;
 using LANNEZO.Core;
-using SmartPhone.Util;
-using LANNEZO.HumanInterface;
-using Auth;
-using Story;
-using Settings;
-using LANNEZO.Timer;
 /// <summary>
 /// Registry that maps each Name to a factory, so callers can move between screens by a plain
 /// string. Every property builds a new scene object on each access, so no scene instance is ever

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using LANNEZO.Core;
-using LANNEZO.Dao; 
 
 /// <summary>
 /// Static builders for the shop's popups. Every popup goes through CreatePanel, so any button

@@ -1,9 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using LANNEZO.UI;
-using LANNEZO.Utility;
 using LANNEZO.Core;
-using LANNEZO.Resource;
 
 /// <summary>
 /// 恋もよう画面のDTO

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using LANNEZO.Core;
-using LANNEZO.Log;
-using LANNEZO.Resource;
 using LANNEZO.Sqlite;
 
 /// <summary>

@@ -1,9 +1,6 @@
 using System.Collections.Generic;
-using LANNEZO.Tutorial;
-using LANNEZO.Utility;
 using LANNEZO.Core;
 using System;
-using WordSearch.Common;
 /// <summary>
 /// ▼▼▼ チュートリアル手順 TD02 (証拠達成) 詳し目
 /// 【1】チュートリアル開始時はTD02WaitTutorialStartから始める

@@ -1,4 +1,3 @@
-using DeviceKit;
 
 /// <summary>
 /// ストーリー交換データ転送オブジェクト

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using LANNEZO.Core;
 
 /// <summary>
 /// ラブストーリーチャプター画面部品ビルドヘルパー

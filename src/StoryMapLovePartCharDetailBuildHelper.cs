@@ -1,4 +1,5 @@
 using UnityEngine;
+using LANNEZO.Core;
 
 /// <summary>
 /// キャラクター詳細画面部品ビルドヘルパー

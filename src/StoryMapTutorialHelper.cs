@@ -3,9 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using LANNEZO.Core;
-using LANNEZO.Core.Event;
-using LANNEZO.Framework.VFResourceManager;
-using Ixlarix.Unity.Net;
 
 /// <summary>
 /// Static state drives one tutorial at a time. Create picks the step table, SetTutorialNumber moves

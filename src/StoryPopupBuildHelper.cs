@@ -371,7 +371,7 @@ public class StoryPopupBuildHelper {
 			NameAndDepth = Depth.Mask,
 			Sprite = PopUpAtlas.CommonMaskBackground,
 			SpriteType = UIBasicSprite.Type.Sliced,
-			LocalPosition = new VFPosition(),
+			LocalPosition = new VFPosition(0, 0),
 			Height = ScreenUtil.MaskHeight,
 			Width = ScreenUtil.MaskWidth
 		};

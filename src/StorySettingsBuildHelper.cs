@@ -1,7 +1,6 @@
 using ScriptEngine;
 using UnityEngine;
 using LANNEZO.Core;
-using LANNEZO.UnityInput;
 /// <summary>
 /// ビルドヘルパ
 /// </summary>

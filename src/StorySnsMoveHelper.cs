@@ -1,6 +1,5 @@
 using UnityEngine;
 using LANNEZO.Core;
-using DTO;
 
 /// <summary>
 /// Every move here resets the page builders via BeforeMove before the target scene's Move is

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using LANNEZO.Core;
-using LANNEZO.Core.VFSceneManager;
 
 /// <summary>ストーリーモードで使用するチュートリアルHelperクラス。
 /// ストーリーモードのチュートリアルのフローを管理

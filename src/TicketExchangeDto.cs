@@ -1,4 +1,3 @@
-using DeviceKit;
 
 /// <summary>
 /// チケット交換データ転送オブジェクト

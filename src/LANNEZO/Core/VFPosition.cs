@@ -1,5 +1,4 @@
 using UnityEngine;
-using LANNEZO.Utility;
 
 namespace LANNEZO.Core
 {

@@ -13,7 +13,7 @@ namespace LANNEZO.ExternalScene
         /// <summary>
         /// コンストラクタ
         /// </summary>
-        public VFExternalSceneArrayDao(IVFCgi cgi, Action<VFJsonArray> callback) : base(callback)
+        public VFExternalSceneArrayDao(IVFCgi cgi, Action<VFJsonArray> callback = null) : base(callback)
         {
             // The CGI is required. The callback is handed to the base class without a check here.
             if (cgi == null)

@@ -1,0 +1,17 @@
+using LANNEZO.Core;
+
+/// <summary>
+/// Name includes the .prefab extension and is resolved in the prefab resource directory.
+/// </summary>
+public class EventAppealTimeResultGoodPrefab : AbstractVFResource {
+
+    private const string PrefabName = "EventAppealTimeResultGood.prefab";
+
+    protected override string Name {
+        get { return PrefabName; }
+    }
+
+    protected override IVFLocalDirectory LocalDir {
+        get { return VFResourceDirectory.Prefab; }
+    }
+}

@@ -1,0 +1,11 @@
+using LANNEZO.Core;
+
+/// <summary>
+/// Name includes the .anim extension and is resolved in the animation resource directory.
+/// </summary>
+public class EventRankingBalloonEffectAnimation : VFAnimation
+{
+	public EventRankingBalloonEffectAnimation() : base("EventRankingBalloonEffectAnimation.anim")
+	{
+	}
+}

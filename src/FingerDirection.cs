@@ -1,0 +1,11 @@
+/// <summary>
+/// Direction the tutorial finger points to.
+/// </summary>
+public enum FingerDirection
+{
+	TopLeft,
+	Right,
+	Bottom,
+	BottomLeft,
+	BottomRight,
+}

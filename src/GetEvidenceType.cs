@@ -1,0 +1,9 @@
+/// <summary>
+/// What the evidence get effect does with the picture.
+/// </summary>
+public enum GetEvidenceType
+{
+	Nothing,
+	ScreenShot,
+	SaveImage,
+}

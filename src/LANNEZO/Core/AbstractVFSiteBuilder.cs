@@ -1,0 +1,7 @@
+namespace LANNEZO.Core
+{
+	public abstract class AbstractVFSiteBuilder : IVFSiteBuilder
+	{
+		public abstract IVFPanelBuilder LoadingIndicator { get; }
+	}
+}

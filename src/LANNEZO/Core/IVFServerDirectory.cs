@@ -1,0 +1,9 @@
+namespace LANNEZO.Core
+{
+	/// <summary>
+	/// A directory on a web server; Path is its URL.
+	/// </summary>
+	public interface IVFServerDirectory : IVFDirectory
+	{
+	}
+}

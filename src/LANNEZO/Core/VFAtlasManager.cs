@@ -1,0 +1,27 @@
+using System.Collections.Generic;
+
+namespace LANNEZO.Core
+{
+	/// <summary>
+	/// Keeps each loaded atlas, by path, until it is unloaded.
+	/// </summary>
+	public static class VFAtlasManager
+	{
+		private static readonly IDictionary<string, UIAtlas> Atlases = new Dictionary<string, UIAtlas>();
+
+		public static UIAtlas Load(IVFResourceAtlas atlas)
+		{
+			UIAtlas uiAtlas;
+			if (!Atlases.TryGetValue(atlas.Path, out uiAtlas)) {
+				uiAtlas = ((AbstractVFResourceAtlas)atlas).LoadUIAtlas();
+				Atlases[atlas.Path] = uiAtlas;
+			}
+			return uiAtlas;
+		}
+
+		public static void Unload(IVFResourceAtlas atlas)
+		{
+			Atlases.Remove(atlas.Path);
+		}
+	}
+}

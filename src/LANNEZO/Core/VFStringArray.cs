@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+
+namespace LANNEZO.Core
+{
+	/// <summary>
+	/// A list of strings.
+	/// </summary>
+	public class VFStringArray : List<string>
+	{
+	}
+}

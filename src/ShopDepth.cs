@@ -1,0 +1,35 @@
+/// <summary>
+/// ショップの部品の表示深度。背景、枠と中身、ボタン、タブ、ヘッダー・フッター、マスクの順に手前になる。
+/// </summary>
+public enum ShopDepth
+{
+	ShopBackGround,
+	Background,
+	TabBack,
+	Frame,
+	Subject,
+	Icon,
+	Doubtyna,
+	Text,
+	CoinNumber,
+	PriceTag,
+	PriceLabel,
+	Detail,
+	Buy,
+	ActionButton,
+	OKButton,
+	TicketExchange,
+	TabShop,
+	TabTicket,
+	TabMotedo,
+	TabStory,
+	TabBargain,
+	ShopHeader,
+	ShopFooter,
+	ScrollbarPrefab,
+	Dummy,
+	Mask,
+	MaskStoryBottom,
+	MaskStoryComplete,
+	MaskBargainComplete,
+}

@@ -1,0 +1,31 @@
+/// <summary>
+/// Registration step of the user (reg_step). Sent and read as its number; the screens compare
+/// steps by order, so later steps have larger values.
+/// </summary>
+public enum UStatusRegStep
+{
+	TUTORIAL_TA00 = 300,
+	TUTORIAL_TA01 = 301,
+	TUTORIAL_TL00 = 310,
+	TUTORIAL_TL01 = 311,
+	TUTORIAL_TD00 = 400,
+	BEFORE_TUTORIAL_TD01_COMPLETE = 401,
+	TUTORIAL_TD01 = 402,
+	TUTORIAL_TD02 = 403,
+	CT4 = 404,
+	TUTORIAL_TD03 = 405,
+	TUTORIAL_TD04 = 406,
+	TUTORIAL_TD07 = 407,
+	TUTORIAL_TD11 = 411,
+	TUTORIAL_TD12 = 412,
+	TUTORIAL_TD13 = 413,
+	TUTORIAL_TD14 = 414,
+	FINISH_DOUBT_PART = 420,
+	TUTORIAL_TD15 = 421,
+	TUTORIAL_TD16 = 422,
+	TUTORIAL_TA02 = 430,
+	TUTORIAL_END = 500,
+	DOUBT_ONE_CLEAR = 510,
+	OPEN_MOTEDO_SHOP_BARGAIN_CORNER = 520,
+	DOUBT_TWO_PROLOGUE_FINISH = 530,
+}

@@ -1,0 +1,50 @@
+// Stand-in for UnityEngine.Texture2D: a blank image that keeps the bytes it was loaded from (PNG/JPEG size read from the header).
+using System;
+
+namespace UnityEngine
+{
+	public class Texture2D : Texture
+	{
+		byte[] data = new byte[0];
+
+		public Texture2D(int width, int height)
+		{
+			this.width = width;
+			this.height = height;
+			name = "";
+		}
+
+		public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height)
+		{
+		}
+
+		public bool LoadImage(byte[] bytes)
+		{
+			data = bytes ?? new byte[0];
+			if (data.Length >= 24 && data[1] == 'P' && data[2] == 'N' && data[3] == 'G')
+			{
+				width = (data[16] << 24) | (data[17] << 16) | (data[18] << 8) | data[19];
+				height = (data[20] << 24) | (data[21] << 16) | (data[22] << 8) | data[23];
+			}
+			return true;
+		}
+
+		public byte[] EncodeToPNG()
+		{
+			return data;
+		}
+
+		public void Apply()
+		{
+		}
+
+		public Color GetPixel(int x, int y)
+		{
+			return Color.clear;
+		}
+
+		public void SetPixel(int x, int y, Color color)
+		{
+		}
+	}
+}

@@ -1,0 +1,9 @@
+// Stand-in for UnityEngine.TextureWrapMode.
+namespace UnityEngine
+{
+	public enum TextureWrapMode
+	{
+		Repeat,
+		Clamp
+	}
+}
