@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System;
 using LANNEZO.Core;
+using UnityEngine;
 
 /// <summary>
 /// ダオヘルパー.

@@ -97,7 +97,7 @@ public static class DoubtTwoAppealTimePopupBuildHelper {
                     // The popup is already flagged to close by the click that starts this request,
                     // so neither result path can rely on it still being shown.
                     StaminaRecoverDao patchStaminaRecoverDao = new StaminaRecoverDao (
-                        result: (result) => {
+                        callback: (result) => {
                             if (result) {
                                 DoubtTwoAppealTimeHelper.AfterStaminaRecoverProcess ();
                             } else {
@@ -175,7 +175,7 @@ public static class DoubtTwoAppealTimePopupBuildHelper {
                     if ( ! ShopScene.IsAgeChoiceDone ) {
                         shopBuildHelper.CreateAgeChoice(false, 2);
                     } else {
-                        shopBuildHelper.CreateCoinShop (isHideShopCategories: false);
+                        shopBuildHelper.CreateCoinShop (false);
                     }
                 }
             ),

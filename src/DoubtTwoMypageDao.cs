@@ -198,7 +198,7 @@ public class DoubtTwoMypageDao : AbstractVFHttpConnectDicDao<MyPageDto>
         // ニュースポップアップは追加するインスタンスが特殊なのでAPI返還した後に追加処理するようにする
         // 現状は帰還URLが無い want211のみは未対応したいのでその条件も追加する
         if (!SessionManager.MyPage.IsNewsPopupShowed &&
-            SessionManager.UserStatus.RegStep > 180 &&
+            (int)SessionManager.UserStatus.RegStep > 180 &&
             string.IsNullOrEmpty(dto.WebViewUrl))
         {
             // 最後に追加する

@@ -67,7 +67,7 @@ public class DoubtTwoStartScene : AbstractVFScene
             // Shows the download popup only if the local data is older than the server's and
             // RegStep is below 226. For example, local 100 against server 120 shows the popup at
             // RegStep 225 but starts the story at 226.
-            if (lastUpdate < SessionManager.Download.LastUpdate && SessionManager.UserStatus.RegStep < 226)
+            if (lastUpdate < SessionManager.Download.LastUpdate && (int)SessionManager.UserStatus.RegStep < 226)
             {
                 // Story id and next scene are stored before the popup, so the download screen can
                 // continue to story selection.

@@ -251,7 +251,7 @@ public static class DoubtTwoStoryMapDoubtEndBuildHelper
                 SessionManager.Shop.EpilogueRateId = dto.EpilogueRateId;
                 endName = dto.EndName;
                 // kind 4 is used for a single ending. The set button passes kind 6.
-                ShopPopupBuildHelper.CreateStoryEpisodeExchangeComfirmPopup(endName, dto.Price, SessionManager.UserStatus.CoinCount, Message.StoryExchangeCompleteEpisode1, type: 0, kind: 4, action: () =>
+                ShopPopupBuildHelper.CreateStoryEpisodeExchangeComfirmPopup(endName, dto.Price, SessionManager.UserStatus.CoinCount, Message.StoryExchangeCompleteEpisode1, 0, 4, () =>
                 {
                     // On completion, refresh closes this panel and marks it for rebuild.
                     CreateCompleteExchangeStoryPopUp(refresh);
@@ -319,7 +319,7 @@ public static class DoubtTwoStoryMapDoubtEndBuildHelper
             SessionManager.StoryMap.PurchaseEpilogueSetRateId = dto.EpilogueSetRateId;
             ShopPopupBuildHelper.CreateStoryEpisodeExchangeComfirmPopup(dto.EndSetName, dto.EndSetPrice, SessionManager.UserStatus.CoinCount, 
             Message.StoryExchangeCompleteEpisode1,
-            type: 0, kind: 6, action: () =>
+            0, 6, () =>
             {
                 CreateCompleteExchangeStoryPopUp(refresh);
             });
@@ -409,7 +409,7 @@ public static class DoubtTwoStoryMapDoubtEndBuildHelper
                                             {
                                                 // Set before CreateAgeChoice, which may read it.
                                                 ShopBaseBuildHelper.IsBaseDestroy = true;
-                                                ShopBuildHelper.CreateAgeChoice(true, type: 2);
+                                                ShopBuildHelper.CreateAgeChoice(true, 2);
                                                 return;
                                             }
                                             ShopBuildHelper.CreateCoinShop(true);

@@ -72,8 +72,8 @@ public static class DownloadHelper
 	        // ダウンロードするスクリプトファイルがない場合の分岐
 	        if (SessionManager.Story.StoryTypeName == Scene.Name.Story.ToString())
 	        {
-	        	string fileName = SessionManager.Story.StoryScenarioScriptFileName
-	        		.GetFileName() + ".bytes";
+	        	string fileName = VFStringUtil.GetFileName(SessionManager.Story.StoryScenarioScriptFileName)
+	        		+ ".bytes";
 	        	var resource = new VFResource(fileName, VFDownloadDirectory.Persistent);
 	        	if (!resource.IsExist)
 	        	{

@@ -141,7 +141,7 @@ public class EpisodeDownloadScene : AbstractVFScene
         // times above have been saved.
         if (nextSceneName != null)
         {
-            this.Scene.Move(nextSceneName);
+            Scene.Move(nextSceneName);
         }
         else
         {

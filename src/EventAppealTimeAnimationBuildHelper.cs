@@ -71,7 +71,7 @@ public class EventAppealTimeAnimationBuildHelper {
 		selectionBuildHelper.CreateEventAppealTimeSelectionPanel().Create();
 
 		// Swf画面を事前に呼んでおく
-		if(SessionManager.EventAppealTime.EventQuestionType == EventAppealTimeHelper.EventQuestionType.Target) {
+		if(SessionManager.EventAppealTime.EventQuestionType == (int)EventAppealTimeHelper.EventQuestionType.Special) {
 			// The target-type question type is the only one that gets this extra panel.
 			selectionBuildHelper.CreateEventAppealTargetSwfPanelBuilder().Create();
 		}
@@ -170,7 +170,7 @@ public class EventAppealTimeAnimationBuildHelper {
 			VFSceneManager.SceneController.StartCoroutine(AnimationCoroutine(animation));
 		});
 
-		if(SessionManager.EventAppealTime.EventQuestionType == EventAppealTimeHelper.EventQuestionType.Normal) {
+		if(SessionManager.EventAppealTime.EventQuestionType == (int)EventAppealTimeHelper.EventQuestionType.Normal) {
 			//通常演出
 			var prefab = new EventAppealTimeStartNormalPrefab();
 			builder.Prefab = prefab;
@@ -271,7 +271,7 @@ public class EventAppealTimeAnimationBuildHelper {
 			SelectionAnimationController.SetHFooterTexture(EventAppealTimeTexture.EffectFooter.GetTexture());
 
 			// ジャンル対応
-			if (SessionManager.EventAppealTime.EventQuestionType == EventAppealTimeHelper.EventQuestionType.Normal) {
+			if (SessionManager.EventAppealTime.EventQuestionType == (int)EventAppealTimeHelper.EventQuestionType.Normal) {
 				// Only the normal type gets a genre object. It is built on its own with Create()
 				// and is not a child of this prefab.
 				CreateGenreBuilder();
@@ -290,7 +290,7 @@ public class EventAppealTimeAnimationBuildHelper {
 
 		});
 
-		if(SessionManager.EventAppealTime.EventQuestionType == EventAppealTimeHelper.EventQuestionType.Normal) {
+		if(SessionManager.EventAppealTime.EventQuestionType == (int)EventAppealTimeHelper.EventQuestionType.Normal) {
 			//通常演出
 			var prefab = new EventAppealTimeSelectNormalPrefab();
 			builder.Prefab = prefab;
@@ -366,7 +366,7 @@ public class EventAppealTimeAnimationBuildHelper {
 		});
 
 		// 通常演出はGood演出
-		if (SessionManager.EventAppealTime.EventSuccessType == EventAppealTimeHelper.EventSuccessType.Normal) {
+		if (SessionManager.EventAppealTime.EventSuccessType == (int)EventAppealTimeHelper.EventSuccessType.Good) {
 			//通常演出
 			var prefab = new EventAppealTimeResultGoodPrefab();
 			builder.Prefab = prefab;

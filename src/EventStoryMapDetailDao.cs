@@ -116,7 +116,7 @@ public class EventStorymapDetailDao : LANNEZO.Core.AbstractVFHttpConnectDicDao<E
                 {
                     List<OtokoFileDto> tmpList2 = new List<OtokoFileDto>();
                     {
-                        LANNEZO.Core.VFJsonDictionary otokoFileJson = result.GetJsonDic(JsonKey.early_clear_reward_file_list);
+                        otokoFileJson = result.GetJsonDic(JsonKey.early_clear_reward_file_list);
                         if (otokoFileJson != null)
                         {
                             foreach (string key in otokoFileJson.Keys)
@@ -135,7 +135,7 @@ public class EventStorymapDetailDao : LANNEZO.Core.AbstractVFHttpConnectDicDao<E
                         {
                             List<OtokoFileDto> tmpList3 = new List<OtokoFileDto>();
                             {
-                                LANNEZO.Core.VFJsonDictionary otokoFileJson = result.GetJsonDic(JsonKey.all_chara_clear_reward_file_list);
+                                otokoFileJson = result.GetJsonDic(JsonKey.all_chara_clear_reward_file_list);
                                 if (otokoFileJson != null)
                                 {
                                     foreach (string key in otokoFileJson.Keys)
@@ -154,7 +154,7 @@ public class EventStorymapDetailDao : LANNEZO.Core.AbstractVFHttpConnectDicDao<E
                                 {
                                     List<OtokoFileDto> tmpList4 = new List<OtokoFileDto>();
                                     {
-                                        LANNEZO.Core.VFJsonDictionary otokoFileJson = result.GetJsonDic(JsonKey.ranking_reward_file_list);
+                                        otokoFileJson = result.GetJsonDic(JsonKey.ranking_reward_file_list);
                                         if (otokoFileJson != null)
                                         {
                                             foreach (string key in otokoFileJson.Keys)

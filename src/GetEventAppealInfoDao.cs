@@ -73,7 +73,7 @@ public class GetEventAppealInfoDao : LANNEZO.Core.AbstractVFHttpConnectDicDao<Ge
 
         // Item fever is always set to Rate1 with zero time left at start, whatever the response
         // holds.
-        dto.ItemFeverRate = EventAppealTimeHelper.EventFeverRate.Rate1;
+        dto.ItemFeverRate = (EventAppealTimeHelper.EventFeverRate)1;
         dto.ItemFeverLeftTime = 0;
 
         // アイテム取得関係の情報

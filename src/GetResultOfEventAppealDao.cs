@@ -72,7 +72,7 @@ public class GetResultOfEventAppealDao : LANNEZO.Core.AbstractVFHttpConnectDicDa
         dto.JudgeCardGetPopupBase = new DlTexture(result.GetString(JsonKey.judge_card_get_popup_image_file_name));
         // Fever rate and time left are always reset to Rate1 and zero here, not taken from the
         // response.
-        dto.ItemFeverRate = EventAppealTimeHelper.EventFeverRate.Rate1;
+        dto.ItemFeverRate = (EventAppealTimeHelper.EventFeverRate)1;
         dto.ItemFeverLeftTime = 0;
 
         return dto;

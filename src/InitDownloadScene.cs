@@ -38,7 +38,7 @@ public class InitDownloadScene : AbstractVFScene
 
             // The initial delete list is fetched only while IsInitDelete is unset and RegStep is
             // at least 110.
-            if (!DownloadPrefs.IsInitDelete && SessionManager.UserStatus.RegStep >= 110)
+            if (!DownloadPrefs.IsInitDelete && (int)SessionManager.UserStatus.RegStep >= 110)
             {
                 list.Add(new DeleteFileListDao(deleteList =>
                 {
@@ -151,7 +151,7 @@ public class InitDownloadScene : AbstractVFScene
         var nextSceneName = SessionManager.Download.NextSceneName;
         if (nextSceneName != null)
         {
-            this.Scene.Move(nextSceneName);
+            Scene.Move(nextSceneName);
         }
         else
         {

@@ -13,7 +13,7 @@ public class ItemUseCampaignDao : AbstractVFHttpConnectDicDao<ItemUseCampaignDto
     public ItemUseCampaignDao( Action<ItemUseCampaignDto> callback ) : base( callback, null ) { }
 
     // ★ サーバ情報
-    protected override IVFCgi Cgi { get { return WebCgi.ItemUseCampaignPopup; } }
+    protected override IVFCgi Cgi { get { return WebCgi.ItemUseCampaign; } }
 
     /// <summary>
     /// Every field falls back to 0, false or an empty string when its key is missing, so a partial

@@ -30,7 +30,7 @@ public class NoticeSearchEffect : ISearchEffect
 
 	public bool IsMaskDestroy => true;
 
-	public void Create(Action callback)
+	public void Create(Action callback = null)
 	{
 		CreateBuilder(callback).Create();
 	}

@@ -8,7 +8,7 @@ public static class OtokoFilePopupBuildHelper
     /// <summary>
     /// おとこ図鑑ポップアップを生成する
     /// </summary>
-    public static void Create(OtokoFileDto dto, System.Action closeAction)
+    public static void Create(OtokoFileDto dto, System.Action closeAction = null)
     {
         // A null entry returns before the session is touched or anything is built.
         if (dto == null)

@@ -1,5 +1,6 @@
 /// <summary>
-/// Registration steps named by their number. From step 226 on the prologue movie has been seen.
+/// Registration steps named by their number, on the UStatusRegStep scale. From step 226 on the
+/// opening movie is no longer shown at start.
 /// </summary>
 public static class RegistrationStep
 {

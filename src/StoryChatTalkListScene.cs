@@ -43,7 +43,7 @@ public class StoryChatTalkListScene : AbstractVFScene
         panelList.Add(CreateSplashPanelBuilder());
       }
       IVFMessage totelTalkCountMessage = new VFMessage(string.Format(Message.StoryChatTalkCount.Message, SessionManager.StoryChatTalk.TalkList.Count));
-      panelList.Add(StoryChatHeaderBuildHelper.CreateHeaderPanel(totelTalkCountMessage));
+      panelList.Add(StoryChatHeaderBuildHelper.CreateHeaderPanel(totelTalkCountMessage, null));
       panelList.Add(CreatePanelBuilder());
       panelList.Add(CreateScrollViewBuilder());
       panelList.Add(StoryChatCloseBuildHelper.CreatePanelBuilder());

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using LANNEZO.Core;
+using UnityEngine;
 using System;
 /// <summary>
 /// ▼▼▼ チュートリアル手順 TD02 (証拠達成) 詳し目

@@ -100,7 +100,7 @@ public static class StoryMapLovePartSummaryBuildHelper
             if (!ShopScene.IsAgeChoiceDone)
             {
                 ShopBaseBuildHelper.IsBaseDestroy = true;
-                shopBuildHelper.CreateAgeChoice(true);
+                shopBuildHelper.CreateAgeChoice(true, 2);
             }
             else
             {

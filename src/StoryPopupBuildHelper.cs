@@ -94,7 +94,7 @@ public class StoryPopupBuildHelper {
 					if (ShopScene.IsAgeChoiceDone == false) {
 						helper.CreateAgeChoice(false, 1);
 					} else {
-						helper.CreateTicketShop();
+						helper.CreateTicketShop(false);
 					}
 				}
 			), 
@@ -459,7 +459,7 @@ public class StoryPopupBuildHelper {
 			buttonBuilder.Texture = StoryPopupTexture.LinkToIncentive;
 			buttonBuilder.OnClick += () => { 
 				ShopBuildHelper helper = new ShopBuildHelper();
-				helper.CreateBirgainCorner();
+				helper.CreateBirgainCorner(false);
 			};
 			buttonBuilder.SE = ResourceSE.SE_01;
 			buttonBuilder.AddSetting += (gameObject) => ButtonUtility.PressedScaleUpEffect(gameObject);

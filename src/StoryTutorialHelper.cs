@@ -2,6 +2,8 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using LANNEZO.Core;
+using UnityEngine;
+
 
 /// <summary>ストーリーモードで使用するチュートリアルHelperクラス。
 /// ストーリーモードのチュートリアルのフローを管理
@@ -92,7 +94,7 @@ public static class StoryTutorialHelper {
         Debug.Log("▪ SetCurrentTutorialNumber : " + CurrentTutorialNumber + "  " + CurrentTutorialNumber.GetHashCode());
 
         // チュートリアル番号に応じたUIを表示
-        SceneController.StartCoroutine(GoNextStepTutorial());
+        VFSceneManager.SceneController.StartCoroutine(GoNextStepTutorial());
     }
 
     /// <summary> チュートリアル用ボタンのOnClickActionをセットする </summary>
@@ -250,7 +252,8 @@ public static class StoryTutorialHelper {
     /// <summary> チュートリアルTD01ポップアップ </summary>
     static TutorialDto CreateTD01Popup1() {
 
-        var dto = new TutorialDto {
+        TutorialDto dto = null;
+        dto = new TutorialDto {
             TutorialNumber = TutorialStory.TD01Popup1,
             NextTutorialNumber = TutorialStory.TD01Arrow1,
             Message = TutorialMessage.TD01Popup1,
@@ -337,7 +340,8 @@ public static class StoryTutorialHelper {
     /// <summary> チュートリアルTD04 </summary>
     static TutorialDto CreateTD04Popup1_1() {
 
-        var dto = new TutorialDto {
+        TutorialDto dto = null;
+        dto = new TutorialDto {
             TutorialNumber = TutorialStory.TD04Popup1_1,
             NextTutorialNumber = TutorialStory.TD04Popup1_2,
             Message = TutorialMessage.TD04Popup1_1,
@@ -352,7 +356,8 @@ public static class StoryTutorialHelper {
     /// <summary> チュートリアルTD04 </summary>
     static TutorialDto CreateTD04Popup1_2() {
 
-        var dto = new TutorialDto {
+        TutorialDto dto = null;
+        dto = new TutorialDto {
             TutorialNumber = TutorialStory.TD04Popup1_2,
             NextTutorialNumber = TutorialStory.TD04Arrow1,
             Message = TutorialMessage.TD04Popup1_2,
@@ -484,7 +489,8 @@ public static class StoryTutorialHelper {
 
         // WaitSec of 1.5 shows this popup 1.5 seconds after the step starts, while the masks from
         // TD04Arrow2 are still up.
-        var dto = new TutorialDto {
+        TutorialDto dto = null;
+        dto = new TutorialDto {
             TutorialNumber = TutorialStory.TD04Popup2_1,
             NextTutorialNumber = TutorialStory.TD04Popup2_2,
             Message = TutorialMessage.TD04Popup2_1,
@@ -503,7 +509,8 @@ public static class StoryTutorialHelper {
 
     static TutorialDto CreateTD04Popup2_2() {
 
-        var dto = new TutorialDto {
+        TutorialDto dto = null;
+        dto = new TutorialDto {
             TutorialNumber = TutorialStory.TD04Popup2_2,
             NextTutorialNumber = TutorialStory.TD04WaitTutorialFinish,
             Message = TutorialMessage.TD04Popup2_2,

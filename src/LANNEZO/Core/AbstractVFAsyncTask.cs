@@ -20,13 +20,13 @@ namespace LANNEZO.Core
 
 		protected abstract Boolean OnPostExecute();
 
-		public virtual void Execute(Action<bool> callback = null)
+		public virtual void Execute(Action<bool> param = null)
 		{
 			OnPreExecute();
 			DoInBackground();
 			var result = OnPostExecute();
-			if (callback != null) {
-				callback(result);
+			if (param != null) {
+				param(result);
 			}
 		}
 	}

@@ -52,9 +52,9 @@ namespace LANNEZO.Core
 		/// <summary>The site's check of a parsed reply.</summary>
 		protected abstract bool IsResultCorrect(TJson json, VFAsyncTaskOperation operation);
 
-		public override void Execute(Action<bool> callback = null)
+		public override void Execute(Action<bool> param = null)
 		{
-			ExecuteCallback = callback;
+			ExecuteCallback = param;
 			RetryCount = 0;
 			Run();
 		}

@@ -15,6 +15,13 @@ namespace LANNEZO.Core
 			get { return new VFButtonBuilder(); }
 		}
 
+		/// <summary>
+		/// The component is not used; callers pass null where the callback would be ambiguous.
+		/// </summary>
+		public VFButtonBuilder(IVFComponent component, Action<GameObject> callback = null) : this(callback)
+		{
+		}
+
 		public VFButtonBuilder(Action<GameObject> callback = null) : base(callback)
 		{
 			BuilderSetting += ButtonSetting;

@@ -40,9 +40,9 @@ namespace LANNEZO.Core
 		public int UnzipTotalCount { get; private set; }
 		public int UnzipProgressCount { get; private set; }
 
-		public override void Execute(Action<bool> callback = null)
+		public override void Execute(Action<bool> param = null)
 		{
-			ExecuteCallback = callback;
+			ExecuteCallback = param;
 			RetryCount = 0;
 			Run();
 		}

@@ -17,6 +17,13 @@ namespace LANNEZO.Core
 			get { return new VFGameObjectBuilder(); }
 		}
 
+		/// <summary>
+		/// The component is not used; callers pass null where the callback would be ambiguous.
+		/// </summary>
+		public VFGameObjectBuilder(IVFComponent component, Action<GameObject> addSetting = null) : this(addSetting)
+		{
+		}
+
 		public VFGameObjectBuilder(Action<GameObject> addSetting = null) : base(addSetting)
 		{
 			SpriteType = UIBasicSprite.Type.Simple;

@@ -16,6 +16,13 @@ namespace LANNEZO.Core
 			get { return new VFLabelBuilder(); }
 		}
 
+		/// <summary>
+		/// The component is not used; callers pass null where the callback would be ambiguous.
+		/// </summary>
+		public VFLabelBuilder(IVFComponent component, Action<GameObject> callback = null) : this(callback)
+		{
+		}
+
 		public VFLabelBuilder(Action<GameObject> callback = null) : base(callback)
 		{
 			FontColor = Color.white;

@@ -15,6 +15,13 @@ namespace LANNEZO.Core
 			get { return new VFPanelBuilder(); }
 		}
 
+		/// <summary>
+		/// The component is not used; callers pass null where the callback would be ambiguous.
+		/// </summary>
+		public VFPanelBuilder(IVFComponent component, Action<GameObject> callback = null) : this(callback)
+		{
+		}
+
 		public VFPanelBuilder(Action<GameObject> callback = null) : base(callback)
 		{
 			BuilderSetting += PanelSetting;

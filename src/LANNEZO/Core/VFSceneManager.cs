@@ -111,16 +111,19 @@ namespace LANNEZO.Core
 
 		private static void Build(IVFScene scene)
 		{
-			if (scene.PanelList != null) {
-				foreach (var panel in scene.PanelList) {
+			// Each property is read once: a scene may build its panels in the getter.
+			var panelList = scene.PanelList;
+			if (panelList != null) {
+				foreach (var panel in panelList) {
 					if (panel != null) {
 						panel.Create();
 					}
 				}
 			}
 			scene.Init();
-			if (scene.BGM != null && VFSettingManager.Config.CanBgmPlay) {
-				scene.BGM.Play();
+			var bgm = scene.BGM;
+			if (bgm != null && VFSettingManager.Config.CanBgmPlay) {
+				bgm.Play();
 			}
 			if (VFSettingManager.Delegate.SceneInit != null) {
 				VFSettingManager.Delegate.SceneInit();

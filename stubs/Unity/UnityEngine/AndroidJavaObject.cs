@@ -62,18 +62,10 @@ namespace UnityEngine
 			return Default<FieldType>(fieldName);
 		}
 
-		public void Set<FieldType>(string fieldName, FieldType val)
-		{
-		}
-
 		public FieldType GetStatic<FieldType>(string fieldName)
 		{
 			if (fieldName == "currentActivity") return Answer<FieldType>(new AndroidJavaObject("com.unity3d.player.UnityPlayerActivity"));
 			return Default<FieldType>(fieldName);
-		}
-
-		public void SetStatic<FieldType>(string fieldName, FieldType val)
-		{
 		}
 
 		public void Dispose()

@@ -10,15 +10,9 @@ namespace UnityEngine
 		public static string persistentDataPath { get; set; } = Path.Combine(Directory.GetCurrentDirectory(), "playerdata");
 		public static string streamingAssetsPath { get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); } }
 		public static string temporaryCachePath { get { return Path.Combine(persistentDataPath, "cache"); } }
-		public static string dataPath { get { return AppContext.BaseDirectory; } }
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 		public static bool isPlaying { get { return true; } }
-		public static bool isEditor { get { return false; } }
-		public static bool isMobilePlatform { get { return true; } }
 		public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
-		public static string unityVersion { get { return "4.6.0f3"; } }
-		public static int targetFrameRate { get; set; }
-		public static bool runInBackground { get; set; }
 
 		public static bool isQuitting { get; private set; }
 

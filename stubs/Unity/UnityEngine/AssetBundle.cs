@@ -23,18 +23,6 @@ namespace UnityEngine
 			return File.Exists(path) ? new AssetBundle(Path.GetFileNameWithoutExtension(path), File.ReadAllBytes(path)) : null;
 		}
 
-		public static AssetBundle LoadFromFile(string path)
-		{
-			return CreateFromFile(path);
-		}
-
-		public static AssetBundle CreateFromMemoryImmediate(byte[] binary)
-		{
-			return new AssetBundle("", binary);
-		}
-
-		public Object mainAsset { get { return Load(name, typeof(Object)); } }
-
 		public Object Load(string name)
 		{
 			return Load(name, typeof(Object));
@@ -58,26 +46,6 @@ namespace UnityEngine
 				loaded[key] = asset;
 			}
 			return asset;
-		}
-
-		public Object LoadAsset(string name)
-		{
-			return Load(name);
-		}
-
-		public Object LoadAsset(string name, Type type)
-		{
-			return Load(name, type);
-		}
-
-		public T LoadAsset<T>(string name) where T : Object
-		{
-			return Load(name, typeof(T)) as T;
-		}
-
-		public bool Contains(string name)
-		{
-			return true;
 		}
 
 		public void Unload(bool unloadAllLoadedObjects)

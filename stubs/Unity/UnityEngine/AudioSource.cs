@@ -4,12 +4,9 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip { get; set; }
-		public float volume { get; set; } = 1f;
 		public bool loop { get; set; }
-		public bool mute { get; set; }
 		public bool playOnAwake { get; set; } = true;
 		public bool isPlaying { get { return false; } }
-		public float time { get; set; }
 
 		public void Play()
 		{
@@ -20,10 +17,6 @@ namespace UnityEngine
 		}
 
 		public void Stop()
-		{
-		}
-
-		public void Pause()
 		{
 		}
 	}

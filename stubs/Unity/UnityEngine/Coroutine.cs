@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Coroutine: one running IEnumerator of a MonoBehaviour, stepped by PlayerLoop. Yields: null (next
-// frame), WaitForSeconds, WaitForEndOfFrame, WWW (until done), AsyncOperation (until done), Coroutine (until it ends), a nested
+// frame), WaitForSeconds, WaitForEndOfFrame, WWW (until done), Coroutine (until it ends), a nested
 // IEnumerator (run as a coroutine of the same behaviour, until it ends).
 using System.Collections;
 
@@ -9,7 +9,6 @@ namespace UnityEngine
 	{
 		internal readonly MonoBehaviour owner;
 		internal readonly IEnumerator routine;
-		internal string methodName;
 		internal bool done;
 		object waitingFor;
 		float resumeAt;
@@ -40,7 +39,6 @@ namespace UnityEngine
 				if (endOfFrame || steppedFrame == Time.frameCount) return;
 				if (waitingFor is WaitForSeconds && Time.time < resumeAt) return;
 				if (waitingFor is WWW && !((WWW)waitingFor).isDone) return;
-				if (waitingFor is AsyncOperation && !((AsyncOperation)waitingFor).isDone) return;
 				if (waitingFor is Coroutine && !((Coroutine)waitingFor).done) return;
 			}
 			Step();

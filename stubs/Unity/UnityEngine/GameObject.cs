@@ -134,15 +134,6 @@ namespace UnityEngine
 			return (T)(object)GetComponent(typeof(T));
 		}
 
-		public Component GetComponent(string type)
-		{
-			foreach (Component c in components)
-			{
-				if (!c.destroyed && c.GetType().Name == type) return c;
-			}
-			return null;
-		}
-
 		public T[] GetComponents<T>()
 		{
 			return components.Where(c => !c.destroyed && c is T).Cast<T>().ToArray();

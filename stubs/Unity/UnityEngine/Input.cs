@@ -27,34 +27,5 @@ namespace UnityEngine
 		{
 			return down.Contains(key);
 		}
-
-		public static bool GetKeyUp(KeyCode key)
-		{
-			return down.Contains(key);
-		}
-
-		public static bool GetKey(KeyCode key)
-		{
-			return down.Contains(key);
-		}
-
-		public static int touchCount { get { return 0; } }
-
-		public static Vector3 mousePosition { get { return Vector3.zero; } }
-
-		public static bool GetMouseButtonDown(int button)
-		{
-			return false;
-		}
-
-		public static bool GetMouseButton(int button)
-		{
-			return false;
-		}
-
-		public static bool GetMouseButtonUp(int button)
-		{
-			return false;
-		}
 	}
 }

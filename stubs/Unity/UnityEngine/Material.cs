@@ -9,14 +9,9 @@ namespace UnityEngine
 			name = "";
 		}
 
-		public Material(Material source) : this(source.shader)
-		{
-			mainTexture = source.mainTexture;
-			color = source.color;
-		}
-
 		public Shader shader { get; set; }
 		public Texture mainTexture { get; set; }
 		public Color color { get; set; } = Color.white;
+		public int renderQueue { get; set; } = 3000;
 	}
 }

@@ -22,11 +22,6 @@ namespace UnityEngine
 			PlayerLoop.DestroyLater(obj);
 		}
 
-		public static void DestroyImmediate(Object obj)
-		{
-			PlayerLoop.DestroyNow(obj);
-		}
-
 		public static void DontDestroyOnLoad(Object target)
 		{
 		}
@@ -79,17 +74,6 @@ namespace UnityEngine
 			return (T[])FindObjectsOfType(typeof(T));
 		}
 
-		public static Object FindObjectOfType(Type type)
-		{
-			Object[] all = FindObjectsOfType(type);
-			return all.Length > 0 ? all[0] : null;
-		}
-
-		public static T FindObjectOfType<T>() where T : Object
-		{
-			return (T)FindObjectOfType(typeof(T));
-		}
-
 		public static bool operator ==(Object x, Object y)
 		{
 			bool xNull = ReferenceEquals(x, null) || x.destroyed;
@@ -114,11 +98,6 @@ namespace UnityEngine
 		}
 
 		public override int GetHashCode()
-		{
-			return base.GetHashCode();
-		}
-
-		public int GetInstanceID()
 		{
 			return base.GetHashCode();
 		}

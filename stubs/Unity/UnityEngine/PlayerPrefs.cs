@@ -39,8 +39,6 @@ namespace UnityEngine
 			File.WriteAllText(FilePath, JsonSerializer.Serialize(Values));
 		}
 
-		public static void SetInt(string key, int value) { Remove(key); Values.Ints[key] = value; Save(); }
-		public static void SetFloat(string key, float value) { Remove(key); Values.Floats[key] = value; Save(); }
 		public static void SetString(string key, string value) { Remove(key); Values.Strings[key] = value; Save(); }
 
 		public static int GetInt(string key) { return GetInt(key, 0); }
@@ -68,12 +66,6 @@ namespace UnityEngine
 		public static bool HasKey(string key)
 		{
 			return Values.Ints.ContainsKey(key) || Values.Floats.ContainsKey(key) || Values.Strings.ContainsKey(key);
-		}
-
-		public static void DeleteKey(string key)
-		{
-			Remove(key);
-			Save();
 		}
 
 		public static void DeleteAll()

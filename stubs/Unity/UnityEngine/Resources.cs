@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.Resources: assets under <AppContext.BaseDirectory>/Resources/. A "*.prefab" placeholder file is plain
 // text naming one component class per line; loading it gives a prefab (a GameObject outside the scene) carrying those
-// components. A TextAsset is the file's content. Art (textures, audio, fonts, materials) is a blank placeholder whether or not
+// components. A TextAsset is the file's content. Art (textures, audio, fonts, animation clips...) is a blank placeholder whether or not
 // a file exists; a component type (for example an atlas) is a blank prefab carrying that component. An untyped Load gives the
 // file's main asset by its extension, or null when there is no file.
 using System;
@@ -44,15 +44,6 @@ namespace UnityEngine
 				loaded[key] = asset;
 			}
 			return asset;
-		}
-
-		public static AsyncOperation UnloadUnusedAssets()
-		{
-			return new AsyncOperation();
-		}
-
-		public static void UnloadAsset(Object assetToUnload)
-		{
 		}
 
 		// The main asset type of an untyped load, by the file's extension.
@@ -105,10 +96,8 @@ namespace UnityEngine
 				if (bytes != null) texture.LoadImage(bytes);
 				asset = texture;
 			}
-			else if (type == typeof(AudioClip)) asset = new AudioClip();
-			else if (type == typeof(Font)) asset = new Font();
 			else if (type == typeof(Material)) asset = new Material((Shader)null);
-			else if (type == typeof(Shader)) asset = new Shader();
+			else if (typeof(Object).IsAssignableFrom(type) && type != typeof(Object)) asset = (Object)Activator.CreateInstance(type, true);
 			if (asset != null) asset.name = name;
 			return asset;
 		}

@@ -5,8 +5,6 @@ namespace UnityEngine
 	{
 		public static int width { get { return 480; } }
 		public static int height { get { return 854; } }
-		public static float dpi { get { return 240f; } }
 		public static bool fullScreen { get; set; } = true;
-		public static int sleepTimeout { get; set; }
 	}
 }

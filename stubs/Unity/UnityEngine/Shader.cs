@@ -3,11 +3,5 @@ namespace UnityEngine
 {
 	public class Shader : Object
 	{
-		public static Shader Find(string name)
-		{
-			Shader shader = new Shader();
-			shader.name = name;
-			return shader;
-		}
 	}
 }

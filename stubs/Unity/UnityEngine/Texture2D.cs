@@ -14,10 +14,6 @@ namespace UnityEngine
 			name = "";
 		}
 
-		public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height)
-		{
-		}
-
 		public bool LoadImage(byte[] bytes)
 		{
 			data = bytes ?? new byte[0];
@@ -32,19 +28,6 @@ namespace UnityEngine
 		public byte[] EncodeToPNG()
 		{
 			return data;
-		}
-
-		public void Apply()
-		{
-		}
-
-		public Color GetPixel(int x, int y)
-		{
-			return Color.clear;
-		}
-
-		public void SetPixel(int x, int y, Color color)
-		{
 		}
 	}
 }

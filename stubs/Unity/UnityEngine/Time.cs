@@ -10,7 +10,6 @@ namespace UnityEngine
 
 		public static float time { get; private set; }
 		public static float deltaTime { get; private set; }
-		public static float unscaledDeltaTime { get; private set; }
 		public static float timeScale { get; set; } = 1f;
 		public static int frameCount { get; private set; }
 		public static float realtimeSinceStartup { get { return (float)clock.Elapsed.TotalSeconds; } }
@@ -18,8 +17,7 @@ namespace UnityEngine
 		internal static void NextFrame()
 		{
 			float now = realtimeSinceStartup;
-			unscaledDeltaTime = frameCount == 0 ? 0f : now - lastFrame;
-			deltaTime = unscaledDeltaTime * timeScale;
+			deltaTime = (frameCount == 0 ? 0f : now - lastFrame) * timeScale;
 			time += deltaTime;
 			lastFrame = now;
 			frameCount++;

@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine.WWW: a real HTTP request through one static HttpClient (which honours http_proxy), GET, or POST when
-// data or a form is given; file:// URLs read the file. The request runs in the background and isDone turns true when it has
-// finished; error is set as Unity sets it (a failed connection, or the status line of a non-2xx answer).
+// data or a form is given; file:// URLs and plain paths (such as files under streamingAssetsPath) read the file. The request
+// runs in the background and isDone turns true when it has finished; error is set as Unity sets it (a failed connection, or the
+// status line of a non-2xx answer).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -17,7 +18,6 @@ namespace UnityEngine
 		volatile bool done;
 		byte[] body;
 		string failure;
-		Dictionary<string, string> response = new Dictionary<string, string>();
 
 		public WWW(string url) : this(url, null, null)
 		{
@@ -38,9 +38,9 @@ namespace UnityEngine
 			{
 				try
 				{
-					if (url.StartsWith("file://"))
+					if (url.StartsWith("file://") || Path.IsPathRooted(url))
 					{
-						body = File.ReadAllBytes(new Uri(url).LocalPath);
+						body = File.ReadAllBytes(url.StartsWith("file://") ? new Uri(url).LocalPath : url);
 						return;
 					}
 					HttpRequestMessage request = new HttpRequestMessage(postData == null ? HttpMethod.Get : HttpMethod.Post, url);
@@ -59,8 +59,6 @@ namespace UnityEngine
 					using (HttpResponseMessage answer = await client.SendAsync(request))
 					{
 						body = await answer.Content.ReadAsByteArrayAsync();
-						foreach (var h in answer.Headers) response[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
-						foreach (var h in answer.Content.Headers) response[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
 						if (!answer.IsSuccessStatusCode) failure = (int)answer.StatusCode + " " + answer.ReasonPhrase;
 					}
 				}
@@ -90,8 +88,6 @@ namespace UnityEngine
 			get { return done && body != null ? Encoding.UTF8.GetString(body).TrimStart('\uFEFF') : ""; }
 		}
 
-		public Dictionary<string, string> responseHeaders { get { return response; } }
-
 		public Texture2D texture
 		{
 			get
@@ -103,28 +99,11 @@ namespace UnityEngine
 			}
 		}
 
-		public AssetBundle assetBundle { get { return AssetBundle.CreateFromMemoryImmediate(bytes); } }
-
-		public AudioClip GetAudioClip(bool threeD)
+		public AudioClip GetAudioClipCompressed()
 		{
 			AudioClip clip = new AudioClip();
 			clip.name = Path.GetFileName(url);
 			return clip;
-		}
-
-		public AudioClip GetAudioClipCompressed()
-		{
-			return GetAudioClip(false);
-		}
-
-		public void LoadImageIntoTexture(Texture2D tex)
-		{
-			tex.LoadImage(bytes);
-		}
-
-		public static string EscapeURL(string s)
-		{
-			return Uri.EscapeDataString(s);
 		}
 
 		public void Dispose()

@@ -1,9 +1,0 @@
-// Stand-in for UnityEngine.TextureWrapMode.
-namespace UnityEngine
-{
-	public enum TextureWrapMode
-	{
-		Repeat,
-		Clamp
-	}
-}
