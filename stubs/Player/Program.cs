@@ -65,8 +65,9 @@ static class Program
 	// The click NGUI would deliver to the active button named name.
 	static void Tap(string name)
 	{
-		UIButton button = GameObject.RootObjects().SelectMany(root => root.GetComponentsInChildren<UIButton>())
-			.FirstOrDefault(b => b.gameObject.name == name);
+		// Buttons that share a GameObject name are told apart by their sprite or texture name, as a player tells them by sight.
+		UIButton[] buttons = GameObject.RootObjects().SelectMany(root => root.GetComponentsInChildren<UIButton>()).ToArray();
+		UIButton button = buttons.FirstOrDefault(b => b.gameObject.name == name) ?? buttons.FirstOrDefault(b => Art(b.gameObject) == name);
 		if (button == null)
 		{
 			Console.WriteLine("tap: " + name + " not found");
@@ -80,6 +81,14 @@ static class Program
 		{
 			Debug.LogException(e);
 		}
+	}
+
+	static string Art(GameObject go)
+	{
+		UISprite sprite = go.GetComponent<UISprite>();
+		UITexture texture = go.GetComponent<UITexture>();
+		if (sprite != null) return sprite.spriteName;
+		return texture != null && texture.mainTexture != null ? texture.mainTexture.name : null;
 	}
 
 	static void Print(GameObject go, int depth)

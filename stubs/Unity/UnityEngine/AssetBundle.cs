@@ -58,7 +58,7 @@ namespace UnityEngine
 			foreach (string line in System.Text.Encoding.UTF8.GetString(bytes).Split('\n'))
 			{
 				string n = line.Trim();
-				if (n.Length > 0 && !System.Text.RegularExpressions.Regex.IsMatch(n, "^[A-Za-z_][A-Za-z0-9_.]*$")) return false;
+				if (n.Length > 0 && !System.Text.RegularExpressions.Regex.IsMatch(n, "^[A-Za-z_][A-Za-z0-9_./]*$")) return false;
 			}
 			return true;
 		}

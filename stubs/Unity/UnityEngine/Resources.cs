@@ -1,8 +1,9 @@
 // Stand-in for UnityEngine.Resources: assets under <AppContext.BaseDirectory>/Resources/. A "*.prefab" placeholder file is plain
-// text naming one component class per line; loading it gives a prefab (a GameObject outside the scene) carrying those
-// components. A TextAsset is the file's content. Art (textures, audio, fonts, animation clips...) is a blank placeholder whether or not
-// a file exists; a component type (for example an atlas) is a blank prefab carrying that component. An untyped Load gives the
-// file's main asset by its extension, or null when there is no file.
+// text naming one component class per line ("Child/Component" for a component on a child object of that name); loading it
+// gives a prefab (a GameObject outside the scene) carrying those components. A TextAsset is the file's content. Art (textures,
+// audio, fonts, animation clips...) is a blank placeholder whether or not a file exists; a component type (for example an
+// atlas) is a blank prefab carrying that component. An untyped Load gives the file's main asset by its extension, or null
+// when there is no file.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -83,8 +84,21 @@ namespace UnityEngine
 				{
 					foreach (string line in System.Text.Encoding.UTF8.GetString(bytes).Split('\n'))
 					{
-						Type componentType = FindType(line.Trim());
-						if (componentType != null) go.AddComponent(componentType);
+						// "Child/Grandchild/Component" puts the component on a child object of that name.
+						string[] path = line.Trim().Split('/');
+						Transform target = go.transform;
+						for (int i = 0; i < path.Length - 1; i++)
+						{
+							Transform child = target.Find(path[i]);
+							if (child == null)
+							{
+								child = new GameObject(path[i], true).transform;
+								child.SetParent(target, false);
+							}
+							target = child;
+						}
+						Type componentType = FindType(path[path.Length - 1]);
+						if (componentType != null) target.gameObject.AddComponent(componentType);
 					}
 				}
 				if (!typeof(Component).IsAssignableFrom(type)) return type.IsInstanceOfType(go) ? go : null;
