@@ -6,8 +6,8 @@ namespace LANNEZO.WebView
 {
 	/// <summary>
 	/// A native web view of WebViewWidth by WebViewHeight showing Url. Links with UrlScheme come
-	/// back through OnReceivedMessage; a failed load asks OnRetry. The stand-in draws nothing: the
-	/// object carries a widget of the view's size, and its operation holds the page.
+	/// back through OnReceivedMessage; a failed load asks OnRetry. The view is the web view plugin's
+	/// WebViewObject; the object carries a widget of the view's size, and its operation holds the page.
 	/// </summary>
 	public class VFWebViewBuilder : AbstractVFGameObjectBuilder
 	{
@@ -39,6 +39,9 @@ namespace LANNEZO.WebView
 			widget.width = (int)WebViewWidth;
 			widget.height = (int)WebViewHeight;
 			Operation = new VFWebViewOperation(Url);
+			var view = gameObject.AddComponent<WebViewObject>();
+			view.Init();
+			view.LoadURL(Url);
 		}
 	}
 }

@@ -13,6 +13,7 @@ namespace ScriptEngine.Site
 		public SiteDelegate(StoryHandler storyHandler)
 		{
 			handler = storyHandler;
+			handler.Site = this;
 			var dto = new StoryDelegateDto();
 			dto.FastForward = handler.FastForward;
 			dto.StopForward = handler.StopForward;

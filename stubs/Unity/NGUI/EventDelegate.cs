@@ -12,11 +12,9 @@ public class EventDelegate
 		mCallback = call;
 	}
 
-	public bool Execute()
+	public void Execute()
 	{
-		if (mCallback == null) return false;
-		mCallback();
-		return true;
+		if (mCallback != null) mCallback();
 	}
 
 	public static void Execute(List<EventDelegate> list)
@@ -49,10 +47,5 @@ public class EventDelegate
 		EventDelegate del = new EventDelegate(callback);
 		list.Add(del);
 		return del;
-	}
-
-	public static bool Remove(List<EventDelegate> list, Callback callback)
-	{
-		return list.RemoveAll(d => d.mCallback == callback) > 0;
 	}
 }

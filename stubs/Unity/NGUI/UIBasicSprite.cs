@@ -16,5 +16,5 @@ public class UIBasicSprite : UIWidget
 	public AdvancedType leftType = AdvancedType.Sliced;
 	public AdvancedType rightType = AdvancedType.Sliced;
 
-	public virtual Vector4 border { get; set; }
+	public Vector4 border;
 }

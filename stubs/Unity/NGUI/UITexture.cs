@@ -1,9 +1,7 @@
-// Stand-in for NGUI's UITexture: keeps its texture and border.
+// Stand-in for NGUI's UITexture: keeps its texture.
 using UnityEngine;
 
 public class UITexture : UIBasicSprite
 {
-	public Texture mainTexture { get; set; }
-
-	public override Vector4 border { get; set; }
+	public Texture mainTexture;
 }

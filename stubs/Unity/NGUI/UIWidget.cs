@@ -38,7 +38,7 @@ public class UIWidget : MonoBehaviour
 		height = h;
 	}
 
-	public virtual void MakePixelPerfect()
+	public void MakePixelPerfect()
 	{
 	}
 

@@ -56,8 +56,6 @@ namespace UnityEngine
 			get { return !isAsset && _activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
 		}
 
-		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
-
 		public void SetActive(bool value)
 		{
 			if (_activeSelf == value) return;

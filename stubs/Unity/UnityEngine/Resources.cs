@@ -110,7 +110,6 @@ namespace UnityEngine
 				if (bytes != null) texture.LoadImage(bytes);
 				asset = texture;
 			}
-			else if (type == typeof(Material)) asset = new Material((Shader)null);
 			else if (typeof(Object).IsAssignableFrom(type) && type != typeof(Object)) asset = (Object)Activator.CreateInstance(type, true);
 			if (asset != null) asset.name = name;
 			return asset;

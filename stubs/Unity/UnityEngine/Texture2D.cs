@@ -1,12 +1,8 @@
-// Stand-in for UnityEngine.Texture2D: a blank image that keeps the bytes it was loaded from (PNG/JPEG size read from the header).
-using System;
-
+// Stand-in for UnityEngine.Texture2D: a blank image; LoadImage takes the size from a PNG header.
 namespace UnityEngine
 {
 	public class Texture2D : Texture
 	{
-		byte[] data = new byte[0];
-
 		public Texture2D(int width, int height)
 		{
 			this.width = width;
@@ -14,20 +10,14 @@ namespace UnityEngine
 			name = "";
 		}
 
-		public bool LoadImage(byte[] bytes)
+		public bool LoadImage(byte[] data)
 		{
-			data = bytes ?? new byte[0];
-			if (data.Length >= 24 && data[1] == 'P' && data[2] == 'N' && data[3] == 'G')
+			if (data != null && data.Length >= 24 && data[1] == 'P' && data[2] == 'N' && data[3] == 'G')
 			{
 				width = (data[16] << 24) | (data[17] << 16) | (data[18] << 8) | data[19];
 				height = (data[20] << 24) | (data[21] << 16) | (data[22] << 8) | data[23];
 			}
 			return true;
-		}
-
-		public byte[] EncodeToPNG()
-		{
-			return data;
 		}
 	}
 }

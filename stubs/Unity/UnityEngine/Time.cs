@@ -10,14 +10,13 @@ namespace UnityEngine
 
 		public static float time { get; private set; }
 		public static float deltaTime { get; private set; }
-		public static float timeScale { get; set; } = 1f;
 		public static int frameCount { get; private set; }
 		public static float realtimeSinceStartup { get { return (float)clock.Elapsed.TotalSeconds; } }
 
 		internal static void NextFrame()
 		{
 			float now = realtimeSinceStartup;
-			deltaTime = (frameCount == 0 ? 0f : now - lastFrame) * timeScale;
+			deltaTime = frameCount == 0 ? 0f : now - lastFrame;
 			time += deltaTime;
 			lastFrame = now;
 			frameCount++;

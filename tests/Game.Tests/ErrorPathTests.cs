@@ -1,0 +1,41 @@
+using System.IO;
+using Xunit;
+
+// Job 19: error paths through DoubtDelegate.
+public class ErrorPathTests
+{
+	// From the start screen to the first-start download, taps spaced past the button lockout.
+	static readonly string[] ToInitDownload = { "wait 4", "tap button_popup_policy_agree_small", "wait 1", "tap CloseButton", "wait 1", "tap Background", "wait 1", "tap OKButton", "wait 2" };
+
+	[Fact]
+	public void UnansweredDownloadListOffersRetryFiveTimesThenBackToTopAndTheStoredReportIsSentOnTheNextStart()
+	{
+		using (GameRun run = new GameRun(dir => {
+			File.Delete(Path.Combine(dir, "common_download_api.php.json"));
+			File.Move(Path.Combine(dir, "error_send_api.php.json"), Path.Combine(dir, "error_send_api.php.json.off"));
+		}))
+		{
+			string[] commands = ToInitDownload;
+			for (int i = 0; i < 6; i++) commands = [.. commands, "tree", "tap OKButton", "wait 1"];
+			string output = run.Play([.. commands, "tree", "tap OKButton", "wait 2"]);
+			System.Console.Error.WriteLine(output); File.WriteAllText("/tmp/errors/out1.txt", output);
+			Assert.Equal(6, Count(output, "通信に失敗しました\\n再接続しますか？\""));
+			Assert.Equal(1, Count(output, "通信に失敗しました\\nTOPページに戻ります\""));
+			Assert.Equal(2, Count(output, "Scene: StartScene"));
+			string log = Path.Combine(run.Data, "player", "err.log");
+			Assert.Contains("common_download_api.php", File.ReadAllText(log));
+
+			File.Move(Path.Combine(run.ServerData, "error_send_api.php.json.off"), Path.Combine(run.ServerData, "error_send_api.php.json"));
+			output = run.Play("wait 5");
+			Assert.Contains("Send Error Success:True", output);
+			Assert.False(File.Exists(log));
+		}
+	}
+
+	static int Count(string text, string part)
+	{
+		int count = 0;
+		for (int i = text.IndexOf(part); i >= 0; i = text.IndexOf(part, i + part.Length)) count++;
+		return count;
+	}
+}
