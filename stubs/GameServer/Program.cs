@@ -1,6 +1,6 @@
 // Stand-in for the game's servers (ApServer web API, SrcServer downloads, AdServer, InquireServer).
 // Reached as the http_proxy target: each request is answered by its path, whatever the host:
-// "/a/b.php" from data/a/b.php.json, "/x/y.zip" from the zip built at start from the folder data/zips/x/y.zip/,
+// "/a/b.php" from data/a/b.php.json (a web page from data/a/b.php.html), "/x/y.zip" from the zip built at start from the folder data/zips/x/y.zip/,
 // any other "*.png"/"*.jpg" with a blank image; anything else is 404.
 using System.IO.Compression;
 using Microsoft.Data.Sqlite;
@@ -46,6 +46,12 @@ public static class Program
 			if (path.Length > 0 && File.Exists(file))
 			{
 				context.Response.ContentType = "application/json; charset=utf-8";
+				await context.Response.SendFileAsync(file);
+				return;
+			}
+			if (path.Length > 0 && File.Exists(file = Path.Combine(dataDir, path + ".html")))
+			{
+				context.Response.ContentType = "text/html; charset=utf-8";
 				await context.Response.SendFileAsync(file);
 				return;
 			}

@@ -32,6 +32,27 @@ public class ErrorPathTests
 		}
 	}
 
+	// The episode's SQLite file arrives as plain text (its .sql not built), or not at all.
+	[Theory]
+	[InlineData(true)]
+	[InlineData(false)]
+	public void BrokenOrMissingStorySqliteGivesTheDataBrokenPopupThenTheStartScreen(bool broken)
+	{
+		using (GameRun run = new GameRun(dir => {
+			string sql = Path.Combine(dir, "zips", "episode", "1", "ggl", "episode_001.zip", "story_001.sqlite.sql");
+			if (broken) File.Move(sql, sql.Substring(0, sql.Length - 4));
+			else File.Delete(sql);
+		}))
+		{
+			string output = run.Play([.. ToInitDownload, "wait 8", "tap RandomButton", "wait 1", "tap OKButton", "wait 1", "tap button_popup_yes", "wait 6",
+				"tap EvidenceButton", "wait 1", "tree", "tap OKButton", "wait 2"]);
+			File.WriteAllText("/tmp/errors/out2.txt", output);
+			Assert.Contains("Scene: Story", output);
+			Assert.Contains("アプリ素材の一部が\\n不足しております", output);
+			Assert.EndsWith("Scene: StartScene", output.Substring(0, output.LastIndexOf("Scene: StartScene") + 17));
+		}
+	}
+
 	static int Count(string text, string part)
 	{
 		int count = 0;

@@ -9,8 +9,12 @@ namespace LANNEZO.Core
 	{
 		private static readonly IDictionary<string, UIAtlas> Atlases = new Dictionary<string, UIAtlas>();
 
+		/// <summary>A room angle without an atlas passes null: nothing to load.</summary>
 		public static UIAtlas Load(IVFResourceAtlas atlas)
 		{
+			if (atlas == null) {
+				return null;
+			}
 			UIAtlas uiAtlas;
 			if (!Atlases.TryGetValue(atlas.Path, out uiAtlas)) {
 				uiAtlas = ((AbstractVFResourceAtlas)atlas).LoadUIAtlas();
@@ -21,6 +25,9 @@ namespace LANNEZO.Core
 
 		public static void Unload(IVFResourceAtlas atlas)
 		{
+			if (atlas == null) {
+				return;
+			}
 			Atlases.Remove(atlas.Path);
 		}
 	}

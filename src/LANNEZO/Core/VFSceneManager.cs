@@ -6,7 +6,7 @@ namespace LANNEZO.Core
 {
 	/// <summary>
 	/// Moves between scenes. A move logs the scene, destroys the old scene's panels, runs the new
-	/// scene's DAOs in order under the loading indicator, then builds its panels, calls Init,
+	/// scene's DAOs in order under the loading indicator, then calls Init, builds its panels,
 	/// plays its BGM and calls the site's SceneInit.
 	/// </summary>
 	public static class VFSceneManager
@@ -111,7 +111,10 @@ namespace LANNEZO.Core
 
 		private static void Build(IVFScene scene)
 		{
-			// Each property is read once: a scene may build its panels in the getter.
+			// Init runs before PanelList is read: the appeal time scenes' Init reads IsStartAnimation,
+			// which their PanelList getter clears. Each property is read once: a scene may build its
+			// panels in the getter.
+			scene.Init();
 			var panelList = scene.PanelList;
 			if (panelList != null) {
 				foreach (var panel in panelList) {
@@ -120,7 +123,6 @@ namespace LANNEZO.Core
 					}
 				}
 			}
-			scene.Init();
 			var bgm = scene.BGM;
 			if (bgm != null && VFSettingManager.Config.CanBgmPlay) {
 				bgm.Play();

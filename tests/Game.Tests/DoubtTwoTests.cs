@@ -1,0 +1,18 @@
+using Xunit;
+
+// Job 17: the second season, switched to from the season select of the my page's status popup.
+public class DoubtTwoTests
+{
+	[Fact]
+	public void SeasonSwitchOpensTheSecondSeasonMyPage()
+	{
+		using (GameRun run = new GameRun(EventTests.PastTutorial))
+		{
+			string output = run.Play(EventTests.FromMyPage("tap button_header_status", "wait 2", "tap TabPlayDoubtSelectOff", "wait 1",
+				"tap d2_button_status_popup_select_off_color_on_doubt_2.png", "wait 1", "tap d2_button_status_popup_play_doubt_on.png", "wait 4", "tree"));
+			Assert.Contains("Scene: DoubtTwoMyPageScene", output);
+			Assert.Contains("第2シーズン：新しい疑惑が始まりました", output);
+			Assert.Contains("第2シーズン 第1話 再会", output);
+		}
+	}
+}

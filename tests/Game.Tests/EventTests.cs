@@ -1,0 +1,34 @@
+using System.IO;
+using System.Linq;
+using Xunit;
+
+// Job 16: the event, entered from the my page's event button.
+public class EventTests
+{
+	// From the first start to the my page (after the policy, the start tap and the first download), then the given commands.
+	internal static string[] FromMyPage(params string[] commands)
+	{
+		string[] toMyPage = { "wait 3", "tap button_popup_policy_agree_small", "wait 1", "tap Background", "wait 1", "tap OKButton", "wait 8" };
+		return toMyPage.Concat(commands).ToArray();
+	}
+
+	// A player past the tutorial: reg_step 200 lands on the my page.
+	internal static void PastTutorial(string dir)
+	{
+		string top = Path.Combine(dir, "top_api.php.json");
+		File.WriteAllText(top, File.ReadAllText(top).Replace("\"reg_step\": 0", "\"reg_step\": 200"));
+	}
+
+	[Fact]
+	public void EventEntryOpensTheEventMyPageAndItsStartTheRoundRequest()
+	{
+		using (GameRun run = new GameRun(PastTutorial))
+		{
+			string output = run.Play(FromMyPage("tap EventMyPageButton", "wait 5", "tree", "tap StartButton", "wait 4", "tree"));
+			Assert.Contains("Scene: EventMyPageScene", output);
+			Assert.Contains("イベント開催中：恋の探偵ラウンド", output);
+			Assert.Contains("Scene: EventRoundRequestScene", output);
+			Assert.Contains("第1ラウンド 出会い", output);
+		}
+	}
+}
