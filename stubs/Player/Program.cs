@@ -67,7 +67,9 @@ static class Program
 	{
 		// Buttons that share a GameObject name are told apart by their sprite or texture name, as a player tells them by sight.
 		UIButton[] buttons = GameObject.RootObjects().SelectMany(root => root.GetComponentsInChildren<UIButton>()).ToArray();
-		UIButton button = buttons.FirstOrDefault(b => b.gameObject.name == name) ?? buttons.FirstOrDefault(b => Art(b.gameObject) == name);
+		// A button with neither a unique name nor art is named with its parents, "Parent/Name".
+		UIButton button = buttons.FirstOrDefault(b => b.gameObject.name == name) ?? buttons.FirstOrDefault(b => Art(b.gameObject) == name)
+			?? buttons.FirstOrDefault(b => name.Contains('/') && PathOf(b.gameObject).EndsWith("/" + name));
 		if (button == null)
 		{
 			Console.WriteLine("tap: " + name + " not found");
@@ -81,6 +83,11 @@ static class Program
 		{
 			Debug.LogException(e);
 		}
+	}
+
+	static string PathOf(GameObject go)
+	{
+		return (go.transform.parent != null ? PathOf(go.transform.parent.gameObject) : "") + "/" + go.name;
 	}
 
 	static string Art(GameObject go)

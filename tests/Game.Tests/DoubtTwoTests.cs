@@ -1,3 +1,5 @@
+using System.IO;
+using System.Text.Json.Nodes;
 using Xunit;
 
 // Job 17: the second season, switched to from the season select of the my page's status popup.
@@ -13,6 +15,26 @@ public class DoubtTwoTests
 			Assert.Contains("Scene: DoubtTwoMyPageScene", output);
 			Assert.Contains("第2シーズン：新しい疑惑が始まりました", output);
 			Assert.Contains("第2シーズン 第1話 再会", output);
+		}
+	}
+	// A second-season story with a group chat and no story chat: the mobile menu's chat opens the group chat list.
+	[Fact]
+	public void StoryChatIconOpensTheGroupChatListWithItsTalks()
+	{
+		using (GameRun run = new GameRun(dir =>
+		{
+			string top = Path.Combine(dir, "top_api.php.json");
+			File.WriteAllText(top, File.ReadAllText(top).Replace("\"reg_step\": 0", "\"reg_step\": 120"));
+			string start = Path.Combine(dir, "story_start_api.php.json");
+			JsonNode json = JsonNode.Parse(File.ReadAllText(start));
+			json["season_id"] = 2;
+			json["story_chat_script_file_name"] = "";
+			File.WriteAllText(start, json.ToJsonString());
+		}))
+		{
+			string output = run.Play(StoryChatTests.Concat(StoryChatTests.ToStory, "wait 4", "tap MobileMenuButton", "wait 1", "tap StoryChatIcon", "wait 3", "tree"));
+			Assert.Contains("Scene: DoubtTwoStoryChatTalkListScene", output);
+			Assert.Contains("FriendNameLabel label=\"ユウト\"", output);
 		}
 	}
 }

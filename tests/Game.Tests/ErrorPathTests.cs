@@ -7,8 +7,11 @@ public class ErrorPathTests
 	// From the start screen to the first-start download, taps spaced past the button lockout.
 	static readonly string[] ToInitDownload = { "wait 4", "tap button_popup_policy_agree_small", "wait 1", "tap CloseButton", "wait 1", "tap Background", "wait 1", "tap OKButton", "wait 2" };
 
+	// On through the init download and name setting to the first story.
+	internal static readonly string[] ToStory = [.. ToInitDownload, "wait 8", "tap RandomButton", "wait 1", "tap OKButton", "wait 1", "tap button_popup_yes", "wait 6"];
+
 	[Fact]
-	public void UnansweredDownloadListOffersRetryFiveTimesThenBackToTopAndTheStoredReportIsSentOnTheNextStart()
+	public void UnansweredDownloadListOffersRetryWhileRetryCountIsFiveOrLessThenBackToTopAndTheStoredReportIsSentOnTheNextStart()
 	{
 		using (GameRun run = new GameRun(dir => {
 			File.Delete(Path.Combine(dir, "common_download_api.php.json"));
@@ -18,7 +21,6 @@ public class ErrorPathTests
 			string[] commands = ToInitDownload;
 			for (int i = 0; i < 6; i++) commands = [.. commands, "tree", "tap OKButton", "wait 1"];
 			string output = run.Play([.. commands, "tree", "tap OKButton", "wait 2"]);
-			System.Console.Error.WriteLine(output); File.WriteAllText("/tmp/errors/out1.txt", output);
 			Assert.Equal(6, Count(output, "通信に失敗しました\\n再接続しますか？\""));
 			Assert.Equal(1, Count(output, "通信に失敗しました\\nTOPページに戻ります\""));
 			Assert.Equal(2, Count(output, "Scene: StartScene"));
@@ -44,16 +46,14 @@ public class ErrorPathTests
 			else File.Delete(sql);
 		}))
 		{
-			string output = run.Play([.. ToInitDownload, "wait 8", "tap RandomButton", "wait 1", "tap OKButton", "wait 1", "tap button_popup_yes", "wait 6",
-				"tap EvidenceButton", "wait 1", "tree", "tap OKButton", "wait 2"]);
-			File.WriteAllText("/tmp/errors/out2.txt", output);
+			string output = run.Play([.. ToStory, "tap EvidenceButton", "wait 1", "tree", "tap OKButton", "wait 2"]);
 			Assert.Contains("Scene: Story", output);
 			Assert.Contains("アプリ素材の一部が\\n不足しております", output);
-			Assert.EndsWith("Scene: StartScene", output.Substring(0, output.LastIndexOf("Scene: StartScene") + 17));
+			Assert.Equal(2, Count(output, "Scene: StartScene"));
 		}
 	}
 
-	static int Count(string text, string part)
+	internal static int Count(string text, string part)
 	{
 		int count = 0;
 		for (int i = text.IndexOf(part); i >= 0; i = text.IndexOf(part, i + part.Length)) count++;

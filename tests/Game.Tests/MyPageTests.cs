@@ -13,7 +13,7 @@ public class MyPageTests
 		}))
 		{
 			string output = run.Play("wait 4", "tap button_popup_policy_agree_small", "wait 1", "tap CloseButton", "wait 1", "tap Background", "wait 1",
-				"tap OKButton", "wait 6", "tree", "tap OKButton", "wait 2", "tap CloseButton", "wait 1",
+				"tap OKButton", "wait 14", "tree", "tap OKButton", "wait 2", "tap CloseButton", "wait 1",
 				"tap PresentBoxButton", "wait 2", "tap WholeReceiveButton", "wait 2", "tree");
 			Assert.Contains("Scene: MyPageScene", output);
 			Assert.Contains("CoinNumLabel label=\"[b]120[/b]\"", output);

@@ -9,7 +9,7 @@ public class NameSettingTests
 		using (GameRun run = new GameRun())
 		{
 			string output = run.Play("wait 4", "tap button_popup_policy_agree_small", "wait 1", "tap CloseButton", "wait 1", "tap Background", "wait 1",
-				"tap OKButton", "wait 4", "tap OKButton", "wait 1", "tree", "tap button_popup_close", "wait 1",
+				"tap OKButton", "wait 8", "tap OKButton", "wait 1", "tree", "tap button_popup_close", "wait 1",
 				"tap RandomButton", "wait 1", "tap OKButton", "wait 1", "tree", "tap button_popup_yes", "wait 4",
 				"tap StoryWindow", "wait 1", "tap StoryWindow", "wait 1", "tap StoryWindow", "wait 1", "tap StoryWindow", "wait 1", "tap StoryWindow", "wait 4", "tree");
 			Assert.Contains("名字が入力されていません", output);

@@ -23,7 +23,7 @@ public class StartUpTests
 		using (GameRun run = new GameRun())
 		{
 			string output = run.Play("wait 4", "tap button_popup_policy_agree_small", "wait 1", "tap CloseButton", "wait 1", "tap Background", "wait 1",
-				"tap OKButton", "wait 4");
+				"tap OKButton", "wait 8");
 			Assert.Contains("Scene: InitDownloadScene", output);
 			Assert.Contains("Scene: NameSettingScene", output);
 			Assert.True(File.Exists(Path.Combine(run.Data, "player", "bg_initdownload_01.png")));

@@ -146,9 +146,8 @@ namespace LANNEZO.Core
 		#region reader
 		public static bool ToBool(string value)
 		{
-			// Null, empty, "0" and "False" read as false. Any other text reads as true, including
-			// lower-case "false".
-			if (string.IsNullOrEmpty(value) || value == "0" || value == false.ToString()) {
+			// Null, empty, "0" and "false" in any case read as false. Any other text reads as true.
+			if (string.IsNullOrEmpty(value) || value == "0" || string.Equals(value, false.ToString(), System.StringComparison.OrdinalIgnoreCase)) {
 				return false;
 			}
 			return true;

@@ -1,0 +1,63 @@
+using System.IO;
+using System.Text.Json.Nodes;
+using Xunit;
+
+// Job 7: story chat list and detail, opened from the story's mobile menu.
+public class StoryChatTests
+{
+	// A registered player short of the confirmation period: the start screen goes straight into the story.
+	internal static GameRun StoryRun(string storyType = null, string seekRoom = null)
+	{
+		return new GameRun(dir =>
+		{
+			Edit(Path.Combine(dir, "top_api.php.json"), json => json["reg_step"] = 120);
+			if (storyType != null)
+			{
+				Edit(Path.Combine(dir, "story_start_api.php.json"), json =>
+				{
+					json["story_type_name"] = storyType;
+					// Newer than the first-start download, so the episode zip is fetched before the scene.
+					json["last_update"] = 2;
+					if (seekRoom != null) json["story_seek_script_file_name"] = seekRoom;
+				});
+			}
+		});
+	}
+
+	internal static readonly string[] ToStory =
+	{
+		"wait 3", "tap button_popup_policy_agree_small", "wait 1", "tap CloseButton", "wait 1",
+		"tap Background", "wait 1", "tap OKButton", "wait 15",
+	};
+
+	static void Edit(string file, System.Action<JsonNode> edit)
+	{
+		JsonNode json = JsonNode.Parse(File.ReadAllText(file));
+		edit(json);
+		File.WriteAllText(file, json.ToJsonString());
+	}
+
+	[Fact]
+	public void ChatListShowsTheTalkAndTheDetailShowsItsPosts()
+	{
+		using (GameRun run = StoryRun())
+		{
+			string output = run.Play(Concat(ToStory,
+				"tap MobileMenuButton", "wait 1", "tap StoryChatIcon", "wait 3", "tree",
+				"tap FriendBack", "wait 3", "tree"));
+			Assert.Contains("Scene: StoryChatTalkListScene", output);
+			Assert.Contains("FriendNameLabel label=\"ユウト\"", output);
+			Assert.Contains("Scene: StoryChatTalkDetailScene", output);
+			Assert.Contains("Content label=\"うん、また行こう\"", output);
+			Assert.Contains("HeaderLabel label=\"[b]ユウト[/b]\"", output);
+		}
+	}
+
+	internal static string[] Concat(string[] first, params string[] rest)
+	{
+		string[] all = new string[first.Length + rest.Length];
+		first.CopyTo(all, 0);
+		rest.CopyTo(all, first.Length);
+		return all;
+	}
+}

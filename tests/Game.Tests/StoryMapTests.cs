@@ -1,0 +1,53 @@
+using System.IO;
+using System.Text.RegularExpressions;
+using Xunit;
+
+// Job 5: story map (doubt and love tabs), status popup, episode download.
+public class StoryMapTests
+{
+	// A player past the tutorial (reg_step 210) lands on my page after the first download.
+	internal static GameRun PastTutorial()
+	{
+		return new GameRun(dir =>
+		{
+			string top = Path.Combine(dir, "top_api.php.json");
+			File.WriteAllText(top, Regex.Replace(File.ReadAllText(top), "\"reg_step\": \\d+", "\"reg_step\": 210"));
+		});
+	}
+
+	internal static readonly string[] ToMyPage =
+	{
+		"wait 4", "tap button_popup_policy_agree_small", "wait 1", "tap Background", "wait 1",
+		"tap button_popup_ok", "wait 8", "tap OKButton", "wait 2",
+	};
+
+	[Fact]
+	public void MapShowsStatusAndLoveTabThenReadingDownloadsTheEpisodeAndPlaysIt()
+	{
+		using (GameRun run = PastTutorial())
+		{
+			string output = run.Play(Concat(ToMyPage,
+				"tap StoryMapButton", "wait 4", "tree",
+				"tap button_header_status", "wait 2", "tree",
+				"tap TabLoveOff", "wait 4", "tree",
+				"tap TabDoubtOff", "wait 4", "tap ReadDoubtButton", "wait 6", "tree"));
+			Assert.Contains("Scene: StoryMapScene", output);
+			Assert.Contains("ReadDoubtButton texture=read_doubt_01.png", output);
+			Assert.Contains("ChapterProgressLabel label=\"1 / 5\"", output);
+			Assert.Contains("StatusPopup", output);
+			Assert.Contains("TrueEndLamp sprite=object_status_popup_doubt_part_true_off", output);
+			Assert.Contains("ItemBackground texture=love_chara_01.png", output);
+			Assert.Contains("Scene: EpisodeDownloadScene", output);
+			Assert.Contains("Scene: Story\n", output.Replace("\r", ""));
+			Assert.Contains("StoryWindow label=\"\\n春の夜、駅前のカフェ。\"", output);
+		}
+	}
+
+	internal static string[] Concat(string[] head, params string[] tail)
+	{
+		string[] all = new string[head.Length + tail.Length];
+		head.CopyTo(all, 0);
+		tail.CopyTo(all, head.Length);
+		return all;
+	}
+}

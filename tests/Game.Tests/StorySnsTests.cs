@@ -1,0 +1,21 @@
+using Xunit;
+
+// Job 8: story SNS timeline, comments and profile, opened from the story's mobile menu.
+public class StorySnsTests
+{
+	[Fact]
+	public void TimelineLeadsToCommentsAndToAFriendsProfile()
+	{
+		using (GameRun run = StoryChatTests.StoryRun())
+		{
+			string output = run.Play(StoryChatTests.Concat(StoryChatTests.ToStory,
+				"tap MobileMenuButton", "wait 1", "tap StorySnsIcon", "wait 3", "tree",
+				"tap PostCommentButton", "wait 3", "tree",
+				"tap CommentNameButton", "wait 3", "tap TimelineProfileLinkIconButton", "wait 3", "tree"));
+			Assert.Contains("Scene: StorySnsScene", output);
+			Assert.Contains("PostBodyLabel label=\"新しいカフェに来た\"", output);
+			Assert.Contains("CommentBodyLabel label=\"いいね！\"", output);
+			Assert.Contains("ProfileBodyLabel label=\"商社勤め\"", output);
+		}
+	}
+}
