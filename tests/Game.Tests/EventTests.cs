@@ -31,4 +31,17 @@ public class EventTests
 			Assert.Contains("第1ラウンド 出会い", output);
 		}
 	}
+	[Fact]
+	public void RankingButtonShowsTheRankingAndItsBonusTab()
+	{
+		using (GameRun run = new GameRun(PastTutorial))
+		{
+			string output = run.Play(FromMyPage("tap EventMyPageButton", "wait 5", "tap Ranking", "wait 4", "tree", "tap RankingBonusTabOff", "wait 3", "tree"));
+			Assert.Contains("Scene: EventRankingScene", output);
+			Assert.Contains("UserNameLabel label=\"ライバルさん\"", output);
+			Assert.Contains("PullDownLabel label=\"1位～100位\"", output);
+			Assert.Contains("BonusGiveDateLabel label=\"特典付与日時：12/21 12:00\"", output);
+			Assert.Contains("BodyLabel label=\"限定男ファイル\"", output);
+		}
+	}
 }

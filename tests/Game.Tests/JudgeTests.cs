@@ -49,4 +49,15 @@ public class JudgeTests
 			Assert.Contains("NextJudgeStartDate label=\"1月15日 12:00～\"", output);
 		}
 	}
+	[Fact]
+	public void MenuRankingOpensTheVoteRanking()
+	{
+		using (GameRun run = new GameRun(EventTests.PastTutorial))
+		{
+			string output = run.Play(EventTests.FromMyPage("tap JudgeButton", "wait 5", "tap MenuButton", "wait 2", "tap RankingButton", "wait 4", "tree"));
+			Assert.Contains("Scene: VoteRankingScene", output);
+			Assert.Contains("UserNameLabel label=\"審査員Aさん\"", output);
+			Assert.Contains("PullDownLabel label=\"1位～50位\"", output);
+		}
+	}
 }
