@@ -1,5 +1,4 @@
 using System.IO;
-using System.Text.Json.Nodes;
 using Xunit;
 
 // Job 17: the second season, switched to from the season select of the my page's status popup.
@@ -8,7 +7,7 @@ public class DoubtTwoTests
 	[Fact]
 	public void SeasonSwitchOpensTheSecondSeasonMyPage()
 	{
-		using (GameRun run = new GameRun(EventTests.PastTutorial))
+		using (GameRun run = new GameRun(dir => Route.RegStep(dir, 200)))
 		{
 			string output = run.Play(EventTests.FromMyPage("tap button_header_status", "wait 2", "tap TabPlayDoubtSelectOff", "wait 1",
 				"tap d2_button_status_popup_select_off_color_on_doubt_2.png", "wait 1", "tap d2_button_status_popup_play_doubt_on.png", "wait 4", "tree"));
@@ -23,16 +22,14 @@ public class DoubtTwoTests
 	{
 		using (GameRun run = new GameRun(dir =>
 		{
-			string top = Path.Combine(dir, "top_api.php.json");
-			File.WriteAllText(top, File.ReadAllText(top).Replace("\"reg_step\": 0", "\"reg_step\": 120"));
-			string start = Path.Combine(dir, "story_start_api.php.json");
-			JsonNode json = JsonNode.Parse(File.ReadAllText(start));
-			json["season_id"] = 2;
-			json["story_chat_script_file_name"] = "";
-			File.WriteAllText(start, json.ToJsonString());
+			Route.RegStep(dir, 120);
+			Route.Edit(Path.Combine(dir, "story_start_api.php.json"), json => {
+				json["season_id"] = 2;
+				json["story_chat_script_file_name"] = "";
+			});
 		}))
 		{
-			string output = run.Play(StoryChatTests.Concat(StoryChatTests.ToStory, "wait 4", "tap MobileMenuButton", "wait 1", "tap StoryChatIcon", "wait 3", "tree"));
+			string output = run.Play(Route.Concat(StoryChatTests.ToStory, "wait 4", "tap MobileMenuButton", "wait 1", "tap StoryChatIcon", "wait 3", "tree"));
 			Assert.Contains("Scene: DoubtTwoStoryChatTalkListScene", output);
 			Assert.Contains("FriendNameLabel label=\"ユウト\"", output);
 		}

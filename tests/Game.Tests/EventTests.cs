@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using Xunit;
 
@@ -12,17 +11,10 @@ public class EventTests
 		return toMyPage.Concat(commands).ToArray();
 	}
 
-	// A player past the tutorial: reg_step 200 lands on the my page.
-	internal static void PastTutorial(string dir)
-	{
-		string top = Path.Combine(dir, "top_api.php.json");
-		File.WriteAllText(top, File.ReadAllText(top).Replace("\"reg_step\": 0", "\"reg_step\": 200"));
-	}
-
 	[Fact]
 	public void EventEntryOpensTheEventMyPageAndItsStartTheRoundRequest()
 	{
-		using (GameRun run = new GameRun(PastTutorial))
+		using (GameRun run = new GameRun(dir => Route.RegStep(dir, 200)))
 		{
 			string output = run.Play(FromMyPage("tap EventMyPageButton", "wait 5", "tree", "tap StartButton", "wait 4", "tree"));
 			Assert.Contains("Scene: EventMyPageScene", output);
@@ -34,7 +26,7 @@ public class EventTests
 	[Fact]
 	public void RankingButtonShowsTheRankingAndItsBonusTab()
 	{
-		using (GameRun run = new GameRun(PastTutorial))
+		using (GameRun run = new GameRun(dir => Route.RegStep(dir, 200)))
 		{
 			string output = run.Play(FromMyPage("tap EventMyPageButton", "wait 5", "tap Ranking", "wait 4", "tree", "tap RankingBonusTabOff", "wait 3", "tree"));
 			Assert.Contains("Scene: EventRankingScene", output);

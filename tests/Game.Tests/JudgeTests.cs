@@ -7,7 +7,7 @@ public class JudgeTests
 	[Fact]
 	public void JudgeEntryOpensTheJudgeMyPageAndItsVote()
 	{
-		using (GameRun run = new GameRun(EventTests.PastTutorial))
+		using (GameRun run = new GameRun(dir => Route.RegStep(dir, 200)))
 		{
 			string output = run.Play(EventTests.FromMyPage("tap JudgeButton", "wait 5", "tree", "tap VoteButton", "wait 4", "tree"));
 			Assert.Contains("Scene: JudgeMyPageScene", output);
@@ -20,7 +20,7 @@ public class JudgeTests
 	[Fact]
 	public void ForecastButtonOpensTheForecastWithItsPlansAndChosenCharas()
 	{
-		using (GameRun run = new GameRun(EventTests.PastTutorial))
+		using (GameRun run = new GameRun(dir => Route.RegStep(dir, 200)))
 		{
 			string output = run.Play(EventTests.FromMyPage("tap JudgeButton", "wait 5", "tap ForecastButton", "wait 4", "tree"));
 			Assert.Contains("Scene: JudgeForecastScene", output);
@@ -36,7 +36,7 @@ public class JudgeTests
 	{
 		using (GameRun run = new GameRun(dir =>
 		{
-			EventTests.PastTutorial(dir);
+			Route.RegStep(dir, 200);
 			string mypage = Path.Combine(dir, "mypage_api.php.json");
 			File.WriteAllText(mypage, File.ReadAllText(mypage).Replace("\"judge_open_flag\": true", "\"judge_open_flag\": false"));
 		}))
@@ -52,7 +52,7 @@ public class JudgeTests
 	[Fact]
 	public void MenuRankingOpensTheVoteRanking()
 	{
-		using (GameRun run = new GameRun(EventTests.PastTutorial))
+		using (GameRun run = new GameRun(dir => Route.RegStep(dir, 200)))
 		{
 			string output = run.Play(EventTests.FromMyPage("tap JudgeButton", "wait 5", "tap MenuButton", "wait 2", "tap RankingButton", "wait 4", "tree"));
 			Assert.Contains("Scene: VoteRankingScene", output);

@@ -1,4 +1,3 @@
-using System.IO;
 using Xunit;
 
 // Job 4: the my page (header, banners, notice bar, login bonus, news, present box).
@@ -7,10 +6,7 @@ public class MyPageTests
 	[Fact]
 	public void MyPageShowsServerValuesLoginBonusNewsAndReceivesThePresents()
 	{
-		using (GameRun run = new GameRun(dir => {
-			string top = Path.Combine(dir, "top_api.php.json");
-			File.WriteAllText(top, File.ReadAllText(top).Replace("\"reg_step\": 0", "\"reg_step\": 999"));
-		}))
+		using (GameRun run = new GameRun(dir => Route.RegStep(dir, 999)))
 		{
 			string output = run.Play("wait 4", "tap button_popup_policy_agree_small", "wait 1", "tap CloseButton", "wait 1", "tap Background", "wait 1",
 				"tap OKButton", "wait 14", "tree", "tap OKButton", "wait 2", "tap CloseButton", "wait 1",

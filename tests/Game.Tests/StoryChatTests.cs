@@ -1,5 +1,4 @@
 using System.IO;
-using System.Text.Json.Nodes;
 using Xunit;
 
 // Job 7: story chat list and detail, opened from the story's mobile menu.
@@ -10,10 +9,10 @@ public class StoryChatTests
 	{
 		return new GameRun(dir =>
 		{
-			Edit(Path.Combine(dir, "top_api.php.json"), json => json["reg_step"] = 120);
+			Route.RegStep(dir, 120);
 			if (storyType != null)
 			{
-				Edit(Path.Combine(dir, "story_start_api.php.json"), json =>
+				Route.Edit(Path.Combine(dir, "story_start_api.php.json"), json =>
 				{
 					json["story_type_name"] = storyType;
 					// Newer than the first-start download, so the episode zip is fetched before the scene.
@@ -30,19 +29,12 @@ public class StoryChatTests
 		"tap Background", "wait 1", "tap OKButton", "wait 15",
 	};
 
-	static void Edit(string file, System.Action<JsonNode> edit)
-	{
-		JsonNode json = JsonNode.Parse(File.ReadAllText(file));
-		edit(json);
-		File.WriteAllText(file, json.ToJsonString());
-	}
-
 	[Fact]
 	public void ChatListShowsTheTalkAndTheDetailShowsItsPosts()
 	{
 		using (GameRun run = StoryRun())
 		{
-			string output = run.Play(Concat(ToStory,
+			string output = run.Play(Route.Concat(ToStory,
 				"tap MobileMenuButton", "wait 1", "tap StoryChatIcon", "wait 3", "tree",
 				"tap FriendBack", "wait 3", "tree"));
 			Assert.Contains("Scene: StoryChatTalkListScene", output);
@@ -51,13 +43,5 @@ public class StoryChatTests
 			Assert.Contains("Content label=\"うん、また行こう\"", output);
 			Assert.Contains("HeaderLabel label=\"[b]ユウト[/b]\"", output);
 		}
-	}
-
-	internal static string[] Concat(string[] first, params string[] rest)
-	{
-		string[] all = new string[first.Length + rest.Length];
-		first.CopyTo(all, 0);
-		rest.CopyTo(all, first.Length);
-		return all;
 	}
 }

@@ -1,5 +1,4 @@
 using System.IO;
-using System.Text.RegularExpressions;
 using Xunit;
 
 // Job 5: story map (doubt and love tabs), status popup, episode download.
@@ -8,11 +7,7 @@ public class StoryMapTests
 	// A player past the tutorial (reg_step 210) lands on my page after the first download.
 	internal static GameRun PastTutorial()
 	{
-		return new GameRun(dir =>
-		{
-			string top = Path.Combine(dir, "top_api.php.json");
-			File.WriteAllText(top, Regex.Replace(File.ReadAllText(top), "\"reg_step\": \\d+", "\"reg_step\": 210"));
-		});
+		return new GameRun(dir => Route.RegStep(dir, 210));
 	}
 
 	internal static readonly string[] ToMyPage =
@@ -26,7 +21,7 @@ public class StoryMapTests
 	{
 		using (GameRun run = PastTutorial())
 		{
-			string output = run.Play(Concat(ToMyPage,
+			string output = run.Play(Route.Concat(ToMyPage,
 				"tap StoryMapButton", "wait 4", "tree",
 				"tap button_header_status", "wait 2", "tree",
 				"tap TabLoveOff", "wait 4", "tree",
@@ -41,13 +36,5 @@ public class StoryMapTests
 			Assert.Contains("Scene: Story\n", output.Replace("\r", ""));
 			Assert.Contains("StoryWindow label=\"\\n春の夜、駅前のカフェ。\"", output);
 		}
-	}
-
-	internal static string[] Concat(string[] head, params string[] tail)
-	{
-		string[] all = new string[head.Length + tail.Length];
-		head.CopyTo(all, 0);
-		tail.CopyTo(all, head.Length);
-		return all;
 	}
 }

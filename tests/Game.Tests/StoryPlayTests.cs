@@ -8,7 +8,7 @@ public class StoryPlayTests
 	{
 		using (GameRun run = StoryMapTests.PastTutorial())
 		{
-			string output = run.Play(StoryMapTests.Concat(StoryMapTests.ToMyPage,
+			string output = run.Play(Route.Concat(StoryMapTests.ToMyPage,
 				"tap StartButton", "wait 3", "tree",
 				"tap button_saveslot_start", "wait 6", "tap StoryWindow", "wait 1",
 				"tap EvidenceButton", "wait 2", "tree", "tap StoryBackButton", "wait 1",

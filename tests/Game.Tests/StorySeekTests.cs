@@ -8,7 +8,7 @@ public class StorySeekTests
 	{
 		using (GameRun run = StoryChatTests.StoryRun("StorySeek", "StorySeekKuronoRoom"))
 		{
-			string output = run.Play(StoryChatTests.Concat(StoryChatTests.ToStory,
+			string output = run.Play(Route.Concat(StoryChatTests.ToStory,
 				"wait 2", "tap StorySeekGuideDisplayMaskButton", "wait 1", "tap Photo", "wait 2", "tap CommentButton", "wait 3", "tree",
 				"tap Tape", "wait 3", "tree"));
 			Assert.Contains("Scene: StorySeekScene", output);

@@ -13,7 +13,7 @@ public class StorySelectionTests
 	{
 		using (GameRun run = StoryChatTests.StoryRun(storyType))
 		{
-			string output = run.Play(StoryChatTests.Concat(StoryChatTests.ToStory, "wait 2", "tree"));
+			string output = run.Play(Route.Concat(StoryChatTests.ToStory, "wait 2", "tree"));
 			Assert.Contains("Scene: " + scene, output);
 			Assert.Contains(shown, output);
 			Assert.DoesNotContain("Exception", output);

@@ -8,7 +8,7 @@ public class StorySnsTests
 	{
 		using (GameRun run = StoryChatTests.StoryRun())
 		{
-			string output = run.Play(StoryChatTests.Concat(StoryChatTests.ToStory,
+			string output = run.Play(Route.Concat(StoryChatTests.ToStory,
 				"tap MobileMenuButton", "wait 1", "tap StorySnsIcon", "wait 3", "tree",
 				"tap PostCommentButton", "wait 3", "tree",
 				"tap CommentNameButton", "wait 3", "tap TimelineProfileLinkIconButton", "wait 3", "tree"));
