@@ -36,7 +36,7 @@ public class AppealTimeSelectAnimationController : MonoBehaviour
 		StartCoroutine(EndEvent());
 	}
 
-	private IEnumerator EndEvent()
+	protected IEnumerator EndEvent()
 	{
 		yield return new WaitForSeconds(0.5f);
 		SendMessage(VFAnimationController.EndEventFunctionName);

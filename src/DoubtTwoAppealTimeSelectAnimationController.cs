@@ -1,44 +1,6 @@
-using System.Collections;
-using LANNEZO.Core;
-using UnityEngine;
-
 /// <summary>
-/// 魅ためタイムの選択肢演出。描画はせず、選んだ選択肢の演出の後に
-/// アニメーションの終了イベントを送る。
+/// 2期の魅ためタイムの選択肢演出。1期と同じ演出を使う。
 /// </summary>
-public class DoubtTwoAppealTimeSelectAnimationController : MonoBehaviour
+public class DoubtTwoAppealTimeSelectAnimationController : AppealTimeSelectAnimationController
 {
-	public GameObject Balloon;
-	public GameObject Chara;
-	public GameObject SelectA;
-	public GameObject SelectB;
-	public GameObject SelectC;
-	public int BasePanelDepth;
-	public int SelectButtonPanelDepth;
-	public int FooterPanelDepth;
-
-	public void PlayChoiceStart()
-	{
-	}
-
-	public void PlayChoiceA()
-	{
-		StartCoroutine(EndEvent());
-	}
-
-	public void PlayChoiceB()
-	{
-		StartCoroutine(EndEvent());
-	}
-
-	public void PlayChoiceC()
-	{
-		StartCoroutine(EndEvent());
-	}
-
-	private IEnumerator EndEvent()
-	{
-		yield return new WaitForSeconds(0.5f);
-		SendMessage(VFAnimationController.EndEventFunctionName);
-	}
 }

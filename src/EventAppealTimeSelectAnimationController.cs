@@ -1,43 +1,14 @@
-using System.Collections;
-using LANNEZO.Core;
 using UnityEngine;
 
 /// <summary>
-/// 魅ためタイムの選択肢演出。描画はせず、選んだ選択肢の演出の後に
-/// アニメーションの終了イベントを送る。
+/// イベントの魅ためタイムの選択肢演出。1期の演出に4つ目の選択肢と
+/// フィーバーの表示を加える。描画はしない。
 /// </summary>
-public class EventAppealTimeSelectAnimationController : MonoBehaviour
+public class EventAppealTimeSelectAnimationController : AppealTimeSelectAnimationController
 {
-	public GameObject Balloon;
-	public GameObject Chara;
-	public GameObject SelectA;
-	public GameObject SelectB;
-	public GameObject SelectC;
 	public GameObject SelectD;
 	public GameObject Genre;
 	public EventAppealTimeItemController ItemController;
-	public int BasePanelDepth;
-	public int SelectButtonPanelDepth;
-	public int FooterPanelDepth;
-
-	public void PlayChoiceStart()
-	{
-	}
-
-	public void PlayChoiceA()
-	{
-		StartCoroutine(EndEvent());
-	}
-
-	public void PlayChoiceB()
-	{
-		StartCoroutine(EndEvent());
-	}
-
-	public void PlayChoiceC()
-	{
-		StartCoroutine(EndEvent());
-	}
 
 	public void PlayChoiceD()
 	{
@@ -66,11 +37,5 @@ public class EventAppealTimeSelectAnimationController : MonoBehaviour
 
 	public void TurnOffEffectNormal()
 	{
-	}
-
-	private IEnumerator EndEvent()
-	{
-		yield return new WaitForSeconds(0.5f);
-		SendMessage(VFAnimationController.EndEventFunctionName);
 	}
 }
