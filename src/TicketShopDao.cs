@@ -135,6 +135,8 @@ public class TicketShopDao : AbstractVFHttpConnectDicDao<IList<TicketShopDto>>
         }
         ///金額
         ticketShopItem.Price = json.GetInt(JsonKey.price);
+        ///チケット数
+        ticketShopItem.TicketNumber = json.GetInt(JsonKey.item_number);
         ///チケットレート名
         ticketShopItem.TicketRateName = json.GetString(JsonKey.name);
         ///注意書き

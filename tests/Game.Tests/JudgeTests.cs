@@ -5,28 +5,52 @@ using Xunit;
 public class JudgeTests
 {
 	[Fact]
-	public void JudgeEntryOpensTheJudgeMyPageAndItsVote()
+	public void JudgeEntryOpensTheJudgeMyPageAndItsVoteWhoseExecutionShowsTheResultPopup()
 	{
-		using (GameRun run = new GameRun(dir => Route.RegStep(dir, 200)))
+		using (GameRun run = Route.AtMyPage())
 		{
-			string output = run.Play(EventTests.FromMyPage("tap JudgeButton", "wait 5", "tree", "tap VoteButton", "wait 4", "tree"));
+			string output = run.Play(Route.FromMyPage("tap JudgeButton", "wait 5", "tree", "tap VoteButton", "wait 4", "tree",
+				"tap ApproachButton", "wait 1", "tap VoteButton", "wait 1", "tree", "tap OKButton", "wait 3", "tree"));
 			Assert.Contains("Scene: JudgeMyPageScene", output);
 			Assert.Contains("VoteLimitLabel label=\"[b]12/31\"", output);
 			Assert.Contains("ForecastLimitLabel label=\"[b]20時まで\"", output);
 			Assert.Contains("Scene: JudgeVoteScene", output);
 			Assert.Contains("MyJudgeCardLabel label=\"[b]5[/b]\"", output);
+			Assert.Contains("[E3007D]1票[000000]を投票しますか？", output);
+			Assert.Contains("ApproachPlate texture=object_judge_vote_popup_mini_result_a.png", output);
+			Assert.Contains("VoteCountlabel label=\"[b]128[/b]\"", output);
+			Assert.Contains("VoteCountlabel label=\"53\"", output);
 		}
 	}
+
 	[Fact]
-	public void ForecastButtonOpensTheForecastWithItsPlansAndChosenCharas()
+	public void ForecastButtonOpensTheForecastWhoseExecutionReturnsToTheJudgeMyPage()
 	{
-		using (GameRun run = new GameRun(dir => Route.RegStep(dir, 200)))
+		using (GameRun run = Route.AtMyPage())
 		{
-			string output = run.Play(EventTests.FromMyPage("tap JudgeButton", "wait 5", "tap ForecastButton", "wait 4", "tree"));
+			string output = run.Play(Route.FromMyPage("tap JudgeButton", "wait 5", "tap ForecastButton", "wait 4", "tree",
+				"tap PlanPlate", "wait 1", "tap NamePlate", "wait 1", "tap ExecuteButton", "wait 4"));
 			Assert.Contains("Scene: JudgeForecastScene", output);
 			Assert.Contains("AnnouncementLabel label=\"結果発表は12月31日です\"", output);
 			Assert.Contains("PlanPlate texture=judge_plan_header_02.png", output);
 			Assert.Contains("NamePlate texture=judge_plan_nameplate_02.png", output);
+			Assert.Contains("Scene: JudgeMyPageScene", output.Substring(output.IndexOf("Scene: JudgeForecastScene")));
+		}
+	}
+
+	// The start button plays the judge story: its type opens the approach selection with the effect; a choice
+	// continues the story, whose end reply names the selection without the effect.
+	[Fact]
+	public void StartOpensTheApproachSelectionAndAChoiceLeadsToTheOneWithoutEffect()
+	{
+		using (GameRun run = Route.AtMyPage())
+		{
+			string output = run.Play(Route.FromMyPage("tap JudgeButton", "wait 5", "tap StartButton", "wait 4", "tree", "tap ApproachIcon", "wait 4", "tree"));
+			Assert.Contains("Scene: JudgeApproachSelectionScene", output);
+			Assert.Contains("ThemeImage texture=judge_approach_theme_0201.png", output);
+			Assert.Contains("ApproachIcon texture=button_judge_approach_choice_d.png", output);
+			Assert.Contains("BackToPrologueButton texture=button_approach_off.png", output);
+			Assert.Contains("Scene: JudgeApproachSelectionNoEffectScene", output);
 		}
 	}
 
@@ -34,14 +58,9 @@ public class JudgeTests
 	[Fact]
 	public void ClosedJudgePlaysTheResultEffectThenMovesToTheResultMyPage()
 	{
-		using (GameRun run = new GameRun(dir =>
+		using (GameRun run = Route.AtMyPage(dir => Route.Edit(Path.Combine(dir, "mypage_api.php.json"), json => json["judge_open_flag"] = false)))
 		{
-			Route.RegStep(dir, 200);
-			string mypage = Path.Combine(dir, "mypage_api.php.json");
-			File.WriteAllText(mypage, File.ReadAllText(mypage).Replace("\"judge_open_flag\": true", "\"judge_open_flag\": false"));
-		}))
-		{
-			string output = run.Play(EventTests.FromMyPage("tap JudgeButton", "wait 6", "tree", "tap NextButton", "wait 4", "tree"));
+			string output = run.Play(Route.FromMyPage("tap JudgeButton", "wait 6", "tree", "tap NextButton", "wait 4", "tree"));
 			Assert.Contains("Scene: JudgeResultEffectScene", output);
 			Assert.Contains("CommentLabel label=\"みんなありがとう！\"", output);
 			Assert.Contains("CharaImage texture=object_chara_bustup_large_1.png", output);
@@ -49,15 +68,55 @@ public class JudgeTests
 			Assert.Contains("NextJudgeStartDate label=\"1月15日 12:00～\"", output);
 		}
 	}
+
 	[Fact]
-	public void MenuRankingOpensTheVoteRanking()
+	public void MenuOpensTheVoteRankingAndTheMatching()
 	{
-		using (GameRun run = new GameRun(dir => Route.RegStep(dir, 200)))
+		using (GameRun run = Route.AtMyPage())
 		{
-			string output = run.Play(EventTests.FromMyPage("tap JudgeButton", "wait 5", "tap MenuButton", "wait 2", "tap RankingButton", "wait 4", "tree"));
+			string output = run.Play(Route.FromMyPage("tap JudgeButton", "wait 5", "tap MenuButton", "wait 2", "tap RankingButton", "wait 4", "tree",
+				"tap JudgeMypage", "wait 4", "tap MenuButton", "wait 2", "tap MatchingButton", "wait 4", "tree"));
 			Assert.Contains("Scene: VoteRankingScene", output);
 			Assert.Contains("UserNameLabel label=\"審査員Aさん\"", output);
 			Assert.Contains("PullDownLabel label=\"1位～50位\"", output);
+			Assert.Contains("Scene: MatchingScene", output);
+			Assert.Contains("Grade label=\"恋の審査員\"", output);
+			Assert.Contains("BestMatchChara texture=object_judge_matching_title_icon_1.png", output);
+			Assert.Contains("UserNameLabel label=\"審査員Bさん\"", output);
+		}
+	}
+
+	// The Player cannot type: a comment with approach and type chosen but no text keeps the confirm button off,
+	// and its tap sends nothing. The confirm tab lists the sent comments.
+	[Fact]
+	public void CommentSendRefusesACommentWithoutTextAndItsTabListsTheSentOnes()
+	{
+		using (GameRun run = Route.AtMyPage())
+		{
+			string output = run.Play(Route.FromMyPage("tap JudgeButton", "wait 5", "tap MenuButton", "wait 2", "tap CommentButton", "wait 4", "tree",
+				"tap button_judge_comment_send.png", "wait 1", "tap button_judge_comment_send_approach_a_on.png", "wait 1",
+				"tap object_judge_comment_icon_good", "wait 1", "tap button_judge_comment_confirm_off.png", "wait 2", "tree",
+				"tap button_popup_close", "wait 1", "tap TabOff", "wait 3", "tree"));
+			Assert.Contains("Scene: JudgeCommentSendScene", output);
+			Assert.Contains("Label label=\"12月20日 12:00\"", output);
+			Assert.Contains("Button sprite=object_judge_comment_icon_bad_off", output);
+			Assert.Contains("Button texture=button_judge_comment_confirm_off.png", output);
+			Assert.DoesNotContain("通信に失敗しました", output);
+			Assert.Contains("TabOn texture=button_judge_comment_tab_confirm_on.png", output);
+			Assert.Contains("Label label=\"王道が一番！\"", output);
+		}
+	}
+
+	// The judge being counted: any judge reply with judge_calculating_flag moves the judge screens to the finish.
+	[Fact]
+	public void ACountingJudgeMovesToTheFinishWhoseButtonReturnsToMyPage()
+	{
+		using (GameRun run = Route.AtMyPage(dir => Route.Edit(Path.Combine(dir, "judge_vote_api.php.json"), json => json["judge_calculating_flag"] = true)))
+		{
+			string output = run.Play(Route.FromMyPage("tap JudgeButton", "wait 5", "tap VoteButton", "wait 3", "tree", "tap button_popup_mypage_large.png", "wait 4"));
+			Assert.Contains("Scene: JudgeFinishScene", output);
+			Assert.Contains("Label label=\"12月31日 21:00をもって", output);
+			Assert.Contains("Scene: MyPageScene", output.Substring(output.IndexOf("Scene: JudgeFinishScene")));
 		}
 	}
 }

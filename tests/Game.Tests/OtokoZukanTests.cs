@@ -1,6 +1,8 @@
+using System.IO;
 using Xunit;
 
-// Job 15: the otoko zukan (catalog and ranking).
+// Job 15: the otoko zukan (catalog and ranking); otoko file gain with the zukan level up, and chara file gain,
+// reached as the story types the server names.
 public class OtokoZukanTests
 {
 	[Fact]
@@ -15,6 +17,30 @@ public class OtokoZukanTests
 			Assert.Contains("ZukanLevelLabel label=\"1\"", output);
 			Assert.Contains("UserNameLabel label=\"佐藤さん\"", output);
 			Assert.Contains("ランキング更新時間", output);
+		}
+	}
+
+	[Fact]
+	public void AnOtokoFileGainShowsTheFileAndTheZukanLevelUpThenTheCharaFileGainFollows()
+	{
+		using (GameRun run = Route.AtMyPage(dir => {
+			Route.Edit(Path.Combine(dir, "select_story_start_api.php.json"), json => json["story_type_name"] = "OtokoFileGain");
+			Route.Edit(Path.Combine(dir, "story_end_api.php.json"), json => json["story_type_name"] = "CharaFileGain");
+			Route.Edit(Path.Combine(dir, "otokofile_gain_api.php.json"), json => {
+				json["get_otoko_file_list"][0]["show_zukan_level_up_flag"] = true;
+				json["get_otoko_file_list"][0]["collection_level"] = 2;
+			});
+		}))
+		{
+			string output = run.Play(Route.FromMyPage("tap StartButton", "wait 3", "tap button_saveslot_start", "wait 5", "tree",
+				"tap OKButton", "wait 2", "tap NextButton", "wait 4", "tree"));
+			string otokoFile = output.Substring(output.IndexOf("Scene: OtokoFileGainScene"));
+			Assert.Contains("Frame texture=bg_event_get_otokofile.png", otokoFile);
+			Assert.Contains("TitleLabel label=\"ユウトの秘密\"", otokoFile);
+			Assert.Contains("LevelLabel label=\"002\"", otokoFile);
+			string charaFile = otokoFile.Substring(otokoFile.IndexOf("Scene: CharaFileGainScene"));
+			Assert.Contains("Frame texture=d2_bg_get_otokofile.png", charaFile);
+			Assert.Contains("UngainCount label=\"[b]9\"", charaFile);
 		}
 	}
 

@@ -1,20 +1,49 @@
 using Xunit;
 
-// Job 14: help and settings; the BGM switch is kept across a restart.
+// Job 14: help and settings; the BGM and SE switches are kept across a restart (the help screen offers no vibration switch);
+// the transfer ID, the empty transfer ID refused, the web pages, the name (profile) popup, and the story menu's profile and how-to-play pages.
 public class SettingsTests
 {
 	[Fact]
-	public void TheBgmSwitchIsKeptAcrossARestart()
+	public void TheBgmAndSeSwitchesAreKeptAcrossARestart()
 	{
 		using (GameRun run = Route.AtMyPage())
 		{
-			string first = run.Play(Route.FromMyPage("tap HelpButton", "wait 4", "tree", "tap button_help_bgmse", "wait 2", "tap button_story_setting_invalid_off", "wait 1"));
+			string first = run.Play(Route.FromMyPage("tap HelpButton", "wait 4", "tree", "tap button_help_bgmse", "wait 2",
+				"tap button_story_setting_invalid_off", "wait 1", "tap button_story_setting_invalid_off", "wait 1"));
 			Assert.Contains("Scene: HelpAndSettingScene", first);
 			Assert.Contains("Button sprite=button_help_transfer", first);
 
 			string second = run.Play(Route.FromMyPage("tap HelpButton", "wait 4", "tap button_help_bgmse", "wait 2", "tree"));
 			Assert.Contains("SetButton sprite=button_story_setting_valid_off", second);
 			Assert.Contains("SetButton sprite=button_story_setting_invalid_on", second);
+			Assert.DoesNotContain("SetButton sprite=button_story_setting_valid_on", second);
+			Assert.DoesNotContain("SetButton sprite=button_story_setting_invalid_off", second);
+		}
+	}
+
+	[Fact]
+	public void TheHelpScreenShowsTheTransferIdRefusesAnEmptyOneAndOpensItsPages()
+	{
+		using (GameRun run = Route.AtMyPage())
+		{
+			string output = run.Play(Route.FromMyPage("tap HelpButton", "wait 4",
+				"tap button_help_transfer", "wait 2", "tree", "tap button_help_transfer_id_input_tab_off", "wait 1", "tap button_help_transfer_data", "wait 1", "tree",
+				"tap OKButton", "wait 1", "tap button_help_faq", "wait 2", "tap button_popup_close", "wait 1",
+				"tap button_help_howtoplay", "wait 2", "tap button_popup_close", "wait 1", "tap button_help_inquiry", "wait 2", "tap button_popup_close", "wait 1",
+				"tap button_help_nameedit", "wait 2", "tree", "tap button_popup_close", "wait 1",
+				"tap MypageButton", "wait 4", "tap StartButton", "wait 3", "tap button_saveslot_start", "wait 6",
+				"tap MobileMenuButton", "wait 1", "tap CharaProfileIcon", "wait 2", "tap button_popup_close", "wait 1",
+				"tap MobileMenuButton", "wait 1", "tap HowToPlayIcon", "wait 2"));
+			Assert.Contains("TransferIdLabel label=\"TR-0001\"", output);
+			Assert.Contains("引継ぎIDが入力されていません", output);
+			Assert.Contains("help_faq_ggl.html?dlap_uid=dTAwMDE&pf=OQ&pj=MA OK", output);
+			Assert.Contains("help_howtoplay_ggl.html?dlap_uid=dTAwMDE&pf=OQ&pj=MA OK", output);
+			Assert.Contains("cgi-bin/view_inquire.cgi?ada=", output);
+			Assert.DoesNotContain("Not Found", output);
+			Assert.Contains("LastNameInput label=\"山田\"", output);
+			Assert.Contains("chara_profile.php?dlap_uid=dTAwMDE&pf=OQ&pj=MA OK", output);
+			Assert.Contains("storyhelp_howtoplay_ggl.html?dlap_uid=dTAwMDE&pf=OQ&pj=MA OK", output);
 		}
 	}
 

@@ -68,7 +68,7 @@ namespace LANNEZO.Core
 				ExecuteDao(scene, daoList, 0);
 				return;
 			}
-			initialDao.Execute(result => {
+			Execute(initialDao, result => {
 				if (!result) {
 					VFLoadingIndicator.Hide();
 					return;
@@ -100,13 +100,27 @@ namespace LANNEZO.Core
 				ExecuteDao(scene, daoList, index + 1);
 				return;
 			}
-			daoList[index].Execute(result => {
+			Execute(daoList[index], result => {
 				if (!result) {
 					VFLoadingIndicator.Hide();
 					return;
 				}
 				ExecuteDao(scene, daoList, index + 1);
 			});
+		}
+
+		/// <summary>
+		/// Runs one DAO. A DAO that throws (a SQLite DAO does on a missing or broken file) stops the
+		/// move as a failed one does, and its exception goes to the site's HandleError.
+		/// </summary>
+		private static void Execute(IVFDao dao, Action<bool> callback)
+		{
+			try {
+				dao.Execute(callback);
+			} catch (Exception e) {
+				VFLoadingIndicator.Hide();
+				VFSettingManager.Delegate.HandleError(e);
+			}
 		}
 
 		private static void Build(IVFScene scene)
