@@ -10,6 +10,7 @@ using Xunit;
 
 // Job 21: the debug window and its scene portal. A Player process always runs DoubtConfig (not debug), so this test
 // hosts the game in-process under the frame loop, as the Player does, and hands in a config that says debug.
+[Collection(InProcessGame.Name)]
 public class DebugWindowTests
 {
 	class DebugConfig : DoubtConfig

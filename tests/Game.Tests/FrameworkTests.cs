@@ -12,6 +12,7 @@ using Xunit;
 // The LANNEZO rules every screen rests on: where builders place objects, which depth they draw at, and the order of a
 // scene move. The framework is called in-process under the frame loop, with a site whose delegate, loading indicator,
 // DAOs and BGM write what happens into one log.
+[Collection(InProcessGame.Name)]
 public class FrameworkTests
 {
 	enum Part

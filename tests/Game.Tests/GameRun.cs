@@ -79,3 +79,10 @@ public sealed class GameRun : IDisposable
 			File.Copy(file, file.Replace(from, to));
 	}
 }
+
+// The tests that host the game in the test process share its static state, so they run alone, after the Player runs.
+[CollectionDefinition(Name, DisableParallelization = true)]
+public class InProcessGame
+{
+	public const string Name = "In-process game";
+}
