@@ -104,7 +104,11 @@ public class JudgeForecastScene : AbstractVFScene
 		for (int i = 0; i < Dto.ForecastList.Count; i++)
 		{
 			panel.Children.Add(CreatePlanPlateBuilder(i, new VFPosition(-90, y, 0)));
-			panel.Children.Add(CreateNamePlateBuilder(i, new VFPosition(90, y, 0)));
+			// A slot with no chara (CharaId 0) shows no nameplate.
+			if (SelectionCharaList[i].CharaId > 0)
+			{
+				panel.Children.Add(CreateNamePlateBuilder(i, new VFPosition(90, y, 0)));
+			}
 			y -= 90f;
 		}
 		panel.IsDestroy += () => IsSceneRedraw;
