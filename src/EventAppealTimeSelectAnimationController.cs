@@ -10,6 +10,14 @@ public class EventAppealTimeSelectAnimationController : AppealTimeSelectAnimatio
 	public GameObject Genre;
 	public EventAppealTimeItemController ItemController;
 
+	/// <summary>
+	/// The choices come in: the item bar's countdown starts.
+	/// </summary>
+	public new void PlayChoiceStart()
+	{
+		ItemController.StartTimer();
+	}
+
 	public void PlayChoiceD()
 	{
 		StartCoroutine(EndEvent());

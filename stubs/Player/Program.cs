@@ -1,6 +1,6 @@
 // Stand-in for the Unity player (the host): sets persistentDataPath (first argument, else PLAYER_DATA, else ./playerdata),
 // creates the GameObject with the game's start component, runs frames in real time (about 30 a second) and between frames
-// takes typed commands: tap NAME, tree, back, wait SECONDS, quit (also at end of input, after the last wait).
+// takes typed commands: tap NAME, tree, type NAME TEXT, back, wait SECONDS, quit (also at end of input, after the last wait).
 using System;
 using System.Collections.Concurrent;
 using System.Globalization;
@@ -48,6 +48,7 @@ static class Program
 					case "": break;
 					case "tap": Tap(arg); break;
 					case "tree": foreach (GameObject root in GameObject.RootObjects()) Print(root, 0); break;
+					case "type": Type(arg); break;
 					case "back": Input.PressKey(KeyCode.Escape); break;
 					case "wait": waitUntil = clock.Elapsed.TotalSeconds + double.Parse(arg, CultureInfo.InvariantCulture); break;
 					case "quit": return 0;
@@ -67,12 +68,11 @@ static class Program
 	{
 		// Buttons that share a GameObject name are told apart by their sprite or texture name, as a player tells them by sight.
 		UIButton[] buttons = GameObject.RootObjects().SelectMany(root => root.GetComponentsInChildren<UIButton>()).ToArray();
-		// A button with neither a unique name nor art is named with its parents, "Parent/Name".
-		UIButton button = buttons.FirstOrDefault(b => b.gameObject.name == name) ?? buttons.FirstOrDefault(b => Art(b.gameObject) == name)
-			?? buttons.FirstOrDefault(b => name.Contains('/') && PathOf(b.gameObject).EndsWith("/" + name));
+		// NGUI's raycast reaches only a button whose GameObject has an enabled collider.
+		UIButton button = Find(buttons.Where(b => Touchable(b.gameObject)).ToArray(), name);
 		if (button == null)
 		{
-			Console.WriteLine("tap: " + name + " not found");
+			Console.WriteLine("tap: " + name + (Find(buttons, name) != null ? " has no enabled collider" : " not found"));
 			return;
 		}
 		try
@@ -83,6 +83,19 @@ static class Program
 		{
 			Debug.LogException(e);
 		}
+	}
+
+	// A button with neither a unique name nor art is named with its parents, "Parent/Name".
+	static UIButton Find(UIButton[] buttons, string name)
+	{
+		return buttons.FirstOrDefault(b => b.gameObject.name == name) ?? buttons.FirstOrDefault(b => Art(b.gameObject) == name)
+			?? buttons.FirstOrDefault(b => name.Contains('/') && PathOf(b.gameObject).EndsWith("/" + name));
+	}
+
+	static bool Touchable(GameObject go)
+	{
+		Collider collider = go.GetComponent<Collider>();
+		return collider != null && collider.enabled;
 	}
 
 	static string PathOf(GameObject go)
@@ -96,6 +109,33 @@ static class Program
 		UITexture texture = go.GetComponent<UITexture>();
 		if (sprite != null) return sprite.spriteName;
 		return texture != null && texture.mainTexture != null ? texture.mainTexture.name : null;
+	}
+
+	// The device keyboard typing text into the active input named name (the rest of arg): the input's value becomes the text.
+	static void Type(string arg)
+	{
+		string[] words = arg.Split(new[] { ' ' }, 2);
+		string name = words[0];
+		// Inputs are told apart as tap tells buttons apart, by name or "Parent/Name"; inputs that share both are numbered in tree order, "Name#2".
+		int mark = name.LastIndexOf('#');
+		int place;
+		if (mark > 0 && int.TryParse(name.Substring(mark + 1), out place)) name = name.Substring(0, mark);
+		else place = 1;
+		UIInput input = GameObject.RootObjects().SelectMany(root => root.GetComponentsInChildren<UIInput>())
+			.Where(i => i.gameObject.name == name || name.Contains('/') && PathOf(i.gameObject).EndsWith("/" + name)).Skip(place - 1).FirstOrDefault();
+		if (input == null)
+		{
+			Console.WriteLine("type: " + words[0] + " not found");
+			return;
+		}
+		try
+		{
+			input.value = words.Length > 1 ? words[1] : "";
+		}
+		catch (Exception e)
+		{
+			Debug.LogException(e);
+		}
 	}
 
 	static void Print(GameObject go, int depth)

@@ -155,6 +155,7 @@ namespace ScriptEngine
 			{
 				window = new GameObject("StoryWindow");
 				window.AddComponent<UILabel>();
+				window.AddComponent<BoxCollider>();
 				EventDelegate.Set(window.AddComponent<UIButton>().onClick, PressAnywhere);
 			}
 			window.GetComponent<UILabel>().text = line.Speaker + "\n" + line.Text;

@@ -14,6 +14,9 @@ public class AppealTimeTests
 			Assert.Contains("Scene: AppealTimeBaseScene", output);
 			Assert.Contains("Label label=\"デートに誘うなら？\"", output);
 			Assert.Contains("Label label=\"遊園地\"", output);
+			// The start animation has ended behind the built choices: its panel is gone and its end handler ran without error.
+			Assert.DoesNotContain("AppealTimeStartAnimationPanel", output);
+			Assert.DoesNotContain("予期せぬエラー", output);
 			Assert.Contains("ResultObjects sprite=object_appealtime_result_success", output);
 			Assert.Contains("Label label=\"いいね、行こう！\"", output);
 			Assert.Contains("Label label=\"15\"", output);

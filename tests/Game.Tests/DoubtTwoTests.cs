@@ -57,16 +57,18 @@ public class DoubtTwoTests
 		}
 	}
 
-	// From the second-season my page: its story map, then a mission story's motedo mission and its appeal time.
+	// From the second-season my page: its story map, then a mission story's motedo mission and its appeal time, which
+	// clears the mission: the clear popup's OK plays the clear animation and the story goes on (to my page, as the story end says).
 	[Fact]
 	public void SecondSeasonMapMissionAndAppealTime()
 	{
 		using (GameRun run = SecondSeasonPlayer("DoubtTwoMotedoMission"))
 		{
+			Route.Edit(Path.Combine(run.ServerData, "doubt2_appeal_time_end_api.php.json"), json => json["hurdle_clear_flag"] = true);
 			string output = run.Play(Route.FromMyPage("tap StoryMapButton", "wait 4", "tree", "tap MypageButton", "wait 4",
 				"tap StartButton", "wait 3", "tap button_saveslot_start", "wait 6", "tree",
 				"tap AppealTimeButton", "wait 4", "tap d2_appealtime_start_button.png", "wait 5", "tree",
-				"tap d2_appealtime_choice_a_button.png", "wait 8", "tap AppealTimeImage/Button", "wait 3", "tree"));
+				"tap d2_appealtime_choice_a_button.png", "wait 8", "tap AppealTimeImage/Button", "wait 3", "tree", "tap OKButton", "wait 5"));
 			Assert.Contains("Scene: DoubtTwoInitDownloadScene", output);
 			Assert.Contains("Scene: DoubtTwoStoryMapScene", output);
 			Assert.Contains("ReadDoubtButton texture=d2_read_doubt_01.png", output);
@@ -77,6 +79,7 @@ public class DoubtTwoTests
 			Assert.Contains("Label label=\"手紙\"", output);
 			Assert.Contains("Label label=\"ありがとう、大切にするよ\"", output);
 			Assert.Contains("Label label=\"28\"", output);
+			Assert.Contains("Next Scene:MyPage", output.Substring(output.IndexOf("Scene: DoubtTwoAppealTimeBaseScene")));
 		}
 	}
 

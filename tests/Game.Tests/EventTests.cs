@@ -64,21 +64,28 @@ public class EventTests
 		}
 	}
 
+	// The appeal clears the mission's hurdle: the clear popup's OK plays the clear animation, and the story goes on
+	// (to the event story end's chara selection, after its episode download).
 	[Fact]
 	public void TheMotedoMissionLeadsToTheAppealTimeAndItsResult()
 	{
 		using (GameRun run = StoryTypes("EventMotedoMission"))
 		{
+			Route.Edit(Path.Combine(run.ServerData, "event_appeal_time_end_api.php.json"), json => json["event_hurdle_clear_flag"] = true);
 			string output = run.Play(Route.FromMyPage("tap EventMyPageButton", "wait 5", "tap StartButton", "wait 3", "tree",
-				"tap AppealTimeButton", "wait 4", "tap button_event_appealtime_start.png", "wait 3", "tree",
-				"tap button_event_appealtime_choice_a.png", "wait 5", "tap AppealTimeImage/Button", "wait 3", "tree"));
+				"tap AppealTimeButton", "wait 4", "tap button_event_appealtime_start.png", "wait 6", "tree",
+				"tap button_event_appealtime_choice_a.png", "wait 5", "tap AppealTimeImage/Button", "wait 3", "tree", "tap OKButton", "wait 5"));
 			Assert.Contains("Scene: EventMotedoMissionScene", output);
 			Assert.Contains("RequiredEventMotedoScoreLabel label=\"1,500\"", output);
 			Assert.Contains("DiffEventMotedoScoreLabel label=\"300\"", output);
 			Assert.Contains("Scene: EventAppealTimeBaseScene", output);
 			Assert.Contains("Label label=\"星空のプラネタリウム\"", output);
 			Assert.Contains("Label label=\"最高の夜になりそうだね\"", output);
+			// The 15 second timer counts down once the start animation has ended.
+			Assert.Contains("Label1 label=\"1", output);
+			Assert.DoesNotContain("Label1 label=\"15.\"", output);
 			Assert.Contains("Label label=\"1,230\"", output);
+			Assert.Contains("Scene: EpisodeDownloadScene", output.Substring(output.IndexOf("Scene: EventAppealTimeBaseScene")));
 		}
 	}
 

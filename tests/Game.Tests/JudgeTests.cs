@@ -23,17 +23,26 @@ public class JudgeTests
 		}
 	}
 
+	// A player with no forecast yet has empty slots: executing them is refused; a chara picked for the first slot is sent.
 	[Fact]
 	public void ForecastButtonOpensTheForecastWhoseExecutionReturnsToTheJudgeMyPage()
 	{
-		using (GameRun run = Route.AtMyPage())
+		using (GameRun run = Route.AtMyPage(dir => Route.Edit(Path.Combine(dir, "judge_forecast_api.php.json"), json => {
+			foreach (var slot in json["forecast_list"].AsObject())
+			{
+				slot.Value["forecast_m_chara_id"] = 0;
+				slot.Value["forecast_chara_nameplate_file_name"] = "";
+			}
+		})))
 		{
-			string output = run.Play(Route.FromMyPage("tap JudgeButton", "wait 5", "tap ForecastButton", "wait 4", "tree",
-				"tap PlanPlate", "wait 1", "tap NamePlate", "wait 1", "tap ExecuteButton", "wait 4"));
+			string output = run.Play(Route.FromMyPage("tap JudgeButton", "wait 5", "tap ForecastButton", "wait 4", "tap ExecuteButton", "wait 1", "tree",
+				"tap OKButton", "wait 1", "tap PlanPlate", "wait 1", "tree", "tap judge_plan_nameplate_02.png", "wait 1", "tap ExecuteButton", "wait 4"));
 			Assert.Contains("Scene: JudgeForecastScene", output);
 			Assert.Contains("AnnouncementLabel label=\"結果発表は12月31日です\"", output);
 			Assert.Contains("PlanPlate texture=judge_plan_header_02.png", output);
+			Assert.Contains("Label label=\"[b]キャラを予想\\nしていません\"", output);
 			Assert.Contains("NamePlate texture=judge_plan_nameplate_02.png", output);
+			Assert.DoesNotContain("アプリ素材の一部が不足しております", output);
 			Assert.Contains("Scene: JudgeMyPageScene", output.Substring(output.IndexOf("Scene: JudgeForecastScene")));
 		}
 	}
@@ -86,21 +95,31 @@ public class JudgeTests
 		}
 	}
 
-	// The Player cannot type: a comment with approach and type chosen but no text keeps the confirm button off,
-	// and its tap sends nothing. The confirm tab lists the sent comments.
+	// A comment with approach and type chosen but no text keeps the confirm button off, and its tap sends nothing;
+	// the typed text turns it on, the confirm shows the new comment over the sent one, and the send completes.
+	// The profile's typed job info is refused with a space and updated without. The confirm tab lists the sent comments.
 	[Fact]
-	public void CommentSendRefusesACommentWithoutTextAndItsTabListsTheSentOnes()
+	public void CommentSendRefusesACommentWithoutTextSendsATypedOneAndItsTabListsTheSentOnes()
 	{
 		using (GameRun run = Route.AtMyPage())
 		{
 			string output = run.Play(Route.FromMyPage("tap JudgeButton", "wait 5", "tap MenuButton", "wait 2", "tap CommentButton", "wait 4", "tree",
 				"tap button_judge_comment_send.png", "wait 1", "tap button_judge_comment_send_approach_a_on.png", "wait 1",
 				"tap object_judge_comment_icon_good", "wait 1", "tap button_judge_comment_confirm_off.png", "wait 2", "tree",
-				"tap button_popup_close", "wait 1", "tap TabOff", "wait 3", "tree"));
+				"type TextArea やっぱり王道！", "wait 1", "tree", "tap button_judge_comment_confirm_on.png", "wait 2", "tree",
+				"tap PopupBase/Background/Button", "wait 2", "tree", "tap OKButton", "wait 1",
+				"tap ProfileBackground/Button", "wait 2", "type JobInfoInput 営業 部", "tap OKButton", "wait 1", "tree", "tap CommonPopup/Background/OKButton", "wait 1",
+				"type JobInfoInput 営業部", "tap OKButton", "wait 2", "tree", "tap CloseButton", "wait 1",
+				"tap TabOff", "wait 3", "tree"));
 			Assert.Contains("Scene: JudgeCommentSendScene", output);
 			Assert.Contains("Label label=\"12月20日 12:00\"", output);
 			Assert.Contains("Button sprite=object_judge_comment_icon_bad_off", output);
 			Assert.Contains("Button texture=button_judge_comment_confirm_off.png", output);
+			Assert.Contains("Button texture=button_judge_comment_confirm_on.png", output);
+			Assert.Contains("Label label=\"コメントを送りますか？\"", output);
+			Assert.Contains("Label label=\"コメントの送信が\\n完了しました\"", output);
+			Assert.Contains("職業詳細に特殊な文字が含まれています", output);
+			Assert.Contains("PopupBackground texture=bg_judge_profile_popup_confirm.png", output);
 			Assert.DoesNotContain("通信に失敗しました", output);
 			Assert.Contains("TabOn texture=button_judge_comment_tab_confirm_on.png", output);
 			Assert.Contains("Label label=\"王道が一番！\"", output);

@@ -14,20 +14,32 @@ public class MissionTests
 		});
 	}
 
+	// The mission cleared, by the appeal time's hurdle-clear popup or the mission's challenge button, ends with the clear
+	// animation and the story goes on to the next story type: here an achievement, which leads to end select.
 	[Fact]
-	public void AMissionStoryShowsTheMotedoMissionAndAnAchievementStoryLeadsToEndSelect()
+	public void AMissionStoryShowsTheMotedoMissionAndItsClearLeadsToTheAchievementAndEndSelect()
 	{
-		using (GameRun run = Route.AtMyPage(dir => StoryType(dir, "MotedoMission", 50)))
+		using (GameRun run = Route.AtMyPage(dir => {
+			StoryType(dir, "MotedoMission", 50);
+			Route.Edit(Path.Combine(dir, "story_end_api.php.json"), json => json["story_type_name"] = "Achievement");
+			Route.Edit(Path.Combine(dir, "appeal_time_end_api.php.json"), json => json["hurdle_clear_flag"] = true);
+		}))
 		{
 			string[] toStory = { "tap StartButton", "wait 3", "tap button_saveslot_start", "wait 8", "tree" };
-			string mission = run.Play(Route.FromMyPage(toStory));
+			string mission = run.Play(Route.FromMyPage(Route.Concat(toStory,
+				"tap AppealTimeButton", "wait 4", "tap button_appealtime_start", "wait 8", "tap button_appealtime_choice_a_slice", "wait 10",
+				"tap AppealTimeImage/Button", "wait 4", "tree", "tap OKButton", "wait 5")));
 			Assert.Contains("Scene: MotedoMissionScene", mission);
 			Assert.Contains("RequiredMotedoScoreLabel label=\"50\"", mission);
 			Assert.Contains("DiffMotedoScoreLabel label=\"40\"", mission);
+			string appeal = mission.Substring(mission.IndexOf("Scene: AppealTimeBaseScene"));
+			Assert.Contains("Title label=\"[b]モテドMissionに必要な\\nモテドが貯まりました[/b]\"", appeal);
+			Assert.Contains("Scene: AchievementScene", appeal);
 
-			StoryType(run.ServerData, "Achievement", 0);
-			string achievement = run.Play(Route.FromMyPage(toStory[0], toStory[1], toStory[2], toStory[3], toStory[4], "tap EndSelectButton", "wait 5", "tree"));
-			Assert.Contains("Scene: AchievementScene", achievement);
+			StoryType(run.ServerData, "MotedoMission", 5);
+			string achievement = run.Play(Route.FromMyPage(toStory[0], toStory[1], toStory[2], toStory[3], "tap ChallengeButton", "wait 5", "tree",
+				"tap EndSelectButton", "wait 5", "tree"));
+			Assert.Contains("Scene: AchievementScene", achievement.Substring(achievement.IndexOf("Scene: MotedoMissionScene")));
 			Assert.Contains("DoubtPartScore label=\"800\"", achievement);
 			Assert.Contains("Scene: EndSelectScene", achievement);
 		}

@@ -1,22 +1,38 @@
 using System.IO;
+using System.Text.Json.Nodes;
 using Xunit;
 
 // Job 15: the otoko zukan (catalog and ranking); otoko file gain with the zukan level up, and chara file gain,
 // reached as the story types the server names.
 public class OtokoZukanTests
 {
+	// The catalog lists the server's files at open, and again back on the file tab, sorted as its pull-down says (newest first).
 	[Fact]
-	public void TheZukanShowsItsLevelAndTheRankingTab()
+	public void TheZukanListsItsFilesNewestFirstAndShowsItsLevelAndTheRankingTab()
 	{
-		using (GameRun run = Route.AtMyPage())
+		using (GameRun run = Route.AtMyPage(dir => Route.Edit(Path.Combine(dir, "chara_file_collection_api.php.json"), json => {
+			JsonNode second = json["get_otoko_file_list"]["1"].DeepClone();
+			second["otoko_file_id"] = 2;
+			second["file_number"] = 2;
+			second["get_flag"] = false;
+			json["get_otoko_file_list"]["2"] = second;
+		})))
 		{
 			string output = run.Play(Route.FromMyPage("tap EventOtokozukanButton", "wait 4", "tree", "tap storymap_end_explain_close_button", "wait 2",
-				"tap OffZukanRankingTab", "wait 3", "tree"));
+				"tap OffZukanRankingTab", "wait 3", "tree", "tap OffOtokoFileListTab", "wait 3", "tree"));
 			Assert.Contains("Scene: OtokoZukanScene", output);
 			Assert.Contains("Body texture=bg_whats_otoko_onna_zukan.png", output);
 			Assert.Contains("ZukanLevelLabel label=\"1\"", output);
 			Assert.Contains("UserNameLabel label=\"佐藤さん\"", output);
 			Assert.Contains("ランキング更新時間", output);
+			string atOpen = output.Substring(output.IndexOf("Scene: OtokoZukanScene"), output.IndexOf("ランキング更新時間") - output.IndexOf("Scene: OtokoZukanScene"));
+			string backOnFiles = output.Substring(output.IndexOf("ランキング更新時間"));
+			foreach (string list in new[] { atOpen, backOnFiles })
+			{
+				Assert.Contains("CurrentSelectedSortTypeLabel label=\"新着順\"", list);
+				Assert.Contains("FileThumbNailisAquired:True:Number:1:Rarity:3 texture=otoko_thumb_01.png", list);
+				Assert.True(list.IndexOf("Number:2:") >= 0 && list.IndexOf("Number:2:") < list.IndexOf("Number:1:"));
+			}
 		}
 	}
 

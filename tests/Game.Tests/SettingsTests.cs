@@ -1,7 +1,8 @@
 using Xunit;
 
 // Job 14: help and settings; the BGM and SE switches are kept across a restart (the help screen offers no vibration switch);
-// the transfer ID, the empty transfer ID refused, the web pages, the name (profile) popup, and the story menu's profile and how-to-play pages.
+// the transfer ID, the empty or own transfer ID refused and a typed one transferred, the web pages, the name (profile) popup, and the story menu's
+// profile and how-to-play pages.
 public class SettingsTests
 {
 	[Fact]
@@ -23,7 +24,7 @@ public class SettingsTests
 	}
 
 	[Fact]
-	public void TheHelpScreenShowsTheTransferIdRefusesAnEmptyOneAndOpensItsPages()
+	public void TheHelpScreenShowsTheTransferIdRefusesAnEmptyOrOwnOneTransfersATypedOneAndOpensItsPages()
 	{
 		using (GameRun run = Route.AtMyPage())
 		{
@@ -44,6 +45,16 @@ public class SettingsTests
 			Assert.Contains("LastNameInput label=\"山田\"", output);
 			Assert.Contains("chara_profile.php?dlap_uid=dTAwMDE&pf=OQ&pj=MA OK", output);
 			Assert.Contains("storyhelp_howtoplay_ggl.html?dlap_uid=dTAwMDE&pf=OQ&pj=MA OK", output);
+
+			string transfer = run.Play(Route.FromMyPage("tap HelpButton", "wait 4",
+				"tap button_help_transfer", "wait 2", "tap button_help_transfer_id_input_tab_off", "wait 1", "type InputTransferIdLabel TR-0001",
+				"tap button_help_transfer_data", "wait 1", "tree", "tap OKButton", "wait 1",
+				"tap button_help_transfer", "wait 2", "tap button_help_transfer_id_input_tab_off", "wait 1", "type InputTransferIdLabel TR-0002",
+				"tap button_help_transfer_data", "wait 1", "tree", "tap button_popup_yes", "wait 2", "tree", "tap CloseButton", "wait 4"));
+			Assert.Contains("データ引継ぎに失敗しました", transfer);
+			Assert.Contains("データを引継ぎます", transfer);
+			Assert.Contains("Text label=\"データ引継ぎが\\n完了しました\"", transfer);
+			Assert.Contains("Scene: StartScene", transfer.Substring(transfer.IndexOf("Scene: HelpAndSettingScene")));
 		}
 	}
 

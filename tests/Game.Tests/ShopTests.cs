@@ -38,18 +38,20 @@ public class ShopTests
 		}
 	}
 
-	// The ticket limit is checked before billing (3 held and 1 bought is over a limit of 3); too few coins for a motedo exchange offers the coin shop.
+	// The ticket limit is checked before billing (3 held and 1 bought is over a limit of 3); too few coins for a motedo exchange offers the coin shop,
+	// where a coin pack over the monthly payment limit (49900 paid of 50000) can't be tapped.
 	[Fact]
 	public void TicketLimitRefusesThePurchaseAndCoinShortageLeadsToTheCoinShop()
 	{
 		using (GameRun run = Route.AtMyPage(dir => {
 			Route.Edit(Path.Combine(dir, "ticket_shop_api.php.json"), json => json["ticket_limit"] = 3);
 			Route.Edit(Path.Combine(dir, "motedo_shop_api.php.json"), json => json["motedo_item_list"]["1"]["coin_number"] = 500);
+			Route.Edit(Path.Combine(dir, "coin_shop_api.php.json"), json => json["total_payment_in_month"] = 49900);
 		}))
 		{
 			string output = run.Play(Route.FromMyPage("tap button_header_shop_01", "wait 4", "tap ButtonTicket", "wait 2", "tap button_age_over20", "wait 3",
 				"tap TicketExchange", "wait 1", "tree", "tap OKButton", "wait 1", "tap TabMotedo", "wait 3", "tap Buy", "wait 1", "tree",
-				"tap OKButton", "wait 3", "tree"));
+				"tap OKButton", "wait 3", "tree", "tap Buy", "wait 3"));
 			Assert.Contains("チケットの所持上限数を超えるため\\n購入できません", output);
 			Assert.DoesNotContain("VFPurchaseActivity", output);
 			Assert.Contains("Title label=\"[b]コインが足りません[/b]\"", output);

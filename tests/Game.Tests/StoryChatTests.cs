@@ -43,5 +43,19 @@ public class StoryChatTests
 			Assert.Contains("Content label=\"うん、また行こう\"", output);
 			Assert.Contains("HeaderLabel label=\"[b]ユウト[/b]\"", output);
 		}
+
+		// A chat story, its talk marked to be played through: the finished talk shows Complete, whose animation's end
+		// goes on with the story (to my page, as the default story end says).
+		using (GameRun run = StoryRun("StoryChat"))
+		{
+			run.StopServer();
+			string sql = Path.Combine(run.ServerData, "zips/episode/1/ggl/episode_001.zip/story_001.sqlite.sql");
+			File.WriteAllText(sql, File.ReadAllText(sql).Replace("'今日は楽しかったね', 0, 1, 1, 0);", "'今日は楽しかったね', 1, 1, 1, 0);"));
+			run.StartServer();
+			string output = run.Play(Route.Concat(ToStory, "tap FriendBack", "wait 3", "tree", "wait 6"));
+			string detail = output.Substring(output.IndexOf("Scene: StoryChatTalkDetailScene"));
+			Assert.Contains("Complete", detail);
+			Assert.Contains("Scene: MyPageScene", detail);
+		}
 	}
 }

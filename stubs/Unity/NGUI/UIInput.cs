@@ -1,4 +1,5 @@
-// Stand-in for NGUI's UIInput: keeps its value and shows it on its label.
+// Stand-in for NGUI's UIInput: keeps its value (cut to characterLimit, as NGUI's Validate does) and shows it on its label;
+// a changed value runs onChange, as NGUI's Set does. Typing is the Player's `type` command setting the value.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -24,7 +25,10 @@ public class UIInput : MonoBehaviour
 		get { return mValue; }
 		set
 		{
-			mValue = value ?? "";
+			value = value ?? "";
+			if (characterLimit > 0 && value.Length > characterLimit) value = value.Substring(0, characterLimit);
+			if (value == mValue) return;
+			mValue = value;
 			if (label != null) label.text = mValue;
 			EventDelegate.Execute(onChange);
 		}

@@ -1,4 +1,5 @@
-// Stand-in for NGUI's UIPopupList: keeps its items and value; setting the value runs onChange.
+// Stand-in for NGUI's UIPopupList: keeps its items and value; setting the value runs onChange. At Start it takes its first
+// item when no value is set, as NGUI's does.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -17,6 +18,11 @@ public class UIPopupList : MonoBehaviour
 	public Color highlightColor = Color.white;
 
 	string mValue;
+
+	void Start()
+	{
+		if (string.IsNullOrEmpty(mValue) && items.Count > 0) value = items[0];
+	}
 
 	public string value
 	{

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.MonoBehaviour: Awake (when added to an active object or first activated), OnEnable/OnDisable,
-// Start before the first Update, Update and LateUpdate each frame, OnDestroy; found by reflection, private ones too, as
+// Start before the first Update, FixedUpdate, Update and LateUpdate each frame, OnDestroy; found by reflection, private ones too, as
 // Unity does. Coroutines are stepped by PlayerLoop.
 using System;
 using System.Collections;

@@ -1,4 +1,4 @@
-// Stand-in for the engine's frame loop: RunFrame() runs one frame as Unity does (Start, Update, coroutines, LateUpdate,
+// Stand-in for the engine's frame loop: RunFrame() runs one frame as Unity does (Start, FixedUpdate once, Update, coroutines, LateUpdate,
 // end-of-frame coroutines, pending Destroy). The host (Player) calls it about 30 times a second.
 using System;
 using System.Collections.Generic;
@@ -22,6 +22,10 @@ namespace UnityEngine
 				if (b.destroyed || b.started || !b.isActiveAndEnabled) continue;
 				b.started = true;
 				b.Message("Start");
+			}
+			foreach (MonoBehaviour b in behaviours)
+			{
+				if (!b.destroyed && b.started && b.isActiveAndEnabled) b.Message("FixedUpdate");
 			}
 			foreach (MonoBehaviour b in behaviours)
 			{
