@@ -17,7 +17,7 @@ public class AppealTimeSelectAnimationController : MonoBehaviour
 	public int SelectButtonPanelDepth;
 	public int FooterPanelDepth;
 
-	public void PlayChoiceStart()
+	public virtual void PlayChoiceStart()
 	{
 	}
 

@@ -13,7 +13,7 @@ public class EventAppealTimeSelectAnimationController : AppealTimeSelectAnimatio
 	/// <summary>
 	/// The choices come in: the item bar's countdown starts.
 	/// </summary>
-	public new void PlayChoiceStart()
+	public override void PlayChoiceStart()
 	{
 		ItemController.StartTimer();
 	}
