@@ -11,11 +11,15 @@ public class EventAppealTimeSelectAnimationController : AppealTimeSelectAnimatio
 	public EventAppealTimeItemController ItemController;
 
 	/// <summary>
-	/// The choices come in: the item bar's countdown starts.
+	/// The choices come in: the item bar's countdown starts, and a tutorial waiting at WaitNext1 goes on to Popup2_1.
 	/// </summary>
 	public override void PlayChoiceStart()
 	{
 		ItemController.StartTimer();
+		if (SessionManager.EventAppealTime.TutorialFlag)
+		{
+			EventAppealTimeTutorialHelper.SetTutorialNumber(EventAppealTimeTutorialHelper.TutorialEventAppealTime.WaitNext1);
+		}
 	}
 
 	public void PlayChoiceD()

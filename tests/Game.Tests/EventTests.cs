@@ -89,6 +89,19 @@ public class EventTests
 		}
 	}
 
+	// A first event appeal (event_reg_step under 10) is the tutorial: its start button, tapped through the tutorial, waits for the
+	// choices, then the time limit is explained (Popup2_1).
+	[Fact]
+	public void ATutorialAppealExplainsTheTimeLimitOnceTheChoicesComeIn()
+	{
+		using (GameRun run = Route.AtMyPage(dir => Route.Edit(Path.Combine(dir, "event_appeal_time_start_api.php.json"), json => json["event_reg_step"] = 0)))
+		{
+			string output = run.Play(Route.FromMyPage("tap EventMyPageButton", "wait 5", "tap AppealTimeButton", "wait 4", "tap OKButton", "wait 1",
+				"tap ProxyButton", "wait 6", "tree"));
+			Assert.Contains("新機能①", output);
+		}
+	}
+
 	[Fact]
 	public void AnAppealQuestionWithoutFourChoicesShowsTheErrorPopupAndGoesBackToTop()
 	{

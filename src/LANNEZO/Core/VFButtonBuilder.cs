@@ -10,7 +10,7 @@ namespace LANNEZO.Core
 	public class VFButtonBuilder : VFGameObjectBuilder
 	{
 		/// <summary>A new builder, to chain setters on.</summary>
-		public static VFButtonBuilder New
+		public static new VFButtonBuilder New
 		{
 			get { return new VFButtonBuilder(); }
 		}
