@@ -3,8 +3,8 @@ using LANNEZO.Core;
 using UnityEngine;
 
 /// <summary>
-/// 日付選択。この環境には端末の日付選択がないため、最初の Update で選ばれなかった
-/// (日付以外をタップした)として Callback へ返し、終了する。
+/// 日付選択。Start で端末の日付選択ダイアログをプラグインから開き、その答え (result と year, month, day の JSON) を
+/// Callback へ返して終了する。日付以外をタップして閉じた答えは result が false。
 /// </summary>
 public class DatePickerController : MonoBehaviour
 {
@@ -12,21 +12,29 @@ public class DatePickerController : MonoBehaviour
 
 	private Boolean IsFinish = false;
 
+	enum JsonKey { result }
+
 	public Boolean IsDestroy()
 	{
 		return IsFinish;
 	}
 
-	protected void Update()
+	protected void Start()
 	{
-		if (IsFinish)
+		// The plugin answers through UnitySendMessage to this GameObject's PluginCallback.
+		using (AndroidJavaClass plugin = new AndroidJavaClass("com.ixderix.datepicker.DatePickerPlugin"))
 		{
-			return;
+			plugin.CallStatic("show", gameObject.name, "PluginCallback");
 		}
-		IsFinish = true;
+	}
+
+	public void PluginCallback(String json)
+	{
+		VFJsonDictionary dic = new VFJsonDictionary(json);
 		if (Callback != null)
 		{
-			Callback(false, null);
+			Callback(dic.GetBool(JsonKey.result, false), dic);
 		}
+		IsFinish = true;
 	}
 }

@@ -1,6 +1,7 @@
 // Stand-in for the Unity player (the host): sets persistentDataPath (first argument, else PLAYER_DATA, else ./playerdata),
 // creates the GameObject with the game's start component, runs frames in real time (about 30 a second) and between frames
-// takes typed commands: tap NAME, tree, type NAME TEXT, back, wait SECONDS, quit (also at end of input, after the last wait).
+// takes typed commands: tap NAME, tree, type NAME TEXT, back, select NAME ITEM, date YYYY MM DD, wait SECONDS, quit (also at
+// end of input, after the last wait).
 using System;
 using System.Collections.Concurrent;
 using System.Globalization;
@@ -50,6 +51,8 @@ static class Program
 					case "tree": foreach (GameObject root in GameObject.RootObjects()) Print(root, 0); break;
 					case "type": Type(arg); break;
 					case "back": Input.PressKey(KeyCode.Escape); break;
+					case "select": Select(arg); break;
+					case "date": Date(arg); break;
 					case "wait": waitUntil = clock.Elapsed.TotalSeconds + double.Parse(arg, CultureInfo.InvariantCulture); break;
 					case "quit": return 0;
 					default: Console.WriteLine("unknown command: " + command); break;
@@ -136,6 +139,37 @@ static class Program
 		{
 			Debug.LogException(e);
 		}
+	}
+
+	// The popup list named name (the first word of arg) opened and its item (the rest) chosen: the list takes the item as NGUI's does.
+	static void Select(string arg)
+	{
+		string[] words = arg.Split(new[] { ' ' }, 2);
+		string item = words.Length > 1 ? words[1] : "";
+		// NGUI opens the list on a click, which its raycast delivers only through an enabled collider.
+		UIPopupList list = GameObject.RootObjects().SelectMany(root => root.GetComponentsInChildren<UIPopupList>())
+			.FirstOrDefault(l => l.gameObject.name == words[0] && Touchable(l.gameObject) && l.items.Contains(item));
+		if (list == null)
+		{
+			Console.WriteLine("select: " + arg + " not found");
+			return;
+		}
+		try
+		{
+			list.value = item;
+		}
+		catch (Exception e)
+		{
+			Debug.LogException(e);
+		}
+	}
+
+	// The date picked in the open date dialog.
+	static void Date(string arg)
+	{
+		DateTime date;
+		if (!DateTime.TryParseExact(arg, "yyyy M d", CultureInfo.InvariantCulture, DateTimeStyles.None, out date)) Console.WriteLine("date: " + arg + " is no date");
+		else if (!DateDialog.Pick(date)) Console.WriteLine("date: no date dialog open");
 	}
 
 	static void Print(GameObject go, int depth)

@@ -97,18 +97,20 @@ public class JudgeTests
 
 	// A comment with approach and type chosen but no text keeps the confirm button off, and its tap sends nothing;
 	// the typed text turns it on, the confirm shows the new comment over the sent one, and the send completes.
-	// The profile's typed job info is refused with a space and updated without. The confirm tab lists the sent comments.
+	// The profile without a birthday gets one picked in the date dialog; its typed job info is refused with a space and updated
+	// without. The confirm tab lists the sent comments.
 	[Fact]
 	public void CommentSendRefusesACommentWithoutTextSendsATypedOneAndItsTabListsTheSentOnes()
 	{
-		using (GameRun run = Route.AtMyPage())
+		using (GameRun run = Route.AtMyPage(dir => Route.Edit(Path.Combine(dir, "judge_profile_setting_api.php.json"), json => json.AsObject().Remove("birth_year"))))
 		{
 			string output = run.Play(Route.FromMyPage("tap JudgeButton", "wait 5", "tap MenuButton", "wait 2", "tap CommentButton", "wait 4", "tree",
 				"tap button_judge_comment_send.png", "wait 1", "tap button_judge_comment_send_approach_a_on.png", "wait 1",
 				"tap object_judge_comment_icon_good", "wait 1", "tap button_judge_comment_confirm_off.png", "wait 2", "tree",
 				"type TextArea やっぱり王道！", "wait 1", "tree", "tap button_judge_comment_confirm_on.png", "wait 2", "tree",
 				"tap PopupBase/Background/Button", "wait 2", "tree", "tap OKButton", "wait 1",
-				"tap ProfileBackground/Button", "wait 2", "type JobInfoInput 営業 部", "tap OKButton", "wait 1", "tree", "tap CommonPopup/Background/OKButton", "wait 1",
+				"tap ProfileBackground/Button", "wait 2", "tap PopupBackground/Button", "wait 1", "date 1990 4 1", "wait 1",
+				"type JobInfoInput 営業 部", "tap OKButton", "wait 1", "tree", "tap CommonPopup/Background/OKButton", "wait 1",
 				"type JobInfoInput 営業部", "tap OKButton", "wait 2", "tree", "tap CloseButton", "wait 1",
 				"tap TabOff", "wait 3", "tree"));
 			Assert.Contains("Scene: JudgeCommentSendScene", output);
@@ -119,6 +121,7 @@ public class JudgeTests
 			Assert.Contains("Label label=\"コメントを送りますか？\"", output);
 			Assert.Contains("Label label=\"コメントの送信が\\n完了しました\"", output);
 			Assert.Contains("職業詳細に特殊な文字が含まれています", output);
+			Assert.Contains("Label label=\"1990\"", output);
 			Assert.Contains("PopupBackground texture=bg_judge_profile_popup_confirm.png", output);
 			Assert.DoesNotContain("通信に失敗しました", output);
 			Assert.Contains("TabOn texture=button_judge_comment_tab_confirm_on.png", output);

@@ -6,7 +6,8 @@ using Xunit;
 // reached as the story types the server names.
 public class OtokoZukanTests
 {
-	// The catalog lists the server's files at open, and again back on the file tab, sorted as its pull-down says (newest first).
+	// The catalog lists the server's files at open, and again back on the file tab, sorted as its pull-down says (newest first);
+	// the pull-down's rarity puts the rarer file first.
 	[Fact]
 	public void TheZukanListsItsFilesNewestFirstAndShowsItsLevelAndTheRankingTab()
 	{
@@ -15,11 +16,13 @@ public class OtokoZukanTests
 			second["otoko_file_id"] = 2;
 			second["file_number"] = 2;
 			second["get_flag"] = false;
+			second["rarity"] = 1;
 			json["get_otoko_file_list"]["2"] = second;
 		})))
 		{
 			string output = run.Play(Route.FromMyPage("tap EventOtokozukanButton", "wait 4", "tree", "tap storymap_end_explain_close_button", "wait 2",
-				"tap OffZukanRankingTab", "wait 3", "tree", "tap OffOtokoFileListTab", "wait 3", "tree"));
+				"tap OffZukanRankingTab", "wait 3", "tree", "tap OffOtokoFileListTab", "wait 3", "tree",
+				"select SortPullDown レア度順", "wait 2", "tree"));
 			Assert.Contains("Scene: OtokoZukanScene", output);
 			Assert.Contains("Body texture=bg_whats_otoko_onna_zukan.png", output);
 			Assert.Contains("ZukanLevelLabel label=\"1\"", output);
@@ -33,6 +36,8 @@ public class OtokoZukanTests
 				Assert.Contains("FileThumbNailisAquired:True:Number:1:Rarity:3 texture=otoko_thumb_01.png", list);
 				Assert.True(list.IndexOf("Number:2:") >= 0 && list.IndexOf("Number:2:") < list.IndexOf("Number:1:"));
 			}
+			string byRarity = output.Substring(output.IndexOf("CurrentSelectedSortTypeLabel label=\"レア度順\""));
+			Assert.True(byRarity.IndexOf("Number:1:") >= 0 && byRarity.IndexOf("Number:1:") < byRarity.IndexOf("Number:2:"));
 		}
 	}
 

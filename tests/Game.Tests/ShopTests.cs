@@ -38,6 +38,19 @@ public class ShopTests
 		}
 	}
 
+	// A reward video (Tapjoy, ready once requested) watched to its end is granted and ends in the complete popup.
+	[Fact]
+	public void ARewardVideoWatchedToItsEndGivesTheCompletePopup()
+	{
+		using (GameRun run = Route.AtMyPage(dir => Route.Edit(Path.Combine(dir, "incentive_campaign_api.php.json"),
+			json => json["incentive_campaign"][0]["m_incentive_conversion_point_id"] = 8)))
+		{
+			string output = run.Play(Route.FromMyPage("tap button_header_shop_01", "wait 4", "tap ButtonTicket", "wait 2", "tap button_age_over20", "wait 3",
+				"tap TabBargain", "wait 3", "tap button_bargain_play", "wait 3", "tree"));
+			Assert.Contains("ムービーの再生が\\n完了しました", output);
+		}
+	}
+
 	// The ticket limit is checked before billing (3 held and 1 bought is over a limit of 3); too few coins for a motedo exchange offers the coin shop,
 	// where a coin pack over the monthly payment limit (49900 paid of 50000) can't be tapped.
 	[Fact]

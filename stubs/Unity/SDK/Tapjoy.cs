@@ -1,5 +1,5 @@
-// Stand-in for the Tapjoy SDK's Tapjoy class: never connected; tracking calls are accepted and do nothing, and no
-// video event is ever raised.
+// Stand-in for the Tapjoy SDK's Tapjoy class: connected (the SDK connects itself at start); tracking calls are accepted and
+// do nothing; a placement's video shown raises the video start event, then the complete event.
 namespace TapjoyUnity
 {
 	public static class Tapjoy
@@ -18,7 +18,13 @@ namespace TapjoyUnity
 
 		public static bool IsConnected
 		{
-			get { return false; }
+			get { return true; }
+		}
+
+		internal static void PlayVideo()
+		{
+			if (OnVideoStart != null) OnVideoStart();
+			if (OnVideoComplete != null) OnVideoComplete();
 		}
 
 		public static void TrackPurchase(string productId, string currencyCode, double productPrice, string campaignId)

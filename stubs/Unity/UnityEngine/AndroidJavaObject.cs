@@ -1,7 +1,8 @@
 // Stand-in for UnityEngine.AndroidJavaObject: no Java here, so calls get default answers (0, false, "", or a further object).
 // What the code relies on: UnityPlayer.currentActivity is an activity whose getPackageName gives a package name; an Intent
 // records setClassName and putExtra; activity.startActivity(intent) hands the class name and string extras to
-// AndroidActivities.Start (stubs/Unity/SDK); runOnUiThread runs the runnable at once.
+// AndroidActivities.Start (stubs/Unity/SDK); runOnUiThread runs the runnable at once; the date picker plugin's static show
+// opens the DateDialog (stubs/Unity/SDK).
 using System;
 using System.Collections.Generic;
 
@@ -50,6 +51,7 @@ namespace UnityEngine
 
 		public void CallStatic(string methodName, params object[] args)
 		{
+			if (className == DateDialog.PluginClass && methodName == "show") DateDialog.Open((string)args[0], (string)args[1]);
 		}
 
 		public ReturnType CallStatic<ReturnType>(string methodName, params object[] args)
