@@ -1,6 +1,6 @@
 // Stand-in for the Unity player (the host): sets persistentDataPath (first argument, else PLAYER_DATA, else ./playerdata),
 // creates the GameObject with the game's start component, runs frames in real time (about 30 a second) and between frames
-// takes typed commands: tap NAME, tree, type NAME TEXT, back, wait SECONDS, quit (also at end of input, after the last wait).
+// takes typed commands: tap NAME, tree, type NAME TEXT, back, link TEXT, wait SECONDS, quit (also at end of input, after the last wait).
 using System;
 using System.Collections.Concurrent;
 using System.Globalization;
@@ -50,6 +50,7 @@ static class Program
 					case "tree": foreach (GameObject root in GameObject.RootObjects()) Print(root, 0); break;
 					case "type": Type(arg); break;
 					case "back": Input.PressKey(KeyCode.Escape); break;
+					case "link": Link(arg); break;
 					case "wait": waitUntil = clock.Elapsed.TotalSeconds + double.Parse(arg, CultureInfo.InvariantCulture); break;
 					case "quit": return 0;
 					default: Console.WriteLine("unknown command: " + command); break;
@@ -131,6 +132,20 @@ static class Program
 		try
 		{
 			input.value = words.Length > 1 ? words[1] : "";
+		}
+		catch (Exception e)
+		{
+			Debug.LogException(e);
+		}
+	}
+
+	// A finger on the link text in the open web view's page.
+	static void Link(string text)
+	{
+		WebViewObject view = GameObject.RootObjects().SelectMany(root => root.GetComponentsInChildren<WebViewObject>()).LastOrDefault();
+		try
+		{
+			if (view == null || !view.Follow(text)) Console.WriteLine("link: " + text + " not found");
 		}
 		catch (Exception e)
 		{

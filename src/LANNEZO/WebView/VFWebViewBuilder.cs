@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using LANNEZO.Core;
 
@@ -6,8 +7,9 @@ namespace LANNEZO.WebView
 {
 	/// <summary>
 	/// A native web view of WebViewWidth by WebViewHeight showing Url. Links with UrlScheme come
-	/// back through OnReceivedMessage; a failed load asks OnRetry. The view is the web view plugin's
-	/// WebViewObject; the object carries a widget of the view's size, and its operation holds the page.
+	/// back through OnReceivedMessage with their query; the nth failed load asks OnRetry with n. The
+	/// view is the web view plugin's WebViewObject; the object carries a widget of the view's size,
+	/// and its operation holds the page.
 	/// </summary>
 	public class VFWebViewBuilder : AbstractVFGameObjectBuilder
 	{
@@ -38,10 +40,36 @@ namespace LANNEZO.WebView
 			widget.depth = Depth;
 			widget.width = (int)WebViewWidth;
 			widget.height = (int)WebViewHeight;
-			Operation = new VFWebViewOperation(Url);
 			var view = gameObject.AddComponent<WebViewObject>();
-			view.Init();
+			var operation = Operation = new VFWebViewOperation(Url, view);
+			int failures = 0;
+			view.Init(message => {
+				if (OnReceivedMessage != null && message.StartsWith(UrlScheme + "://")) {
+					OnReceivedMessage(operation, Query(message), message);
+				}
+			}, error => {
+				if (OnRetry != null) {
+					OnRetry(operation, ++failures);
+				}
+			});
 			view.LoadURL(Url);
+		}
+
+		/// <summary>
+		/// The link's query ("scheme://?a=1&amp;b=2") as its keys and URL-decoded values.
+		/// </summary>
+		private static IDictionary<string, string> Query(string link)
+		{
+			var query = new Dictionary<string, string>();
+			int start = link.IndexOf('?');
+			if (start < 0) {
+				return query;
+			}
+			foreach (string pair in link.Substring(start + 1).Split('&')) {
+				string[] keyValue = pair.Split(new[] { '=' }, 2);
+				query[Uri.UnescapeDataString(keyValue[0])] = keyValue.Length > 1 ? Uri.UnescapeDataString(keyValue[1]) : "";
+			}
+			return query;
 		}
 	}
 }

@@ -5,9 +5,12 @@ namespace LANNEZO.WebView
 	/// </summary>
 	public class VFWebViewOperation
 	{
-		public VFWebViewOperation(string url)
+		private readonly WebViewObject View;
+
+		public VFWebViewOperation(string url, WebViewObject view)
 		{
 			Url = url;
+			View = view;
 		}
 
 		/// <summary>The page shown.</summary>
@@ -21,6 +24,7 @@ namespace LANNEZO.WebView
 			if (url != null) {
 				Url = url;
 			}
+			View.LoadURL(Url);
 		}
 	}
 }
