@@ -468,6 +468,22 @@ public class StoryScene : AbstractVFScene
 		}
 	}
 
+	/// <summary>
+	/// 裁判シナリオの行ごとのコメントを読む。コメントのないストーリーには前のコメントを残さない。
+	/// </summary>
+	protected override IVFDao Dao
+	{
+		get
+		{
+			SessionManager.JudgeStory.JudgeCommentList = null;
+			if (string.IsNullOrEmpty(SessionManager.JudgeStory.JudgeCommentEffectScriptFileName))
+			{
+				return null;
+			}
+			return new JudgeCommentDao(ResourceSqlite.JudgeCommentEffect, list => SessionManager.JudgeStory.JudgeCommentList = list);
+		}
+	}
+
 	public override IList<IVFPanelBuilder> PanelList
 	{
 		get

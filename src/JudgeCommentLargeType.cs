@@ -3,4 +3,6 @@
 /// </summary>
 public enum JudgeCommentLargeType
 {
+	Normal = 1,
+	Large = 2,
 }

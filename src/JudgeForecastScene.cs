@@ -5,7 +5,8 @@ using LANNEZO.Core;
 /// <summary>
 /// 審査結果予想画面. One slot per forecast entry: tapping its plan plate opens the chara popup, which
 /// writes the chosen chara into SelectionCharaList and raises IsSceneRedraw; the execute button sends
-/// the choices.
+/// the choices. The perfect-forecast reward shows its chara file and rarity; the info button opens the
+/// page on the forecast.
 /// </summary>
 public class JudgeForecastScene : AbstractVFScene
 {
@@ -18,6 +19,9 @@ public class JudgeForecastScene : AbstractVFScene
 		PlanPlate,
 		NamePlate,
 		ExecuteButton,
+		RewardThumbnail,
+		RewardRarity,
+		InfoButton,
 	}
 
 	/// <summary>
@@ -90,6 +94,8 @@ public class JudgeForecastScene : AbstractVFScene
 		}
 		panel.Children.Add(CreateLabelBuilder(Depth.AnnouncementLabel, new VFMessage(Dto.ResultAnnouncementDateText), new VFPosition(0, 220, 0)));
 		panel.Children.Add(CreateExecuteButtonBuilder());
+		panel.Children.Add(CreateRewardBuilder());
+		panel.Children.Add(CreateInfoButtonBuilder());
 		return panel;
 	}
 
@@ -154,6 +160,38 @@ public class JudgeForecastScene : AbstractVFScene
 		builder.FontSize = 20;
 		builder.FontColor = Color.black;
 		builder.LocalPosition = position;
+		return builder;
+	}
+
+	/// <summary>
+	/// 全問正解の報酬: the chara file with one star per rarity point.
+	/// </summary>
+	private IVFGameObjectBuilder CreateRewardBuilder()
+	{
+		var builder = new VFGameObjectBuilder();
+		builder.NameAndDepth = Depth.RewardThumbnail;
+		builder.Texture = Dto.ForecastPerfectCharaFileThumbnail;
+		builder.LocalPosition = new VFPosition(190, -200, 0);
+		builder.HasBoxCollider = false;
+		builder.Children.Add(CreateLabelBuilder(Depth.RewardRarity, new VFMessage(new string('★', Mathf.Max(0, Dto.ForecastPerfectCharaFileRarity))), new VFPosition(0, -60, 0)));
+		return builder;
+	}
+
+	/// <summary>
+	/// 予想についてのページ
+	/// </summary>
+	private IVFGameObjectBuilder CreateInfoButtonBuilder()
+	{
+		var builder = new VFButtonBuilder();
+		builder.NameAndDepth = Depth.InfoButton;
+		builder.Texture = JudgeVoteTexture.ExplainButton;
+		builder.Position = new VFPosition(197, 316, 0);
+		builder.SE = ResourceSE.SE_01;
+		builder.AddSetting += ButtonUtility.PressedScaleUpEffect;
+		builder.OnClick += () => new WebViewBuilder(WebViewType.WithoutSideMenu)
+		{
+			Url = Dto.JudgeForecastInfoUrl
+		}.Create();
 		return builder;
 	}
 

@@ -23,6 +23,7 @@ public class JudgeResultEffectScene : AbstractVFScene
 		UserForecastName,
 		ResultName,
 		RewardThumbnail,
+		RewardRarity,
 		NextButton,
 	}
 
@@ -110,7 +111,7 @@ public class JudgeResultEffectScene : AbstractVFScene
 	}
 
 	/// <summary>
-	/// The player's forecast and the result, row by row, then the reward card.
+	/// The player's forecast and the result, row by row, then the reward card with one star per rarity point.
 	/// </summary>
 	private IList<IVFGameObjectBuilder> CreateForecastBuilderList()
 	{
@@ -127,6 +128,7 @@ public class JudgeResultEffectScene : AbstractVFScene
 			y -= 70f;
 		}
 		list.Add(CreateTextureBuilder(Depth.RewardThumbnail, Dto.RewardThumbnail, new VFPosition(0, -150, 0)));
+		list.Add(CreateLabelBuilder(Depth.RewardRarity, new string('★', Mathf.Max(0, Dto.RewardRarity)), new VFPosition(0, -230, 0)));
 		return list;
 	}
 

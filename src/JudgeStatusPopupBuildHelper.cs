@@ -3,8 +3,8 @@ using LANNEZO.Core;
 using UnityEngine;
 
 /// <summary>
-/// 浮気探偵判定のステータスポップアップ。判定カードの枚数、投票数、予想、各案のコメントを出し、
-/// 閉じるボタンで閉じる。
+/// 浮気探偵判定のステータスポップアップ。判定カードの枚数、投票数、各案の予想（あるとき）とコメント
+/// （種類の背景、本文、年齢と職業）を出し、閉じるボタンで閉じる。
 /// </summary>
 public static class JudgeStatusPopupBuildHelper
 {
@@ -18,7 +18,9 @@ public static class JudgeStatusPopupBuildHelper
 		VoteCountBase,
 		Approach,
 		Label,
+		Forecast,
 		Comment,
+		CommentLabel,
 		CloseButton,
 	}
 
@@ -64,6 +66,7 @@ public static class JudgeStatusPopupBuildHelper
 		background.Children.Add(CreateLabelBuilder("VoteCountAmount", StringUtil.FormatNumber(vote.VoteCountAmount), 200f));
 		var approaches = new[] { JudgeStatusTexture.ApproachA, JudgeStatusTexture.ApproachB, JudgeStatusTexture.ApproachC, JudgeStatusTexture.ApproachD };
 		var counts = new[] { vote.VoteCountA, vote.VoteCountB, vote.VoteCountC, vote.VoteCountD };
+		var forecasts = dto.ForecastInfo == null ? null : new[] { dto.ForecastInfo.ApproachA, dto.ForecastInfo.ApproachB, dto.ForecastInfo.ApproachC, dto.ForecastInfo.ApproachD };
 		var comments = dto.CommentInfo == null ? new JudgeStatusCommentDto[4] : new[] { dto.CommentInfo.CommentA, dto.CommentInfo.CommentB, dto.CommentInfo.CommentC, dto.CommentInfo.CommentD };
 		for (int i = 0; i < approaches.Length; i++)
 		{
@@ -76,6 +79,16 @@ public static class JudgeStatusPopupBuildHelper
 				LocalPosition = new VFPosition(-150f, y, 0f),
 			});
 			background.Children.Add(CreateLabelBuilder("VoteCount" + (char)('A' + i), StringUtil.FormatNumber(counts[i]), y));
+			if (forecasts != null)
+			{
+				background.Children.Add(new VFGameObjectBuilder
+				{
+					Name = "Forecast" + (char)('A' + i),
+					Depth = (int)Depth.Forecast,
+					Texture = forecasts[i],
+					LocalPosition = new VFPosition(230f, y, 0f),
+				});
+			}
 			background.Children.Add(CreateCommentBuilder(comments[i], (char)('A' + i), y - 30f));
 		}
 		background.Children.Add(new VFButtonBuilder
@@ -104,9 +117,26 @@ public static class JudgeStatusPopupBuildHelper
 				LocalPosition = new VFPosition(60f, y, 0f),
 			};
 		}
-		var label = (VFLabelBuilder)CreateLabelBuilder("Comment" + approach, comment.Body.Message, y);
-		label.Depth = (int)Depth.Comment;
-		label.LocalPosition = new VFPosition(60f, y, 0f);
+		var background = new VFGameObjectBuilder
+		{
+			Name = "CommentBackground" + approach,
+			Depth = (int)Depth.Comment,
+			Sprite = comment.Background,
+			Width = 340,
+			Height = 60,
+			LocalPosition = new VFPosition(60f, y, 0f),
+			HasBoxCollider = false,
+		};
+		background.Children.Add(CreateCommentLabelBuilder("Comment" + approach, comment.Body.Message, 10f));
+		background.Children.Add(CreateCommentLabelBuilder("Profile" + approach, comment.Age + "歳　" + comment.Job, -18f));
+		return background;
+	}
+
+	private static IVFGameObjectBuilder CreateCommentLabelBuilder(string name, string text, float y)
+	{
+		var label = (VFLabelBuilder)CreateLabelBuilder(name, text, y);
+		label.Depth = (int)Depth.CommentLabel;
+		label.LocalPosition = new VFPosition(0f, y, 0f);
 		return label;
 	}
 

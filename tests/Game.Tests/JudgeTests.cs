@@ -1,4 +1,5 @@
 using System.IO;
+using System.Text.RegularExpressions;
 using Xunit;
 
 // Job 18: the judge, entered from the my page's judge button.
@@ -9,11 +10,14 @@ public class JudgeTests
 	{
 		using (GameRun run = Route.AtMyPage())
 		{
-			string output = run.Play(Route.FromMyPage("tap JudgeButton", "wait 5", "tree", "tap VoteButton", "wait 4", "tree",
+			string output = run.Play(Route.FromMyPage("tap JudgeButton", "wait 5", "tap button_header_status", "wait 3", "tree", "tap CloseButton", "wait 1", "tap VoteButton", "wait 4", "tree",
 				"tap ApproachButton", "wait 1", "tap VoteButton", "wait 1", "tree", "tap OKButton", "wait 3", "tree"));
 			Assert.Contains("Scene: JudgeMyPageScene", output);
 			Assert.Contains("VoteLimitLabel label=\"[b]12/31\"", output);
 			Assert.Contains("ForecastLimitLabel label=\"[b]20時まで\"", output);
+			Assert.Contains("ForecastA texture=judge_plan_nameplate_02.png", output);
+			Assert.Contains("CommentBackgroundA sprite=object_judge_comment_good", output);
+			Assert.Contains("ProfileA label=\"20歳　学生\"", output);
 			Assert.Contains("Scene: JudgeVoteScene", output);
 			Assert.Contains("MyJudgeCardLabel label=\"[b]5[/b]\"", output);
 			Assert.Contains("[E3007D]1票[000000]を投票しますか？", output);
@@ -35,10 +39,13 @@ public class JudgeTests
 			}
 		})))
 		{
-			string output = run.Play(Route.FromMyPage("tap JudgeButton", "wait 5", "tap ForecastButton", "wait 4", "tap ExecuteButton", "wait 1", "tree",
+			string output = run.Play(Route.FromMyPage("tap JudgeButton", "wait 5", "tap ForecastButton", "wait 4", "tap InfoButton", "wait 2", "tap CloseButton", "wait 1", "tap ExecuteButton", "wait 1", "tree",
 				"tap OKButton", "wait 1", "tap PlanPlate", "wait 1", "tree", "tap judge_plan_nameplate_02.png", "wait 1", "tap ExecuteButton", "wait 4"));
 			Assert.Contains("Scene: JudgeForecastScene", output);
 			Assert.Contains("AnnouncementLabel label=\"結果発表は12月31日です\"", output);
+			Assert.Contains("WebView: http://web.live-env.example/webview/judge/forecast.php OK", output);
+			Assert.Contains("RewardThumbnail texture=judge_plan_header_03.png", output);
+			Assert.Contains("RewardRarity label=\"★★★\"", output);
 			Assert.Contains("PlanPlate texture=judge_plan_header_02.png", output);
 			Assert.Contains("Label label=\"[b]キャラを予想\\nしていません\"", output);
 			Assert.Contains("NamePlate texture=judge_plan_nameplate_02.png", output);
@@ -63,16 +70,35 @@ public class JudgeTests
 		}
 	}
 
-	// A closed judge: the my page's judge button asks for the result display and plays the result effect.
+	// A judge story line shows its comments (type's background, profile, text); one goes after its display time,
+	// the next line's when comments are switched off.
+	[Fact]
+	public void JudgeStoryCommentsGoAfterTheirDisplayTimeOrWhenSwitchedOff()
+	{
+		using (GameRun run = Route.AtMyPage(dir => Route.Edit(Path.Combine(dir, "judge_story_start_api.php.json"), json => json["judge_story_type_name"] = "Story")))
+		{
+			string output = run.Play(Route.FromMyPage("tap JudgeButton", "wait 5", "tap StartButton", "wait 4", "tree", "wait 9", "tree",
+				"tap StoryWindow", "wait 1", "tree", "tap JudgeComment", "wait 2", "tap button_story_setting_invalid_off", "wait 1", "tree"));
+			Assert.Contains("Comment sprite=object_judge_comment_good", output);
+			Assert.Contains("Profile texture=judge_comment_profile_01.png", output);
+			Assert.Contains("Comment sprite=object_judge_comment_bad", output);
+			Assert.Single(Regex.Matches(output, "それは怪しい！"));
+			Assert.Single(Regex.Matches(output, "王道しかない！"));
+		}
+	}
+
+	// A closed judge: the my page's judge button asks for the result display and plays the result effect, whose last
+	// page shows the forecast and its reward.
 	[Fact]
 	public void ClosedJudgePlaysTheResultEffectThenMovesToTheResultMyPage()
 	{
 		using (GameRun run = Route.AtMyPage(dir => Route.Edit(Path.Combine(dir, "mypage_api.php.json"), json => json["judge_open_flag"] = false)))
 		{
-			string output = run.Play(Route.FromMyPage("tap JudgeButton", "wait 6", "tree", "tap NextButton", "wait 4", "tree"));
+			string output = run.Play(Route.FromMyPage("tap JudgeButton", "wait 6", "tree", "tap NextButton", "wait 1", "tree", "tap NextButton", "wait 4", "tree"));
 			Assert.Contains("Scene: JudgeResultEffectScene", output);
 			Assert.Contains("CommentLabel label=\"みんなありがとう！\"", output);
 			Assert.Contains("CharaImage texture=object_chara_bustup_large_1.png", output);
+			Assert.Contains("RewardRarity label=\"★★★\"", output);
 			Assert.Contains("Scene: JudgeResultMypageScene", output);
 			Assert.Contains("NextJudgeStartDate label=\"1月15日 12:00～\"", output);
 		}

@@ -15,8 +15,6 @@ CREATE TABLE `m_event_chara_select` (`m_event_chara_select_id` INTEGER, `detail_
 INSERT INTO `m_event_chara_select` (`m_event_chara_select_id`, `detail_button_file_name`, `detail_button_background_file_name`, `ok_button_file_name`, `background_file_name`, `selected_frame_file_name`, `coming_soon_icon_file_name`, `cleared_icon_file_name`, `header_text`, `del_flag`) VALUES (1, 'detail.png', 'detail_bg.png', 'ok.png', 'bg.png', 'frame.png', 'soon.png', 'cleared.png', '誰のルートを選ぶ？', 0);
 CREATE TABLE `m_story_evidence_select` (`title` TEXT, `m_story_id` INTEGER, `del_flag` INTEGER);
 INSERT INTO `m_story_evidence_select` (`title`, `m_story_id`, `del_flag`) VALUES ('証拠を選んでください', 1, 0);
-CREATE TABLE `m_judge_comment` (`judge_comment_id` INTEGER, `comment` TEXT, `sheet_number` INTEGER, `line_number` INTEGER, `type` INTEGER, `position_x` INTEGER, `position_y` INTEGER, `profile` TEXT, `size` INTEGER, `display_time` INTEGER);
-INSERT INTO `m_judge_comment` (`judge_comment_id`, `comment`, `sheet_number`, `line_number`, `type`, `position_x`, `position_y`, `profile`, `size`, `display_time`) VALUES (1, 'それは怪しい！', 1, 1, 1, 0, 0, '会社員 25歳', 1, 3);
 CREATE TABLE `m_story_memo_index` (`m_story_memo_index_id` INTEGER, `image_file_name` TEXT, `color` INTEGER, `sort_number` INTEGER, `del_flag` INTEGER);
 INSERT INTO `m_story_memo_index` (`m_story_memo_index_id`, `image_file_name`, `color`, `sort_number`, `del_flag`) VALUES (1, 'memo_index_01.png', 1, 1, 0);
 CREATE TABLE `m_story_memo` (`m_story_memo_id` INTEGER, `m_story_memo_index_id` INTEGER, `body` TEXT, `sort_number` INTEGER, `del_flag` INTEGER);
