@@ -1,6 +1,7 @@
 // Stand-in for the Unity player (the host): sets persistentDataPath (first argument, else PLAYER_DATA, else ./playerdata),
 // creates the GameObject with the game's start component, runs frames in real time (about 30 a second) and between frames
-// takes typed commands: tap NAME, tree, type NAME TEXT, back, wait SECONDS, quit (also at end of input, after the last wait).
+// takes typed commands: tap NAME, tree, type NAME TEXT, back, swipe NAME DX DY, pinch NAME DISTANCE, wait SECONDS, quit (also at
+// end of input, after the last wait).
 using System;
 using System.Collections.Concurrent;
 using System.Globalization;
@@ -50,6 +51,8 @@ static class Program
 					case "tree": foreach (GameObject root in GameObject.RootObjects()) Print(root, 0); break;
 					case "type": Type(arg); break;
 					case "back": Input.PressKey(KeyCode.Escape); break;
+					case "swipe": Swipe(arg.Split(' ')); break;
+					case "pinch": Pinch(arg.Split(' ')); break;
 					case "wait": waitUntil = clock.Elapsed.TotalSeconds + double.Parse(arg, CultureInfo.InvariantCulture); break;
 					case "quit": return 0;
 					default: Console.WriteLine("unknown command: " + command); break;
@@ -136,6 +139,50 @@ static class Program
 		{
 			Debug.LogException(e);
 		}
+	}
+
+	// A finger pressed on the active object named words[0] (or "Parent/Name") that has an enabled collider, moved by DX, DY
+	// (words[1], words[2]) and lifted.
+	static void Swipe(string[] words)
+	{
+		GameObject target = Touched(words[0]);
+		if (target == null) return;
+		Vector2 from = target.transform.position;
+		Vector2 by = new Vector2(float.Parse(words[1], CultureInfo.InvariantCulture), float.Parse(words[2], CultureInfo.InvariantCulture));
+		Touch(target, new[] { from }, new[] { from + by });
+	}
+
+	// Two fingers on the active object named words[0], either side of it, whose distance changes by words[1].
+	static void Pinch(string[] words)
+	{
+		GameObject target = Touched(words[0]);
+		if (target == null) return;
+		float change = float.Parse(words[1], CultureInfo.InvariantCulture) / 2;
+		Vector2 at = target.transform.position;
+		Vector2 gap = new Vector2(100 + Math.Abs(change), 0);
+		Vector2 to = gap + new Vector2(change, 0);
+		Touch(target, new[] { at - gap, at + gap }, new[] { at - to, at + to });
+	}
+
+	static GameObject Touched(string name)
+	{
+		GameObject target = GameObject.RootObjects().SelectMany(root => root.GetComponentsInChildren<Collider>()).Select(c => c.gameObject)
+			.FirstOrDefault(go => Touchable(go) && (go.name == name || name.Contains('/') && PathOf(go).EndsWith("/" + name)));
+		if (target == null) Console.WriteLine(name + " not found");
+		return target;
+	}
+
+	// The touches pressed on target, moved from their from to their to in five steps, a frame after each, then released.
+	static void Touch(GameObject target, Vector2[] from, Vector2[] to)
+	{
+		for (int id = 0; id < from.Length; id++) UICamera.Press(id, target, from[id]);
+		for (int step = 1; step <= 5; step++)
+		{
+			PlayerLoop.RunFrame();
+			Thread.Sleep(1000 / 30);
+			for (int id = 0; id < from.Length; id++) UICamera.Move(id, from[id] + (to[id] - from[id]) * (step / 5f));
+		}
+		for (int id = 0; id < from.Length; id++) UICamera.Release(id);
 	}
 
 	static void Print(GameObject go, int depth)

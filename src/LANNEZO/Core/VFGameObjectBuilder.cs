@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 namespace LANNEZO.Core
@@ -7,7 +8,7 @@ namespace LANNEZO.Core
 	/// <summary>
 	/// An image: a UITexture when Texture is set, else a UISprite (with no sprite, a blank widget
 	/// of the given size, as masks use). It gets a box collider of its size unless HasBoxCollider
-	/// is false.
+	/// is false. With OnFlick, OnDrag or OnPinch set, it takes the touches NGUI delivers to it.
 	/// </summary>
 	public class VFGameObjectBuilder : AbstractVFGameObjectBuilder
 	{
@@ -29,6 +30,7 @@ namespace LANNEZO.Core
 			SpriteType = UIBasicSprite.Type.Simple;
 			HasBoxCollider = true;
 			Alpha = 1f;
+			FlickType = VFFlickType.FourWay;
 			BuilderSetting += ImageSetting;
 		}
 
@@ -93,6 +95,60 @@ namespace LANNEZO.Core
 			if (UpdateAlpha != null) {
 				gameObject.AddComponent<VFAlphaController>().UpdateAlpha = UpdateAlpha;
 			}
+			if (OnFlick != null || OnDrag != null || OnPinch != null) {
+				TouchSetting(gameObject);
+			}
+		}
+
+		/// <summary>
+		/// Keeps each touch's positions so far, by touch id. A drag hands them to OnDrag and, with
+		/// two touches down, the change in their distance to OnPinch. A release hands null to
+		/// OnDrag and, for a move longer than FlickThreshold, its direction to OnFlick.
+		/// </summary>
+		private void TouchSetting(GameObject gameObject)
+		{
+			var touches = new Dictionary<int, List<VFPosition>>();
+			var listener = UIEventListener.Get(gameObject);
+			listener.onPress += (go, isPressed) => {
+				var id = UICamera.currentTouchID;
+				if (isPressed) {
+					touches[id] = new List<VFPosition> { new VFPosition(UICamera.currentTouch.pos.x, UICamera.currentTouch.pos.y) };
+					return;
+				}
+				List<VFPosition> positions;
+				if (!touches.TryGetValue(id, out positions)) {
+					return;
+				}
+				touches.Remove(id);
+				if (OnDrag != null) {
+					OnDrag(null);
+				}
+				var start = positions[0].Position;
+				var end = positions[positions.Count - 1].Position;
+				if (OnFlick != null && (end - start).magnitude > FlickThreshold) {
+					OnFlick(FlickType.GetDirection(start, end, FlickThreshold));
+				}
+			};
+			listener.onDrag += (go, delta) => {
+				List<VFPosition> positions;
+				if (!touches.TryGetValue(UICamera.currentTouchID, out positions)) {
+					return;
+				}
+				var distance = TouchDistance(touches);
+				positions.Add(new VFPosition(UICamera.currentTouch.pos.x, UICamera.currentTouch.pos.y));
+				if (OnDrag != null) {
+					OnDrag(positions);
+				}
+				if (OnPinch != null && touches.Count == 2) {
+					OnPinch(TouchDistance(touches) - distance);
+				}
+			};
+		}
+
+		private static float TouchDistance(Dictionary<int, List<VFPosition>> touches)
+		{
+			var last = touches.Values.Select(positions => positions[positions.Count - 1].Position).ToList();
+			return last.Count == 2 ? (last[1] - last[0]).magnitude : 0f;
 		}
 
 		private static void SetSprite(UISprite uiSprite, IVFSprite sprite)

@@ -1,4 +1,5 @@
-// Stand-in for NGUI's UICenterOnChild: CenterOn reports the target as centred at once.
+// Stand-in for NGUI's UICenterOnChild: Recenter (at a drag's release) centres the child nearest the panel's centre; CenterOn moves
+// the scroll view's content so the target sits at the centre at once (no spring) and reports it through onCenter.
 using UnityEngine;
 
 public class UICenterOnChild : MonoBehaviour
@@ -8,8 +9,29 @@ public class UICenterOnChild : MonoBehaviour
 	public float springStrength = 8f;
 	public OnCenterCallback onCenter;
 
+	Vector3 PanelCenter
+	{
+		get
+		{
+			UIPanel panel = GetComponentInParent<UIScrollView>().panel;
+			return new Vector3(panel.clipOffset.x + panel.baseClipRegion.x, panel.clipOffset.y + panel.baseClipRegion.y, 0f);
+		}
+	}
+
+	public void Recenter()
+	{
+		Transform closest = null;
+		foreach (Transform child in transform)
+		{
+			if (child.gameObject.activeInHierarchy && (closest == null
+				|| (child.localPosition - PanelCenter).magnitude < (closest.localPosition - PanelCenter).magnitude)) closest = child;
+		}
+		if (closest != null) CenterOn(closest);
+	}
+
 	public void CenterOn(Transform target)
 	{
+		GetComponentInParent<UIScrollView>().MoveRelative(PanelCenter - target.localPosition);
 		if (onCenter != null) onCenter(target.gameObject);
 	}
 }
