@@ -17,4 +17,19 @@ public class StorySeekTests
 			Assert.Contains("Label label=\"1[ffffff]/3\"", output);
 		}
 	}
+
+	// The room turned by a swipe to its next view, whose floor, reached, zooms in; a downward flick leaves the zoom.
+	[Fact]
+	public void SwipeTurnsTheRoomAndAFlickDownLeavesAZoom()
+	{
+		using (GameRun run = StoryChatTests.StoryRun("StorySeek", "StorySeekOtakuRoom"))
+		{
+			string output = run.Play(Route.Concat(StoryChatTests.ToStory, "wait 2", "tap StorySeekGuideDisplayMaskButton", "wait 1",
+				"tap StorySeekGuideDisplayMaskButton", "wait 1", "swipe BgRoomFront -100 0", "wait 1", "tap Floor", "wait 1", "tree",
+				"swipe BgRoomBackForward 0 -100", "wait 1", "tree"));
+			int zoomed = output.IndexOf("BgRoomBackForward texture=storyseek_otakuroom_bg_otaku_floor.png");
+			Assert.True(zoomed > 0, output);
+			Assert.DoesNotContain("BgRoomBackForward", output.Substring(zoomed + 20));
+		}
+	}
 }
