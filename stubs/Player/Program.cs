@@ -104,6 +104,12 @@ static class Program
 		return collider != null && collider.enabled;
 	}
 
+	// An object is named by its name, or with its parents, "Parent/Name".
+	static bool Named(GameObject go, string name)
+	{
+		return go.name == name || name.Contains('/') && PathOf(go).EndsWith("/" + name);
+	}
+
 	static string PathOf(GameObject go)
 	{
 		return (go.transform.parent != null ? PathOf(go.transform.parent.gameObject) : "") + "/" + go.name;
@@ -128,7 +134,7 @@ static class Program
 		if (mark > 0 && int.TryParse(name.Substring(mark + 1), out place)) name = name.Substring(0, mark);
 		else place = 1;
 		UIInput input = GameObject.RootObjects().SelectMany(root => root.GetComponentsInChildren<UIInput>())
-			.Where(i => i.gameObject.name == name || name.Contains('/') && PathOf(i.gameObject).EndsWith("/" + name)).Skip(place - 1).FirstOrDefault();
+			.Where(i => Named(i.gameObject, name)).Skip(place - 1).FirstOrDefault();
 		if (input == null)
 		{
 			Console.WriteLine("type: " + words[0] + " not found");
@@ -184,7 +190,7 @@ static class Program
 	static GameObject Touched(string name)
 	{
 		GameObject target = GameObject.RootObjects().SelectMany(root => root.GetComponentsInChildren<Collider>()).Select(c => c.gameObject)
-			.FirstOrDefault(go => Touchable(go) && (go.name == name || name.Contains('/') && PathOf(go).EndsWith("/" + name)));
+			.FirstOrDefault(go => Touchable(go) && Named(go, name));
 		if (target == null) Console.WriteLine(name + " not found");
 		return target;
 	}

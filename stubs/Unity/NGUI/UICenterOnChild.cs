@@ -20,11 +20,12 @@ public class UICenterOnChild : MonoBehaviour
 
 	public void Recenter()
 	{
+		Vector3 center = PanelCenter;
 		Transform closest = null;
 		foreach (Transform child in transform)
 		{
 			if (child.gameObject.activeInHierarchy && (closest == null
-				|| (child.localPosition - PanelCenter).magnitude < (closest.localPosition - PanelCenter).magnitude)) closest = child;
+				|| (child.localPosition - center).magnitude < (closest.localPosition - center).magnitude)) closest = child;
 		}
 		if (closest != null) CenterOn(closest);
 	}

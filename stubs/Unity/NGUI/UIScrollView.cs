@@ -31,8 +31,9 @@ public class UIScrollView : MonoBehaviour
 	public void Press(bool pressed)
 	{
 		if (!enabled || !gameObject.activeInHierarchy) return;
+		UICenterOnChild center = GetComponent<UICenterOnChild>();
 		if (pressed) lastPos = UICamera.currentTouch.pos;
-		else if (GetComponent<UICenterOnChild>() != null) GetComponent<UICenterOnChild>().Recenter();
+		else if (center != null) center.Recenter();
 	}
 
 	// Moves the content by the touch's move since the last press or drag, so a second receiver of the same event moves nothing.
