@@ -169,6 +169,9 @@ namespace LANNEZO.Core
 			if (value is VFJsonDictionary || value is VFJsonArray) {
 				return ToJson(value);
 			}
+			if (value is System.Collections.IList) {
+				return string.Join(",", ((System.Collections.IList)value).Cast<object>().Select(AsString));
+			}
 			if (value is IFormattable) {
 				return ((IFormattable)value).ToString(null, System.Globalization.CultureInfo.InvariantCulture);
 			}
