@@ -150,6 +150,18 @@ public class FrameworkTests
 		}
 	}
 
+	// A list among a request's params (a CGI's id lists) is sent as its items joined by commas, not as its type name.
+	[Fact]
+	public void AListAmongARequestsParamsIsSentAsItsItemsJoinedByCommas()
+	{
+		using (Host host = new Host())
+		{
+			new FileDao(Path.Combine(host.Dir, "missing.json"), new VFJsonDictionary { { "ids", new List<int> { 12, 7 } } }).Execute();
+			host.RunUntil(() => host.Error != null);
+			Assert.Equal("ids=" + Uri.EscapeDataString("12,7"), ((VFHttpConnectException)host.Error).Request);
+		}
+	}
+
 	// The game hosted in-process as the Player hosts it: one object carrying the scene controller and the camera panels
 	// are built under. Dispose leaves the framework's statics and the game objects as they were found.
 	class Host : IDisposable
@@ -158,6 +170,7 @@ public class FrameworkTests
 		public readonly string Dir = Path.Combine(Path.GetTempPath(), "framework-tests-" + Guid.NewGuid().ToString("N"));
 		public readonly Camera Camera;
 		public VFAsyncTaskOperation Operation;
+		public Exception Error;
 
 		readonly IVFSiteConfig config = VFSettingManager.Config;
 		readonly IVFSiteBuilder builder = VFSettingManager.Builder;
@@ -259,6 +272,7 @@ public class FrameworkTests
 				{
 					return (operation, retryCount, e) => {
 						host.Operation = operation;
+						host.Error = e;
 						host.Log.Add("HandleOperationalAsyncTaskError " + retryCount);
 					};
 				}
@@ -362,13 +376,15 @@ public class FrameworkTests
 	class FileDao : AbstractVFHttpConnectDicDao<VFJsonDictionary>
 	{
 		readonly string path;
+		readonly VFJsonDictionary parameters;
 
-		public FileDao(string path) : base(null)
+		public FileDao(string path, VFJsonDictionary parameters = null) : base(null)
 		{
 			this.path = path;
+			this.parameters = parameters;
 		}
 
-		protected override IVFCgi Cgi { get { return new FileCgi(path); } }
+		protected override IVFCgi Cgi { get { return new FileCgi(path, parameters); } }
 
 		protected override VFJsonDictionary GetResult(VFJsonDictionary json)
 		{
@@ -378,16 +394,17 @@ public class FrameworkTests
 
 	class FileCgi : IVFCgi
 	{
-		public FileCgi(string path)
+		public FileCgi(string path, VFJsonDictionary parameters)
 		{
 			Url = path;
+			Params = parameters;
 		}
 
 		public string Url { get; private set; }
 		public string UrlWithParams { get { return Url; } }
 		public string Name { get { return Path.GetFileName(Url); } }
-		public VFJsonDictionary Params { get { return null; } }
-		public IVFEncryptType EncryptType { get { return null; } }
+		public VFJsonDictionary Params { get; private set; }
+		public IVFEncryptType EncryptType { get { return VFEncryptType.None; } }
 		public bool IsPost { get { return false; } }
 	}
 
