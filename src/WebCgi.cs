@@ -575,7 +575,7 @@ public static class WebCgi
                 param.Add(CgiKey.m_judge_plan_id, SessionManager.Judge.PlanId);
                 param.Add(CgiKey.use_type, SessionManager.Judge.UseType);
                 param.Add(CgiKey.use_amount, SessionManager.Judge.UseAmount);
-                param.Add(CgiKey.fever_flag, SessionManager.Judge.FeverFlag);
+                param.Add(CgiKey.fever_flag, SessionManager.Judge.IsHappyHour);
                 return param;
             }
         }
