@@ -233,7 +233,7 @@ public class AchievementScene : AbstractVFScene
 	private IVFGameObjectBuilder CreateFrameBuilder()
 	{
 		var builder = new VFGameObjectBuilder();
-		builder.NameAndDepth = Depth.Background;
+		builder.NameAndDepth = Depth.Frame;
 		builder.Texture = AchievementTexture.Frame;
 		builder.Position = OutOfDisplayPos;
 
