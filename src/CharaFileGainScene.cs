@@ -55,6 +55,8 @@ public class CharaFileGainScene : AbstractVFScene
 
   private bool IsNextEnabled = true;
 
+  private int LevelUpIndex;
+
   /// <summary>
   /// A null or empty list continues the story at once. PanelList then builds nothing, so no builder
   /// indexes an empty list.
@@ -286,6 +288,7 @@ public class CharaFileGainScene : AbstractVFScene
         // The status changes first so only one follow-up is scheduled. With nothing left ungained
         // it shows the Complete banner, otherwise the Doutyna effect.
         if (scale < 1) {
+          LevelUpIndex = CurrentIndex;
           if (OtokoFileList[CurrentIndex].UnGainCount == 0) {
             CurrentStatus = Status.Complete;
             VFSceneManager.SceneController.StartCoroutine(WaitNextAction(0.3f, () => {
@@ -399,6 +402,9 @@ public class CharaFileGainScene : AbstractVFScene
     // On any card but the last, advance and start the fade-out. The frame rebuilt afterwards shows
     // the new index. On the last card, continue the story.
     builder.OnClick += () => {
+      if (CurrentStatus == Status.PopupDisappear || CurrentStatus == Status.PopupDestroy) {
+        return;
+      }
       if (CurrentIndex < OtokoFileList.Count - 1) {
         ++CurrentIndex;
         CurrentStatus = Status.PopupDisappear;
@@ -447,12 +453,15 @@ public class CharaFileGainScene : AbstractVFScene
   /// <param name="anim">Animation.</param>
   private IEnumerator ShowLevelUpEffectAfterDoutyna(Animation anim)
   {
+    int index = LevelUpIndex;
     // Poll each frame, then pause 0.2 s before the level-up popup.
     while (anim.isPlaying) {
       yield return null;
     }
     yield return new WaitForSeconds(0.2f);
-    ShowZukanLevelUpEffect();
+    if (index == CurrentIndex) {
+      ShowZukanLevelUpEffect();
+    }
   }
 
   /// <summary>
@@ -461,8 +470,11 @@ public class CharaFileGainScene : AbstractVFScene
   /// <returns>The level up effect after complete.</returns>
   private IEnumerator ShowLevelUpEffectAfterComplete()
   {
+    int index = LevelUpIndex;
     yield return new WaitForSeconds(0.2f);
-    ShowZukanLevelUpEffect();
+    if (index == CurrentIndex) {
+      ShowZukanLevelUpEffect();
+    }
   }
 
   /// <summary>
@@ -483,8 +495,12 @@ public class CharaFileGainScene : AbstractVFScene
     builder.SoftnessX = 40;
     builder.Position = new VFPosition(-84, -148);
     builder.Children.Add(CreateCompleteBuilder());
+    builder.IsDestroy += () => {
+      return CurrentStatus == Status.PopupDisappear;
+    };
     bool isStop = false;
     float timer = 0;
+    int levelUpIndex = LevelUpIndex;
     Vector4 destination = new Vector4(0, 0, 560, 103);
     builder.Update += () => {
       // After the reveal the region is pinned to its final size every frame.
@@ -496,7 +512,9 @@ public class CharaFileGainScene : AbstractVFScene
           // isStop flips once, so the level-up coroutine starts only once.
           isStop = true;
           uiPanel.baseClipRegion = destination;
-          VFSceneManager.SceneController.StartCoroutine(ShowLevelUpEffectAfterComplete());
+          if (levelUpIndex == CurrentIndex) {
+            VFSceneManager.SceneController.StartCoroutine(ShowLevelUpEffectAfterComplete());
+          }
         } else {
           float x = destination.z * timer / 1.5f;
           uiPanel.baseClipRegion = new Vector4(0, 0, x, 103);
