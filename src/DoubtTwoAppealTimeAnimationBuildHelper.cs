@@ -292,8 +292,8 @@ public class DoubtTwoAppealTimeAnimationBuildHelper
             ResultAnimationController.MaskPanelDepth = 60;
         });
 
-        // SuccessType 1 loads the Good prefab; any other value loads Excellent.
-        if (SessionManager.DoubtTwoAppealTime.SuccessType == 1)
+        // QuestionType 1 with SuccessType 1 loads the Good prefab; any other case loads Excellent.
+        if (SessionManager.DoubtTwoAppealTime.QuestionType == 1 && SessionManager.DoubtTwoAppealTime.SuccessType == 1)
         {
             builder.Prefab = new DoubtTwoAppealTimeResultGoodPrefab();
         }
