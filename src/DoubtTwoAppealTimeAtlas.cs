@@ -10,7 +10,7 @@ public class DoubtTwoAppealTimeAtlas : AbstractVFResourceAtlas
     /// Must stay above the sprite fields. Static initializers run in textual order, so the Sprite
     /// constructors read it as already set.
     /// </summary>
-    public static readonly IVFResourceAtlas ResourceAtlas = new AppealTimeAtlas();
+    public static readonly IVFResourceAtlas ResourceAtlas = new DoubtTwoAppealTimeAtlas();
 
     public static readonly IVFSprite AppealTimeFeverIcon1 = new Sprite("object_appealtime_result_fever_01");
     public static readonly IVFSprite AppealTimeFeverIcon2 = new Sprite("object_appealtime_result_fever_02");
