@@ -773,6 +773,7 @@ public static class DoubtTwoStoryMapDoubtPartBuildHelper
                         // inertiaList is never empty here. dragPositionList only becomes non-null
                         // on a drag frame that also adds a sample, so the divisor is at least 1.
                         var meanInertia = totalInertia / inertiaList.Count;
+                        inertiaList.Clear();
                         // On release, the mean of up to the last 10 speeds (episodes per second)
                         // times 0.2 is added and rounded to a whole episode. Example:
                         // CurrentPosition 3.3 and mean speed 2 give 3.7, so the target is 4.
