@@ -229,13 +229,19 @@ public static class DownloadHelper
 
 	private static void FinishDelete(DeleteResource resource, bool result)
 	{
+		// A failed delete also advances ReadSize, so the wait loop in ExecuteDao can end.
+		ProgressDto.ReadSize++;
+
 		if (!result)
 		{
+			if (ProgressDto.ReadSize >= ProgressDto.FileSize)
+			{
+				ProgressDto.ProgressCount++;
+				ProgressDto.FinishCount++;
+				Progress(ProgressDto);
+			}
 			return;
 		}
-
-		// A failed delete never advances ReadSize, so the wait loop in ExecuteDao keeps polling.
-		ProgressDto.ReadSize++;
 
 		// イベント終了時にダウンロード済み管理情報を削除(ストーリーファイル削除時)
 		if (resource.EpisodeId > 0)
@@ -252,6 +258,7 @@ public static class DownloadHelper
 		if (ProgressDto.ReadSize >= ProgressDto.FileSize)
 		{
 			ProgressDto.ProgressCount++;
+			ProgressDto.FinishCount++;
 			// ファイルの削除処理が初めて完了したときだけ動作するようにフラグを立てる
 			DownloadPrefs.IsInitDelete = true;
 			Progress(ProgressDto);
