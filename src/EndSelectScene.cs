@@ -68,7 +68,7 @@ public class EndSelectScene : AbstractVFScene
         };
 
         // One row per ending, in list order. An empty EndList gives a control panel with no rows.
-        for (int i = 0; i < Dto.EndList.Count; i++)
+        for (int i = 0; Dto != null && i < Dto.EndList.Count; i++)
         {
             builder.Children.Add(
                 CreateParentObjectBuilder(i, Dto.EndList[i])
@@ -96,7 +96,7 @@ public class EndSelectScene : AbstractVFScene
         var builder = new VFGameObjectBuilder()
         {
             NameAndDepth = Depth.TopImage,
-            Texture = Dto.TopImage,
+            Texture = Dto != null ? Dto.TopImage : null,
             Position = new VFPosition(0, 358, 0)
         };
 
@@ -108,7 +108,7 @@ public class EndSelectScene : AbstractVFScene
         var builder = new VFGameObjectBuilder()
         {
             NameAndDepth = Depth.Explain,
-            Texture = Dto.ExplainImage,
+            Texture = Dto != null ? Dto.ExplainImage : null,
             Position = new VFPosition(2, 226, 0)
         };
 
