@@ -131,7 +131,10 @@ public class EventDoubtPartInfoScene : AbstractVFScene
 		var builder = new VFLabelBuilder();
         builder.NameAndDepth = Depth.AllowableMissCount;
 		// The count from the Dao is shown bold and number-formatted.
-		builder.Message = StringUtil.GetBoldAndFormatNumberMessage(Dto.MissCountLimit);
+		if (Dto != null)
+		{
+			builder.Message = StringUtil.GetBoldAndFormatNumberMessage(Dto.MissCountLimit);
+		}
 		builder.FontSize = 36;
 		builder.Height = 40;
 		builder.Width = 60;
