@@ -161,7 +161,7 @@ public class EventResultJudgeScene : AbstractVFScene
                );
             }
         );
-        frame.NameAndDepth = Depth.Background;
+        frame.NameAndDepth = Depth.Frame;
         frame.Texture = EventAchievementTexture.PopupBg;
         frame.LocalPosition = new VFPosition(CenterPosX, 44f);
         frame.Children.Add(CreateClearConditionTitleLabelBuilder());
