@@ -99,8 +99,9 @@ public static class EventStoryMapAchivementBuildHelper
 				break;
 		}
         // The file name is built from the rank in lower case, for example "S" gives
-        // bg_storymap_achievement_rank_s.png. A null Rank throws here.
-        background.Texture = new VFTexture("bg_storymap_achievement_rank_" + eventStoryMapAchivementDto.Rank.ToLower() + ".png");
+        // bg_storymap_achievement_rank_s.png. A null Rank keeps the texture chosen above.
+        if (eventStoryMapAchivementDto.Rank != null)
+            background.Texture = new VFTexture("bg_storymap_achievement_rank_" + eventStoryMapAchivementDto.Rank.ToLower() + ".png");
         background.Animation = new PopupAnimation();
 		background.Children.Add(CreateCloseButtonBuilder(close));
 		background.Children.Add(CreateGetItemCountLabelBuilder(eventStoryMapAchivementDto.GetItemCount));
