@@ -271,7 +271,7 @@ public static class EvidenceBarBuildHelper
 
         if (EvidenceBarPrefs.CompleteFlag)
         {
-            finish();
+            LANNEZO.Core.VFSceneManager.SceneController.StartCoroutine(finish());
         }
         return builder;
     }
