@@ -162,10 +162,6 @@ public static class EvidenceBoxBuildHelper {
         IsDisplay = true;
         EvidenceList = evidenceList;
 
-        // On an empty list only IsDisplay and EvidenceList change, and every other field keeps its
-        // value from the previous showing.
-        if (EvidenceList.Count == 0) return;
-
         // Refilled while the icon builders are made, in the same order as EvidenceList, so it must
         // be emptied before building or indices would point at old IDs.
         EvidenceIdList = new List<int>();
@@ -175,6 +171,9 @@ public static class EvidenceBoxBuildHelper {
         LookIndexNum = 0;
         LookPageNum = 0;  
         LookPosition = new VFPosition(StartPositionX, UpperPositoinY);
+
+        // On an empty list the panel is built with no evidence shown.
+        if (EvidenceList.Count == 0) return;
     }
 
     private static void DaoCallback(IList<EvidenceDto> evidenceList)
@@ -357,19 +356,22 @@ public static class EvidenceBoxBuildHelper {
         builder.NameAndDepth = Depth.EvidenceInfo;
         builder.Position = new VFPosition(0, 0);
 
-        builder.Children.Add(CreateNameBuilder());
-        builder.Children.Add(CreateCaptionBuilder());
-        builder.Children.Add(CreateLargeIconBuilder());
+        if (EvidenceList.Count > 0)
+        {
+            builder.Children.Add(CreateNameBuilder());
+            builder.Children.Add(CreateCaptionBuilder());
+            builder.Children.Add(CreateLargeIconBuilder());
+        }
         builder.Children.Add(CreateEvidenceInfoFrameBuilder());
 
 
         // Unselectable evidence shows the disabled overlay and never the detail button. Selectable
         // evidence gets the detail button only when it has an expanded image.
-        if (EvidenceList[LookIndexNum].Select == false)
+        if (EvidenceList.Count > 0 && EvidenceList[LookIndexNum].Select == false)
         {
             builder.Children.Add(CreateDisableSelectBuilder());
         }
-        else if (EvidenceList[LookIndexNum].ExpandImage != null)
+        else if (EvidenceList.Count > 0 && EvidenceList[LookIndexNum].ExpandImage != null)
         {
             builder.Children.Add(CreateDetailButton());
         }        
@@ -788,7 +790,7 @@ public static class EvidenceBoxBuildHelper {
             StoryManager.ContinueStory(null);
         };
         // Presenting is possible only while the viewed item is selectable.
-        builder.IsEnabled += () => EvidenceList[LookIndexNum].Select == true;
+        builder.IsEnabled += () => EvidenceList.Count > 0 && EvidenceList[LookIndexNum].Select == true;
         return builder;
     }
     #endregion
