@@ -110,6 +110,7 @@ public static class EvidenceDetailBuildHelper
         // Kept in a static field because CreateImageBuilder reads it, so it must be assigned
         // before Create runs.
         _image = image;
+        EvidenceDetailBuildHelper.IsSearch = IsSearch;
         Debug.Log("拡大画像ファイル名:" + _image.FileName);
 
         //詳細表示パネル作成処理呼び出し
