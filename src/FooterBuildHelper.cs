@@ -272,6 +272,7 @@ public static class FooterBuildHelper
 				IsStoryMypageButtonEnabled = footerButtonsState[0];
 				IsEventMypageButtonEnabled = footerButtonsState[0];
 				IsJudgeMypageButtonEnabled = footerButtonsState[0];
+				IsStoryJudgeMypageButtonEnabled = footerButtonsState[0];
 				IsMobileMenuButtonEnabled = footerButtonsState[1];
 				IsEvidenceButtonEnabled = footerButtonsState[2];
 			    IsStoryJudgeCommentButtonEnabled = footerButtonsState[2];
@@ -311,6 +312,7 @@ public static class FooterBuildHelper
 				IsStoryMypageButtonEnabled = FooterDefaultState[0];
 				IsEventMypageButtonEnabled = FooterDefaultState[0];
 				IsJudgeMypageButtonEnabled = FooterDefaultState[0];
+				IsStoryJudgeMypageButtonEnabled = FooterDefaultState[0];
 				IsMobileMenuButtonEnabled = FooterDefaultState[1];
 				IsEvidenceButtonEnabled = FooterDefaultState[2];
 			    IsStoryJudgeCommentButtonEnabled = FooterDefaultState[2];
