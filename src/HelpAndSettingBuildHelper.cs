@@ -67,21 +67,21 @@ public static class HelpAndSettingBuildHelper
     {
         // The back key is turned off before the web view popup is built.
         VFSceneManager.IsBackKeyEnabled = false;
-        VFButtonBuilder closeButton = CreateCloseButton();
+        VFButtonBuilder closeButton = CreateCloseButton(null, () => { VFSceneManager.IsBackKeyEnabled = true; });
         CreatePanel(CreateFaqWebViewBackgroundBuilder(), null, closeButton).Create();
     }
 
     public static void CreateHowToPlayWebViewPopup()
     {
         VFSceneManager.IsBackKeyEnabled = false;
-        VFButtonBuilder closeButton = CreateCloseButton();
+        VFButtonBuilder closeButton = CreateCloseButton(null, () => { VFSceneManager.IsBackKeyEnabled = true; });
         CreatePanel(CreateHowToPlayWebViewBackgroundBuilder(), null, closeButton).Create();
     }
 
     public static void CreateInquiryWebViewPopup()
     {
         VFSceneManager.IsBackKeyEnabled = false;
-        VFButtonBuilder closeButton = CreateCloseButton();
+        VFButtonBuilder closeButton = CreateCloseButton(null, () => { VFSceneManager.IsBackKeyEnabled = true; });
         CreatePanel(CreateInquiryWebViewBackgroundBuilder(), null, closeButton).Create();
     }
 
