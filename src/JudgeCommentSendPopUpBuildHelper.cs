@@ -369,6 +369,18 @@ public static class JudgeCommentSendPopUpBuildHelper
 		{
 			// The comment is stored in the session before this popup closes and the confirmation
 			// request runs, and the confirmation popup opens only from the request's callback.
+			// The banned-word list is still loading, so the tap is ignored until it is ready. A
+			// comment that fails validation shows its first error, and the popup stays open.
+			if (NgWordList == null)
+			{
+				return;
+			}
+			List<string> errorList = ValidateJobInfo(SendJudgeComment.Body.Message);
+			if (errorList.Count > 0)
+			{
+				PopupBuildHelper.CreateCommonAlertPopup(new VFMessage(errorList[0]));
+				return;
+			}
 			SessionManager.CommentSend.Comment = SendJudgeComment;
 			IsDestroy = true;
 
