@@ -219,7 +219,7 @@ public class JudgeEntryPopup : IMyPagePopup
             count++;
 
             // ダウンロード対象テクスチャ分のダウンロードが完了したら処理する
-            if (count == SessionManager.Judge.TextureList.Count)
+            if (count >= SessionManager.Judge.TextureList.Count)
             {
                 // 監査が初回表示されたら、EntryテーブルのIsJudgeSceneDisplayを1にする
                 SessionManager.Judge.IsJudgeSceneDisplay = true;
@@ -275,6 +275,12 @@ public class JudgeEntryPopup : IMyPagePopup
                 {
                     callback();
                 }
+            }
+
+            // ダウンロード対象がなければそのまま開始
+            if (SessionManager.Judge.TextureList.Count == 0)
+            {
+                callback();
             }
         });
         judgeEntryDao.Execute();
