@@ -313,6 +313,7 @@ public static class JudgeResultDetailPopupBuildHelper
 			{
 				view.Children.Add(CreateApproachBarBuilder(JudgeStatusTexture.ApproachD, DrawPositionY));
 				view.Children.Add(CreateCommentBgBuilder(Dto.CommentList.CommentD, DrawPositionY));
+				DrawPositionY -= 145;
 			}
 		}
 		else
