@@ -120,9 +120,9 @@ namespace LANNEZO.Core {
 			panel.clipping = UIDrawCall.Clipping.SoftClip;
 			panel.clipSoftness = Softness;
 			panel.clipOffset = Offset;
-			// The clip rectangle is centred on Offset and sized by Width and Height, matching
-			// clipOffset above.
-			panel.baseClipRegion = new Vector4(Offset.x, Offset.y, Width, Height);
+			// The clip rectangle is sized by Width and Height, and clipOffset above centres it on
+			// Offset.
+			panel.baseClipRegion = new Vector4(0f, 0f, Width, Height);
 		}
 	}
 }
