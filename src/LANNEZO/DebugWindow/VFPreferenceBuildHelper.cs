@@ -119,7 +119,7 @@ namespace LANNEZO.DebugWindow
                     case Status.Destroy:
                         // Waits until every row background has run AfterDestroy, so old and new
                         // rows never exist together.
-                        if (PrefsCacheArray.Length > 0)
+                        if (PrefsCacheArray != null)
                         {
                             if (ChildrenCount <= 0)
                             {
@@ -252,7 +252,7 @@ namespace LANNEZO.DebugWindow
             };
             builder.Update += () =>
             {
-                if (PrefsCacheArray == null)
+                if (PrefsCacheArray == null || index >= PrefsCacheArray.Length)
                 {
                     return;
                 }
