@@ -642,7 +642,7 @@ namespace LANNEZO.ExternalScene {
                 if( GetBoolValue( jsonDic.GetString( VFExternalProcessKey.judge, string.Empty ) ) ) {
                     var processes = jsonDic.GetJsonArray( VFExternalProcessKey.process );
                     if( processes != null ) {
-                        var tmp = VFJsonAnalyzer.ConvertDelegate( processes, dto );
+                        var tmp = VFJsonAnalyzer.ConvertDelegate( processes, NewBranchDto( dto ) );
                         if( tmp.Process != null ) {
                             tmp.Process();
                         }
@@ -658,17 +658,27 @@ namespace LANNEZO.ExternalScene {
                 } else {
                     var processes = jsonDic.GetJsonArray( VFExternalProcessKey.else_process );
                     if( processes != null ) {
-                        var tmp = VFJsonAnalyzer.ConvertDelegate( processes, dto );
+                        var tmp = VFJsonAnalyzer.ConvertDelegate( processes, NewBranchDto( dto ) );
                         if( tmp.Process != null ) {
                             tmp.Process();
                         }
 
                         if( dto != null ) {
-                            dto.ReturnValue = VFJsonAnalyzer.ConvertDelegate( processes ).ReturnValue;
+                            dto.ReturnValue = tmp.ReturnValue;
                         }
                     }
                 }
             };
+        }
+
+        // 分岐用のDtoを生成.
+        static VFExternalProcessDto NewBranchDto( VFExternalProcessDto dto ) {
+            var branch = new VFExternalProcessDto();
+            if( dto != null ) {
+                branch.Args = dto.Args;
+                branch.ReturnValue = dto.ReturnValue;
+            }
+            return branch;
         }
 
         // GameObjectBuilderを生成.
