@@ -40,6 +40,7 @@ namespace LANNEZO.Sqlite
                 if ( ErrorDelegate != null )
                 {
                     ErrorDelegate( new VFResourceNotFoundException( DBFile ) );
+                    return;
                 }
                 else
                 {
@@ -52,7 +53,7 @@ namespace LANNEZO.Sqlite
 
         protected sealed override void DoInBackground()
         {
-            if ( DBFile == null ) { return; }
+            if ( DBFile == null || SqliteDb == null ) { return; }
             try
             {
                 if ( HasResult )
@@ -83,6 +84,9 @@ namespace LANNEZO.Sqlite
                 CallbackMethod( GetResult( null ) );
                 return false;
             }
+
+            // No database was opened because the file was missing; ErrorDelegate already ran.
+            if ( SqliteDb == null ) { return false; }
 
             if ( CaughtException != null )
             {
