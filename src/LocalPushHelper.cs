@@ -36,11 +36,11 @@ public static class LocalPushHelper
         {TagType.TagInstallAfterTenDays, Message.PushInstallAfterDayTen.Message}
     };
     /// <summary>
-    /// The values are strings, and the comments spell out their arithmetic, e.g. 60*24*3 = 4320.
+    /// The values are strings, and the comments spell out their arithmetic, e.g. 60*60*24*3 = 259200.
     /// </summary>
-    const string TimeSpanThreeDay = "4320";//3日後 (60*24*3)
-    const string TimeSpanSevenDay = "10080";//7日後 (60*24*7)
-    const string TimeSpanTenDay = "14400";//10日後 (60*24*10)
+    const string TimeSpanThreeDay = "259200";//3日後 (60*60*24*3)
+    const string TimeSpanSevenDay = "604800";//7日後 (60*60*24*7)
+    const string TimeSpanTenDay = "864000";//10日後 (60*60*24*10)
     private static IDictionary<TagType, string> TimeSpanDic = new Dictionary<TagType, string>
     {
         {TagType.TagInstallAfterThreeDays, TimeSpanThreeDay},
