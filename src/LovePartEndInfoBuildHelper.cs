@@ -33,8 +33,11 @@ public static class LovePartEndInfoBuildHelper {
 			// LovePartEndInfo by EpisodeId directly, so building before an entry exists would
 			// throw.
 			LovePartEndInfoDao dao = new LovePartEndInfoDao(result => {
-				if (!result)
+				if (!result) {
+					IsDisplay = false;
+					FooterBuildHelper.RevertFooterButtonsState();
 					return;
+				}
 
 				// 取得情報を使用して生成
 				CreatePanelBuilder().Create(null);
