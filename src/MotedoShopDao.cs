@@ -42,6 +42,7 @@ public class MotedoShopDao : AbstractVFHttpConnectDicDao<IList<MotedoShopDto>>
 		var json = result.GetJsonDic(JsonKey.motedo_item_list);
 		// This walks Keys, not SortedKeys, so the list follows the dictionary's own key order.
 		// Entries whose nested dictionary is null are skipped rather than added.
+		if (json != null)
 		foreach (string key in json.Keys)
 		{
 			var dto = json.GetJsonDic(key);
