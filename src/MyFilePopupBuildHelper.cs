@@ -195,7 +195,7 @@ public class MyFilePopupBuildHelper {
     {
         VFGameObjectBuilder builder = new VFGameObjectBuilder();
         builder.NameAndDepth = Depth.CurrentMyFileImage;
-        builder.Texture = new DlTexture(dto.ThumbNailFileName);
+        builder.Texture = CreateDlTexture(dto.ThumbNailFileName);
         builder.LocalPosition = new VFPosition(-100, 190, 0);
         // Same 106 size as the grid thumbnails.
         builder.Width = 106;
