@@ -584,15 +584,22 @@ public class MyPageScene : AbstractVFScene
 						else {
 							SessionManager.Download.NextSceneName = Scene.Name.JudgeResultMypage.ToString();
 						}
+						int count = 0;
+						Action callback = delegate {
+							count++;
+							if (count == SessionManager.Judge.TextureList.Count) {
+								MoveJudgeResult();
+							}
+						};
 						foreach (IVFTexture texture in SessionManager.Judge.TextureList) {
 							if (!texture.IsExist) {
 								VFDownloadDao downloadDao = new VFDownloadDao(texture, delegate(IVFResource resorce, bool result) {
-									MoveJudgeResult();
+									callback();
 								});
 								downloadDao.Execute();
 							}
 							else {
-								MoveJudgeResult();
+								callback();
 							}
 						}
 					});
