@@ -203,6 +203,10 @@ public class NameSettingBuildHelper {
 		builder.SE = ResourceSE.SE_01;
 		builder.AddSetting += ButtonUtility.PressedScaleUpEffect;
 		builder.OnClick = () => {
+			// The banned-word list is still loading, so the tap is ignored until it is ready.
+			if (NgWordList == null) {
+				return;
+			}
 			UIInput lastNameInput = LastNameGameObject.GetComponent<UIInput>();
 			UIInput firstNameInput = FirstNameGameObject.GetComponent<UIInput>();
 			
