@@ -328,6 +328,9 @@ public class OtokoFileGainScene : AbstractVFScene {
             Position = new VFPosition(CenterPosX, -330f, 0f),
             SE = ResourceSE.SE_01,
             OnClick = () => {
+                if (CurrentStatus == Status.PopupDisappear || CurrentStatus == Status.PopupDestroy) {
+                    return;
+                }
                 // On the last card Next leaves the scene instead of advancing.
                 if (CurrentIndex >= OtokoFileList.Count - 1) {
                     StoryManager.ContinueStory();
@@ -392,6 +395,9 @@ public class OtokoFileGainScene : AbstractVFScene {
             Position = new VFPosition(-84f, -148f, 0f),
             Children = {
                 this.CreateCompleteBuilder(),
+            },
+            IsDestroy = () => {
+                return CurrentStatus != Status.Complete;
             }
         };
 
