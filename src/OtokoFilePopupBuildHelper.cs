@@ -362,7 +362,7 @@ public static class OtokoFilePopupBuildHelper
         voiceButtonBuilder.IsEnabled += () => { return !string.IsNullOrEmpty(voiceFileName); };
         voiceButtonBuilder.OnClick += () =>
         {
-            if (audioSource != null)
+            if (audioSource != null && audioSource.clip != null)
             {
                 isMaskDestroy = false;
 
