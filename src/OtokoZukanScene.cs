@@ -2291,7 +2291,7 @@ public class OtokoZukanScene : AbstractVFScene
       // just above the player comes first.
       if (NowDisplayBorder.ScrollPosition == BorderPositionType.Mine && aboveListCount > 2)
       {
-        if (isAboveDirection && aboveIndex < aboveListCount)
+        if ((isAboveDirection || belowIndex >= belowListCount) && aboveIndex < aboveListCount)
         {
           int reverseIndex = aboveListCount - 1 - aboveIndex;
           CreateRankFrameBuilder(aboveList[reverseIndex], (aboveIndex + 1) * (UserFrameHeight + MarginHeight));
