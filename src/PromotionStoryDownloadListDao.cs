@@ -18,7 +18,10 @@ public class PromotionStoryDownloadListDao : AbstractVFHttpConnectDicDao<IList<D
     protected override IList<DownloadResource> GetResult (VFJsonDictionary result)
     {
         List<DownloadResource> downloadResources = new List<DownloadResource>();
-        VFJsonDictionary manifest = result.GetJsonDic(JsonKey.download_file);
+        VFJsonDictionary manifest = result == null ? null : result.GetJsonDic(JsonKey.download_file);
+        if (manifest == null) {
+            return downloadResources;
+        }
         
         // ダウンロードリソースリストを取り出す
         foreach (string key in manifest.Keys) {
