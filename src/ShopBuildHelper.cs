@@ -283,7 +283,8 @@ public class ShopBuildHelper
     /// Every CreateBuilderList overload calls this after adding one frame, so frames stack downward
     /// from the field initializers. Shop rows land at 190, 20, -150, -320, a step of 170 that
     /// equals the frame height, so rows touch. Bargain rows land at 170, 40, -90, a step of 130.
-    /// Both counters move on every call, and only a new instance starts again at 190 and 170.
+    /// Both counters move on every call; a new instance starts them at 190 and 170, and each list
+    /// reload resets the counter it uses.
     /// </summary>
     void MoveNextPosition()
     {
@@ -1057,6 +1058,7 @@ public class ShopBuildHelper
         {
             // No null or empty check here; a null list leaves the rebuilt scroll view empty.
             IncentiveList = dataList;
+            CurrentPositionFrameBargain = 170;
             CreateScrollViewBuilder(ShopTabTypes.TabType.Bargain)
                 .Create(BargainCornerGameObject);
             ShopScrollViewBuildHelper.CreateScrollBarPrefabBuilder(new VFPosition(195, -28, 0))
@@ -2156,6 +2158,7 @@ public class ShopBuildHelper
                             (IList<StoryShopEpisodeDetailDto> dataList) =>
                             {
                                 StoryDetailList = dataList;
+                                CurrentPositionFrame = 190;
                                 CreateScrollViewBuilder(ShopTabTypes.TabType.Story)
                                     .Create(StoryShopGameObject);
                                 ShopScrollViewBuildHelper.CreateScrollBarPrefabBuilder(new VFPosition(195, -22, 0))
@@ -2249,6 +2252,7 @@ public class ShopBuildHelper
                 (IList<StoryShopEpisodeDetailDto> dataList) =>
                 {
                     StoryDetailList = dataList;
+                    CurrentPositionFrame = 190;
                     
                     CreateScrollViewBuilder(ShopTabTypes.TabType.Story)
                         .Create(StoryShopGameObject);
