@@ -30,6 +30,7 @@ public static class ShortLoadingBuildHelper
 		VFGameObjectBuilder builder = new VFGameObjectBuilder();
 		builder = new VFGameObjectBuilder();
 		builder.NameAndDepth = Depth.Mask;
+		builder.Sprite = ShortLoadingAtlas.Mask;
 		builder.SpriteType = UIBasicSprite.Type.Sliced;
 		// Covers the whole display. The float sizes are truncated to int.
 		builder.Height = (int)ScreenUtil.DisplayHeight;
