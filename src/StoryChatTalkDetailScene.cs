@@ -334,7 +334,7 @@ public class StoryChatTalkDetailScene : AbstractVFScene
                 // only once per scene.
                 if (isOffsetChanging || isCompleteDisplaying) { return; }
 
-                if (SessionManager.StoryChatPost.Talk != null && SessionManager.StoryChatPost.Talk.HasUnreadPost)
+                if (SessionManager.StoryChatPost.Talk != null && SessionManager.StoryChatTalk.IsSearch && SessionManager.StoryChatPost.Talk.HasUnreadPost && !StoryChatPrefs.IsFinish(SessionManager.StoryChatPost.Talk.TalkId))
                 {
                     IVFGameObjectBuilder sceneMove = CreateSceneMovePanel();
                     sceneMove.Create();
