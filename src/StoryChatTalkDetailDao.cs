@@ -159,8 +159,7 @@ ORDER BY
 	/// </summary>
 	protected override IList<StoryChatPostDto> GetResult(IList<VFJsonDictionary> result)
 	{
-		// An empty result gives an empty list, whereas StoryChatTalkListDao returns null in that
-		// case.
+		// An empty result gives an empty list.
 		List<StoryChatPostDto> ins = new List<StoryChatPostDto>();
 		foreach (VFJsonDictionary record in result) {
             ins.Add(this.CreateDto(record));

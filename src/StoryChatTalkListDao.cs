@@ -89,10 +89,9 @@ ORDER BY
 	/// </summary>
 	protected override IList<StoryChatTalkDto> GetResult(IList<VFJsonDictionary> result)
 	{
-		// With no rows this returns null rather than an empty list, so the callback must handle
-		// null.
+		// With no rows this returns an empty list.
 		if (result == null || result.Count == 0) {
-			return null;
+			return new List<StoryChatTalkDto>();
 		}
 
 		List<StoryChatTalkDto> ins = new List<StoryChatTalkDto>();
