@@ -137,6 +137,7 @@ public class StoryManager : AbstractVFPermanent {
             SessionManager.StoryMap.EpisodeTypeId = SessionManager.Story.EpisodeTypeId;
             SessionManager.StoryMap.EpisodeId = SessionManager.Story.EpisodeId;
             Scene.StoryMap.Move();
+            return;
         }
 
         if (OnGetStoryEndInfo == null) {
