@@ -55,8 +55,9 @@ public static class StoryMapPopularBuildHelper
 	public static IVFGameObjectBuilder Create()
 	{
 
-		// Takes the first campaign whose CampaignType is 3 and stops. PopularDto is never cleared
-		// here, so if no entry matches it keeps the value from an earlier call.
+		// Takes the first campaign whose CampaignType is 3 and stops. PopularDto is cleared first,
+		// so if no entry matches it stays null.
+		PopularDto = null;
 		for(int i = 0;i < SessionManager.StoryMap.PopularDtoList.Count;++i)
 		{
 			if(SessionManager.StoryMap.PopularDtoList[i].CampaignType == 3)
