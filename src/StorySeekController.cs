@@ -252,10 +252,9 @@ public class StorySeekController : MonoBehaviour /*点をスワイプして移�
             },
             IsDestroy = () => {
                 // Only the current angle and its direct neighbours stay alive; a view is destroyed
-                // once it is two steps away in either direction. Example with five looping angles,
-                // current 4 and this view at 1: 5 - 4 + 1 = 2.
-                bool isLeftDestory = DifferentialIndex(CurrentIndex, createIndex) == 2;
-                bool isRightDestory = DifferentialIndex(CurrentIndex, createIndex, false) == 2;
+                // once it has slid two screen widths away from the centre in either direction.
+                bool isLeftDestory = localX <= -2 * ScreenUtil.DisplayWidth;
+                bool isRightDestory = 2 * ScreenUtil.DisplayWidth <= localX;
                 return (isLeftDestory || isRightDestory);
             },
             AfterDestroy = () => {
