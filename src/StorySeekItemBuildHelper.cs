@@ -8,7 +8,7 @@ using LANNEZO.Core;
 public static class StorySeekItemBuildHelper
 {
     /// <summary>
-    /// Every item's setup overwrites this, so it holds the object of the item created last.
+    /// Every item's setup overwrites this, and a tap sets it back to the tapped item's object.
     /// OtherAction builds nested children under it.
     /// </summary>
     public static GameObject ItemGameobject;
@@ -28,6 +28,7 @@ public static class StorySeekItemBuildHelper
     {
         var isSetRotation = false;
         var isDestroy = false;
+        GameObject itemObject = null;
         
         var builder = new VFButtonBuilder();
         if (dto.Name != null)
@@ -55,6 +56,7 @@ public static class StorySeekItemBuildHelper
         builder.AddSetting += gameObject =>
         {
             ItemGameobject = gameObject;
+            itemObject = gameObject;
             
             //証拠品取得済みフラグが立っている場合、アイテムを消すかどうか設定する。
             if (EvidenceBarPrefs.IsGain(dto.EvidenceId) && dto.IsTakeOut)
@@ -96,6 +98,7 @@ public static class StorySeekItemBuildHelper
                 builder2.Callback += () =>
                 {
                     // Opening nested children or a next view replaces both removal and the notice.
+                    ItemGameobject = itemObject;
                     if (OtherAction(dto))
                     {
                         return;
