@@ -195,7 +195,7 @@ public class StorySeekScene : AbstractVFScene
         }else{
             result.Lwf = new VFResourceLwf("investigate_start.bytes");
         }
-        result.Children.Add(CreateDisplayMaskButtonBuilder());
+        result.Children.Add(CreateDisplayMaskBuilder());
         return result;
     }
 
