@@ -200,6 +200,7 @@ public static class StorySelectionTutorialHelper {
 		// Runs from SetTutorialNumber when this step is left.
 		dto.StepEndAction = () => {
 			TutorialPopupBuildHelper.Destroy();
+			TutorialPictureBuildHelper.Destroy();
 			TutorialEffectBuildHelper.Destroy();
 			TutorialMaskBuildHelper.Destroy();
 		};
