@@ -225,6 +225,7 @@ public class StorySnsCommentBuildHelper {
 					// 検索中でない、または実行済みなら演出のスキップを行う
 					if (!SessionManager.StorySns.IsSearch || StorySnsPrefs.IsSaved(commentDto.EffectSetId)) {
 						status = Status.Disable;
+						StorySnsScrollBuildHelper.Start();
 						return;
 					}
 					// コメントから演出セットの取得を行う
