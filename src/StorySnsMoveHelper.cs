@@ -49,10 +49,10 @@ public static class StorySnsMoveHelper
 	        SessionManager.StorySns.ClearSceneHistory ();
             BeforeMove();
 	        scene.Move ();
+	        return;
 		}
 
-        // This check also runs after a non-null scene has moved, so with a BackScene set both
-        // moves run.
+        // This check runs only when no scene was passed, so a single move runs.
         if (SessionManager.StorySns.BackScene != null) {
 	        SessionManager.StorySns.ClearSceneHistory ();
             BeforeMove();
