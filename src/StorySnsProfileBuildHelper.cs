@@ -258,6 +258,7 @@ public class StorySnsProfileBuildHelper
                     else
                     {
                         status = Status.Disable;
+                        StorySnsScrollBuildHelper.Start();
                     }
                     break;
             }
