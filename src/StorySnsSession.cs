@@ -43,7 +43,7 @@ public class StorySnsSession {
                 return;
             }
 
-            HistorySceneDtoList.Clear();
+            HistorySceneDtoList[CurrentDtoIndex.Value] = value;
         }
     }
 
