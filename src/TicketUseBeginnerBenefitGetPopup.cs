@@ -87,6 +87,7 @@ public class TicketUseBeginnerBenefitGetPopup : IBenefitGetPopup
         // and the second balloon appears at 3.0 s. With a next stamp, the second balloon shrinks
         // at 5.5 s, the third appears at 6.0 s and the highlight at 8.0 s.
         yield return new WaitForSeconds(1.5f);
+        if (StampBoardObject == null) yield break;
         var stampPosition = StampPositionList[StampIndex - 1];
         var stampBuilder = CreateAnimationStampBuilder(stampPosition);
         stampBuilder.Create(StampBoardObject);
@@ -97,6 +98,7 @@ public class TicketUseBeginnerBenefitGetPopup : IBenefitGetPopup
         // This pause covers the balloon shrink, which takes 18 updates of 5 degrees, about 0.3 s
         // at 60 fps.
         yield return new WaitForSeconds(0.5f);
+        if (StampBoardObject == null) yield break;
         CreateTalkBalloon2RootBuilder().Create(StampBoardObject);
 
         // NextStampIndex 0 marks the last stamp, so the third balloon and the highlight are
@@ -105,10 +107,12 @@ public class TicketUseBeginnerBenefitGetPopup : IBenefitGetPopup
 	        yield return new WaitForSeconds(2.5f);
 	        TalkBalloon2Destroy = true;
 	        yield return new WaitForSeconds(0.5f);
+	        if (StampBoardObject == null) yield break;
 	        CreateTalkBalloon3RootBuilder().Create(StampBoardObject);
 
 	        //NextStamp点滅
 	        yield return new WaitForSeconds(2.00f);
+	        if (StampBoardObject == null) yield break;
 	        Func<bool> destroy = () => { return TalkBalloon3Destroy; };
 	        // NextStampIndex - 1 turns the 1-based slot into a list index.
 	        CreateIconHiliteBuilder(destroy, StampPositionList[NextStampIndex - 1]).Create(StampBoardObject);
