@@ -73,7 +73,10 @@ public class TimeLimitController : MonoBehaviour
             var PausedTimeDelta = Time.realtimeSinceStartup - PausedTime;
 
             //ゲーム時間を中断していた時の分だけ引く
-            TimeLimit -= PausedTimeDelta;
+            if (IsTimerOn)
+            {
+                TimeLimit = Mathf.Max(0, TimeLimit - PausedTimeDelta);
+            }
 
             //中断された時の時間記録変数を初期化
             PausedTime = 0;
