@@ -11,6 +11,10 @@ public class TutorialPictureBuildHelper {
 
 	private static bool IsDestroy;
 
+	private static int PanelCount;
+
+	private static int TappedPanelId;
+
 	public static void Create(TutorialDto dto) {
 		IsDestroy = false;
 		CreatePanel(dto).Create();
@@ -22,6 +26,7 @@ public class TutorialPictureBuildHelper {
 
 	private static IVFPanelBuilder CreatePanel(TutorialDto dto) {
 
+		var panelId = ++PanelCount;
 		var builder = new VFPanelBuilder();
 		builder.NameAndDepth = PanelDepth.TutorialNormalPic;
 
@@ -33,7 +38,7 @@ public class TutorialPictureBuildHelper {
 		}
 
 		builder.IsDestroy += () => {
-			return IsDestroy;
+			return IsDestroy || panelId <= TappedPanelId;
 		};
 
 		builder.AfterDestroy += () => {
@@ -55,6 +60,7 @@ public class TutorialPictureBuildHelper {
 
 	private static IVFGameObjectBuilder CreateTapJudgeButtonBuilder(TutorialDto dto) {
 
+		var panelId = PanelCount;
 		var builder = new VFButtonBuilder();
 		builder.NameAndDepth = Depth.TapJudgeButton;
 		// Sized to the whole display at the origin, so a tap anywhere closes the picture.
@@ -62,9 +68,9 @@ public class TutorialPictureBuildHelper {
 		builder.Height = (int)ScreenUtil.DisplayHeight;
 		builder.Width = (int)ScreenUtil.DisplayWidth;
 		builder.OnClick += () => {
-			// The flag is set before the callback runs. A Create() called from the callback clears
-			// it again.
-			IsDestroy = true;
+			// The panel is marked before the callback runs, so a Create() called from the callback
+			// does not keep it open.
+			TappedPanelId = panelId;
 			if (dto.NormalPicTapCallback != null) {
 				dto.NormalPicTapCallback();
 			}
