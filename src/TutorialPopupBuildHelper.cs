@@ -48,7 +48,7 @@ public static class TutorialPopupBuildHelper
             CreatePanel(CreateMask(PopUpAtlas.BgTutorialMask),
             CreateBackground(new VFPosition(0f, popupY + adjustHeight, 0f), popupHeith, 400),
             null,
-           CreateLabel(new VFPosition(0f, labelY + adjustHeight, 0f), popupHeith, message,20),
+           CreateLabel(new VFPosition(0f, labelY + adjustHeight, 0f), popupHeith, message, fontSize),
            CreateOKButton(new VFPosition(0f, okButtonY + adjustHeight, 0f), null, callback, 130, 52)).Create();
         }
         else
@@ -56,7 +56,7 @@ public static class TutorialPopupBuildHelper
             CreatePanel(CreateTextureMask(popupMaskTexture),
             CreateBackground(new VFPosition(0f, popupY + adjustHeight, 0f), popupHeith, 400),
             null,
-           CreateLabel(new VFPosition(0f, labelY + adjustHeight, 0f), popupHeith, message, 20),
+           CreateLabel(new VFPosition(0f, labelY + adjustHeight, 0f), popupHeith, message, fontSize),
            CreateOKButton(new VFPosition(0f, okButtonY + adjustHeight, 0f), null, callback, 130, 52)).Create();
         }
       
@@ -80,7 +80,7 @@ public static class TutorialPopupBuildHelper
         CreatePanel(null,
             CreateBackground(position, height, 400),
             null,
-           CreateLabel(position, height, message,20)).Create();
+           CreateLabel(position, height, message,20), null, callback).Create();
     }
 
     /// <summary>
