@@ -60,7 +60,7 @@ public static class VoteRankingBorderPopupBuildHelper
         builder.Animation = new PopupAnimation();
         // The close button and charm offsets go with the texture size: middle for up to three
         // entries, large for more.
-        if(dic.Count <= 3)
+        if(dic == null || dic.Count <= 3)
         {
             builder.Texture = VoteRankingTexture.BorderCheckPopupMiddle;
             builder.Children.Add(CreateCloseButton(close, -287f));
