@@ -412,7 +412,7 @@ public class VoteRankingScene : AbstractVFScene
             builder.Children.Add(CreateCalculatingLabelBuilder());
         }
         // The panel lives only while the vote ranking tab is selected.
-        builder.IsDestroy += () => SessionManager.VoteRanking.TabType != (int)TabType.VoteRanking;
+        builder.IsDestroy += () => SessionManager.VoteRanking.TabType == (int)TabType.RankingBonus;
         return builder;
     }
 
