@@ -1256,7 +1256,8 @@ public static class WebCgi
             get {
                 var param = CreateCommonParam();
                 // The body tests the same flags as Name, but in a different order: the
-                // all-route-clear case comes before the Judge case. Any change to the routing
+                // all-route-clear case comes before the Judge case and skips the Judge season, as
+                // Name does. Any change to the routing
                 // above must be weighed against these branches, because each endpoint expects the
                 // keys of its own branch.
                 if (SessionManager.Story.SeasonId == SeasonId.Event && !SessionManager.Story.IsEventAllRouteClearStoryRead)
@@ -1267,7 +1268,7 @@ public static class WebCgi
                     param.Add(CgiKey.event_story_id, SessionManager.Story.StoryId);
                     param.Add(CgiKey.event_choice_answer, SessionManager.Story.ChoiceNumber);
                 }
-                else if (SessionManager.Story.IsEventAllRouteClearStoryRead)
+                else if (SessionManager.Story.IsEventAllRouteClearStoryRead && SessionManager.Story.SeasonId != SeasonId.Judge)
                 {
                     param.Add(CgiKey.story_id, SessionManager.Story.StoryId);
                     param.Add(CgiKey.story_type_id, SessionManager.Story.StoryTypeId);
