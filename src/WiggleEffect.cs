@@ -22,9 +22,9 @@ public class WiggleEffect : MonoBehaviour {
 	{
 	
 		Timer += Time.deltaTime;
-		float x = Wiggle (Freq, Amp, 1, 0.5f, Timer);
+		float x = Wiggle (Freq, Amp, Octaves, AmpMult, Timer);
 		// Timer / 5 makes vertical motion five times slower than horizontal.
-		float y = Wiggle (Freq, Amp, 1, 0.5f, Timer / 5);
+		float y = Wiggle (Freq, Amp, Octaves, AmpMult, Timer / 5);
 		
 		transform.localPosition = Position + new Vector3 (x, y, 0);
 	}
