@@ -270,6 +270,7 @@ public abstract class AbstractStorySnsDao : AbstractVFSqliteSelectDao<StorySnsBu
             }
             int postId = int.Parse(postIdText);
 
+            linkTimelineId = null;
             string linkText = row.GetString(Key.m_story_sns_post__link_m_story_sns_timeline_id, null);
             if (!string.IsNullOrEmpty(linkText))
             {
@@ -380,7 +381,7 @@ public abstract class AbstractStorySnsDao : AbstractVFSqliteSelectDao<StorySnsBu
                 continue;
             }
 
-            // Unlike the post builder, the link is reset for every comment row.
+            // As in the post builder, the link is reset for every comment row.
             int? linkTimelineId = null;
             string linkText = row.GetString(Key.m_story_sns_comment__link_m_story_sns_timeline_id, null);
             if (!string.IsNullOrEmpty(linkText))
