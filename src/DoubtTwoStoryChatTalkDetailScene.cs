@@ -347,7 +347,7 @@ public class DoubtTwoStoryChatTalkDetailScene : AbstractVFScene
                 {
                     return;
                 }
-                if(SessionManager.DoubtTwoStoryChatPost.Talk != null && SessionManager.DoubtTwoStoryChatPost.Talk.HasUnreadPost)
+                if(SessionManager.DoubtTwoStoryChatPost.Talk != null && SessionManager.DoubtTwoStoryChatTalk.IsSearch && SessionManager.DoubtTwoStoryChatPost.Talk.HasUnreadPost && !DoubtTwoStoryChatPrefs.IsFinish(SessionManager.DoubtTwoStoryChatPost.Talk.TalkId))
                 {
                     CreateSceneMovePanel().Create(null);
                     isCompleteDisplaying = true;
