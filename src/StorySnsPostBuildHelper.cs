@@ -424,8 +424,9 @@ public class StorySnsPostBuildHelper
 					if (!SessionManager.StorySns.IsSearch ||
 						StorySnsPrefs.IsSaved(postDto.EffectSetId))
 					{
-						// Already-run or non-search posts end here without stopping again.
+						// Already-run or non-search posts end here and scrolling resumes.
 						status = Status.Disable;
+						StorySnsScrollBuildHelper.Start();
 						return;
 					}
 					if (postDto.EffectSetId != 0 && postDto.TriggerType == 0)
