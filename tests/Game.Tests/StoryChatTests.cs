@@ -58,4 +58,20 @@ public class StoryChatTests
 			Assert.Contains("Scene: MyPageScene", detail);
 		}
 	}
+
+	// With no talk in the data, the list opens empty.
+	[Fact]
+	public void ChatListOpensWithNoTalk()
+	{
+		using (GameRun run = StoryRun())
+		{
+			run.StopServer();
+			string sql = Path.Combine(run.ServerData, "zips/episode/1/ggl/episode_001.zip/story_001.sqlite.sql");
+			File.WriteAllText(sql, File.ReadAllText(sql).Replace("'今日は楽しかったね', 0, 1, 1, 0);", "'今日は楽しかったね', 0, 1, 1, 1);"));
+			run.StartServer();
+			string output = run.Play(Route.Concat(ToStory, "tap MobileMenuButton", "wait 1", "tap StoryChatIcon", "wait 3", "tree"));
+			Assert.Contains("Scene: StoryChatTalkListScene", output);
+			Assert.Contains("HeaderLabel label=\"[b]友達0人[/b]\"", output);
+		}
+	}
 }
