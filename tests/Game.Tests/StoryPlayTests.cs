@@ -25,4 +25,24 @@ public class StoryPlayTests
 			Assert.EndsWith("Scene: MyPageScene", output.Substring(0, output.LastIndexOf("Scene: ") + "Scene: MyPageScene".Length));
 		}
 	}
+
+	// A love-part story that clears its episode goes back to the story map and stays there.
+	[Fact]
+	public void LovePartEpisodeClearEndsOnTheStoryMap()
+	{
+		using (GameRun run = new GameRun(dir =>
+		{
+			Route.RegStep(dir, 120);
+			Route.Edit(System.IO.Path.Combine(dir, "story_start_api.php.json"), json =>
+			{
+				json["season_id"] = 1;
+				json["episode_clear_flag"] = true;
+			});
+		}))
+		{
+			string output = run.Play(Route.Concat(StoryChatTests.ToStory,
+				"tap OptionButton", "wait 1", "tap FastForwardButton", "wait 8"));
+			Assert.StartsWith("Scene: StoryMapScene", output.Substring(output.LastIndexOf("Scene: ")));
+		}
+	}
 }
