@@ -425,6 +425,7 @@ public abstract class AbstractStorySnsDao : AbstractVFSqliteSelectDao<StorySnsBu
                 continue;
             }
 
+            linkTimelineId = null;
             string linkText = row.GetString(Key.m_story_sns_timeline_link__link_m_story_sns_timeline_id, null);
             if (!string.IsNullOrEmpty(linkText))
             {
