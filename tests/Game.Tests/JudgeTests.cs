@@ -121,6 +121,18 @@ public class JudgeTests
 		}
 	}
 
+	// An empty border answer (no borders) still opens the border popup, at its middle size, with its close button.
+	[Fact]
+	public void BorderCheckWithAnEmptyAnswerOpensTheBorderPopup()
+	{
+		using (GameRun run = Route.AtMyPage(dir => File.WriteAllText(Path.Combine(dir, "judge_vote_ranking_border_popup_api.php.json"), "{}")))
+		{
+			string output = run.Play(Route.FromMyPage("tap JudgeButton", "wait 5", "tap MenuButton", "wait 2", "tap RankingButton", "wait 4",
+				"tap RankingBonusTabOff", "wait 3", "tap BorderCheckButton", "wait 3", "tree"));
+			Assert.Contains("Background texture=bg_judge_ranking_check_bonus_border_popup_middle.png", output);
+		}
+	}
+
 	// A comment with approach and type chosen but no text keeps the confirm button off, and its tap sends nothing;
 	// the typed text turns it on, the confirm shows the new comment over the sent one, and the send completes.
 	// The profile without a birthday gets one picked in the date dialog; its typed job info is refused with a space and updated
