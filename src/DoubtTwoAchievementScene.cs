@@ -258,7 +258,7 @@ public class DoubtTwoAchievementScene : AbstractVFScene
     private IVFGameObjectBuilder CreateFrameBuilder()
     {
         VFGameObjectBuilder builder = new VFGameObjectBuilder();
-        builder.NameAndDepth = Depth.Background;
+        builder.NameAndDepth = Depth.Frame;
         builder.Texture = AchievementTexture.Frame;
         builder.Position = OutOfDisplayPos;
 
