@@ -809,6 +809,7 @@ public static class StoryMapDoubtPartBuildHelper
                     // inertiaList is never empty here, because dragPositionList is only set in a
                     // call that also adds a sample.
                     float base_ = sum / inertiaList.Count;  // 慣性のベース値
+                    inertiaList.Clear();
                     float coefficient = base_ * 0.2f;   // 慣性の効果が高まらないように係数も掛ける
 
                     // On release, the average speed over up to the last 10 drag frames (in index
