@@ -567,6 +567,7 @@ public class AppealTimeHelper
 		}
 		// 取得した値にdefaultあったらちゃんとサーバーからもらえてないのでありえない
 		if (result.SuccessTypeFromWeb == default(int) ||
+		    result.CharaImageFileNameFromWeb == null ||
 		    string.IsNullOrEmpty(result.CommentFileNameFromWeb) ||
 		    result.ReceivedMotedoFromWeb == default(int) ||
 		    string.IsNullOrEmpty(result.IconFileNameFromWeb)
