@@ -461,6 +461,7 @@ public class EventAppealTimeHelper
         // A result is rejected when any of these is 0 or empty, so an answer worth 0 motedo also
         // counts as a failed reply.
         if (result.EventSuccessTypeFromWeb == 0 ||
+            result.EventCharaImageFileNameFromWeb == null ||
             string.IsNullOrEmpty(result.EventCommentFileNameFromWeb) ||
             result.EventReceivedMotedoFromWeb == 0 ||
             string.IsNullOrEmpty(result.EventIconFileNameFromWeb) ||
