@@ -73,7 +73,7 @@ public class DoubtTwoEndSelectScene : AbstractVFScene
         };
 
         // An empty EndList leaves the control panel with no rows.
-        for (int i = 0; i < Dto.EndList.Count; ++i)
+        for (int i = 0; Dto != null && i < Dto.EndList.Count; ++i)
         {
             result.Children.Add(CreateParentObjectBuilder(i, Dto.EndList[i]));
         }
@@ -98,7 +98,7 @@ public class DoubtTwoEndSelectScene : AbstractVFScene
         return new VFGameObjectBuilder()
         {
             NameAndDepth = Depth.TopImage,
-            Texture = Dto.TopImage,
+            Texture = Dto != null ? Dto.TopImage : null,
             Position = new VFPosition(0, 358, 0),
         };
     }
@@ -108,7 +108,7 @@ public class DoubtTwoEndSelectScene : AbstractVFScene
         return new VFGameObjectBuilder()
         {
             NameAndDepth = Depth.Explain,
-            Texture = Dto.ExplainImage,
+            Texture = Dto != null ? Dto.ExplainImage : null,
             Position = new VFPosition(2, 226, 0),
         };
     }
