@@ -87,7 +87,10 @@ public class EventEndSelectScene : AbstractVFScene
             panelList.Add(FooterBuildHelper.CreateFooterPanel(FooterBuildHelper.FooterType.NotStory,
                           FooterBuildHelper.AllButtonsEnableState));
 
-            panelList.Add(CreateBasePanelBuilder());
+            if (Dto != null)
+            {
+                panelList.Add(CreateBasePanelBuilder());
+            }
             
             return panelList;
         }
