@@ -22,6 +22,7 @@ public class OtokoFileGainScene : AbstractVFScene {
     private int CurrentIndex = 0;
     private bool IsNextEnabled = true;
     private Status CurrentStatus = Status.PopupAppear;
+    private int LevelUpIndex;
 
     protected override IVFDao Dao {
         get {
@@ -228,6 +229,7 @@ public class OtokoFileGainScene : AbstractVFScene {
                 // frame at 60 fps.
                 scale -= gapScale * Time.deltaTime / .25f;
                 if (scale < 1f) {
+                    LevelUpIndex = CurrentIndex;
                     // When no cards are missing, the complete banner shows; otherwise the effect
                     // prefab plays. Both paths end in ShowZukanLevelUpEffect.
                     if (OtokoFileList[CurrentIndex].UnGainCount == 0) {
@@ -372,16 +374,22 @@ public class OtokoFileGainScene : AbstractVFScene {
     }
 
     private IEnumerator ShowLevelUpEffectAfterDoutyna(Animation anim) {
+        int index = LevelUpIndex;
         while (anim.isPlaying) {
             yield return null;
         }
         yield return new WaitForSeconds(0.2f);
-        this.ShowZukanLevelUpEffect();
+        if (index == CurrentIndex) {
+            this.ShowZukanLevelUpEffect();
+        }
     }
 
     private IEnumerator ShowLevelUpEffectAfterComplete() {
+        int index = LevelUpIndex;
         yield return new WaitForSeconds(0.2f);
-        this.ShowZukanLevelUpEffect();
+        if (index == CurrentIndex) {
+            this.ShowZukanLevelUpEffect();
+        }
     }
 
     private IVFGameObjectBuilder CreateClippingPanelBuilder() {
@@ -403,6 +411,7 @@ public class OtokoFileGainScene : AbstractVFScene {
 
         bool isStop = false;
         float timer = 0.0f;
+        int levelUpIndex = LevelUpIndex;
 
         var value = new Vector4(0, 0, 560f, 103f);
         // Widens the clip region from 0 to 560 over 1.5 s to reveal the banner. After that it pins
@@ -416,7 +425,9 @@ public class OtokoFileGainScene : AbstractVFScene {
             if (timer > 1.5f) {
                 isStop = true;
                 uiPanel.baseClipRegion = value;
-                VFSceneManager.SceneController.StartCoroutine(ShowLevelUpEffectAfterComplete());
+                if (levelUpIndex == CurrentIndex) {
+                    VFSceneManager.SceneController.StartCoroutine(ShowLevelUpEffectAfterComplete());
+                }
             }
             else {
                 // At timer 0.75 the width is 560 × 0.75 / 1.5 = 280.
