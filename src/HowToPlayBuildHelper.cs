@@ -109,6 +109,7 @@ public class HowToPlayBuildHelper
             // it for the next opening.
             IsDestroy = true;
             FooterBuildHelper.RevertFooterButtonsState();
+            VFSceneManager.IsBackKeyEnabled = true;
         };
         return builder;
     }
