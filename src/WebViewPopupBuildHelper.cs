@@ -9,7 +9,11 @@ public class WebViewPopupBuildHelper
 
         var builder = new WebViewBuilder();
         builder.Url = url;
-        builder.ClosePopupAction = afterClosePopup;
+        builder.ClosePopupAction = () =>
+        {
+            VFSceneManager.IsBackKeyEnabled = true;
+            if (afterClosePopup != null) afterClosePopup();
+        };
         builder.Create();
     }
 }
