@@ -17,7 +17,7 @@ public static class NewsBuildHelper {
 	/// <param name="afterClosePopup">ポップアップを閉じた際に行う処理</param>
 	public static void Create(Action afterClosePopup = null)
     {
-        // This method only disables the back key; nothing here re-enables it.
+        // The back key is turned off while the popup is open, and on again when it closes.
         VFSceneManager.IsBackKeyEnabled = false;
 
         //Webviewの生成
@@ -27,7 +27,11 @@ public static class NewsBuildHelper {
         builder.Url = WebCgi.News.Url;
 
 		//ポップアップ終了後の設定
-		builder.ClosePopupAction = afterClosePopup;
+		builder.ClosePopupAction = () =>
+		{
+			VFSceneManager.IsBackKeyEnabled = true;
+			if (afterClosePopup != null) afterClosePopup();
+		};
            
         // Url and close action must be set before Create builds the popup.
         builder.Create();
