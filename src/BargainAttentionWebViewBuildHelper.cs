@@ -28,7 +28,7 @@ public static class BargainAttentionWebViewBuildHelper
         // Each popup gets its own flag. The close button sets it, and the panel reads it through
         // IsDestroy.
         bool isDestroy = false;
-        Action closeAction = () => { isDestroy = true; };
+        Action closeAction = () => { isDestroy = true; VFSceneManager.IsBackKeyEnabled = true; };
 
         var panelBuilder = new VFPanelBuilder();
         panelBuilder.NameAndDepth = PanelDepth.AttentionWebView;
