@@ -26,7 +26,7 @@ public class EventEntryFeverPopup : IMyPagePopup
 
     public void Create(Action afterClosePopup)
     {
-        // The back key is turned off as the popup opens. Nothing in this class turns it back on.
+        // The back key is turned off as the popup opens, and on again when it closes.
         VFSceneManager.IsBackKeyEnabled = false;
         CreatePanel(afterClosePopup).Create(null);
     }
@@ -52,6 +52,7 @@ public class EventEntryFeverPopup : IMyPagePopup
         Action close = delegate()
          {
              isExist = false;
+             VFSceneManager.IsBackKeyEnabled = true;
          };
 
         var builder = new VFPanelBuilder();
