@@ -51,6 +51,7 @@ public class EventItemAppealPopup : IMyPagePopup
 		Action close = delegate
 		{
 			isExist = false;
+			VFSceneManager.IsBackKeyEnabled = true;
 		};
 		VFPanelBuilder vFPanelBuilder = new VFPanelBuilder();
 		vFPanelBuilder.NameAndDepth = PanelDepth.MyPagePopup;
