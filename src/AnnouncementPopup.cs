@@ -40,7 +40,7 @@ public class AnnouncementPopup : IMyPagePopup
 		WebViewBuilder webViewBuilder = new WebViewBuilder(0);
 		webViewBuilder.Url = this.AnnouncementUrl;
 		// Combine keeps any existing AfterDestroy handler and appends afterClosePopup after it.
-		webViewBuilder.AfterDestroy = (Action)System.Delegate.Combine(webViewBuilder.AfterDestroy, afterClosePopup);
+		webViewBuilder.AfterDestroy = (Action)System.Delegate.Combine(webViewBuilder.AfterDestroy, (Action)(() => VFSceneManager.IsBackKeyEnabled = true), afterClosePopup);
 		return webViewBuilder;
 	}
 }
