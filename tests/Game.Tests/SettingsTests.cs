@@ -58,4 +58,18 @@ public class SettingsTests
 		}
 	}
 
+	// A help page turns the back key off while it is open; closing it turns the key on again.
+	[Fact]
+	public void TheBackKeyWorksAgainAfterAHelpPageIsClosed()
+	{
+		using (GameRun run = Route.AtMyPage())
+		{
+			string output = run.Play(Route.FromMyPage("tap HelpButton", "wait 4", "tap button_help_faq", "wait 2", "back", "wait 1", "tree",
+				"tap button_popup_close", "wait 1", "back", "wait 1", "tree"));
+			string[] trees = output.Split("\nDoubtStart\n");
+			Assert.Equal(3, trees.Length);
+			Assert.DoesNotContain("BackKeyPopup", trees[1]);
+			Assert.Contains("BackKeyPopup", trees[2]);
+		}
+	}
 }
