@@ -167,6 +167,20 @@ public class JudgeTests
 		}
 	}
 
+	// A typed comment with a special character is refused with its message and nothing is sent.
+	[Fact]
+	public void CommentSendRefusesACommentWithASpecialCharacter()
+	{
+		using (GameRun run = Route.AtMyPage())
+		{
+			string output = run.Play(Route.FromMyPage("tap JudgeButton", "wait 5", "tap MenuButton", "wait 2", "tap CommentButton", "wait 4",
+				"tap button_judge_comment_send.png", "wait 1", "tap button_judge_comment_send_approach_a_on.png", "wait 1",
+				"tap object_judge_comment_icon_good", "wait 1", "type TextArea 王道 最高", "wait 1", "tap button_judge_comment_confirm_on.png", "wait 2", "tree"));
+			Assert.Contains("コメントに特殊な文字が\\n含まれています", output);
+			Assert.DoesNotContain("コメントを送りますか？", output);
+		}
+	}
+
 	// The judge being counted: any judge reply with judge_calculating_flag moves the judge screens to the finish.
 	[Fact]
 	public void ACountingJudgeMovesToTheFinishWhoseButtonReturnsToMyPage()
