@@ -763,19 +763,28 @@ public class DoubtTwoMyPageScene : AbstractVFScene
                         SessionManager.Download.NextSceneName = Scene.Name.JudgeResultMypage.ToString();
                     }
 
+                    int count = 0;
+                    var callback = new Action(() =>
+                    {
+                        count++;
+                        if (count == SessionManager.Judge.TextureList.Count)
+                        {
+                            MoveJudgeResult();
+                        }
+                    });
                     foreach (IVFTexture x in SessionManager.Judge.TextureList)
                     {
                         if (x.IsExist == false)
                         {
                             var dao2 = new VFDownloadDao(x, delegate(IVFResource resorce, bool ret)
                             {
-                                MoveJudgeResult();
+                                callback();
                             });
                             dao2.Execute();
                         }
                         else
                         {
-                            MoveJudgeResult();
+                            callback();
                         }
                     }
                 });
