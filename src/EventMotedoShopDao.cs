@@ -48,6 +48,7 @@ public class EventMotedoShopDao : AbstractVFHttpConnectDicDao<IList<MotedoShopDt
         VFJsonDictionary eventMotedoItemList = result.GetJsonDic(JsonKey.event_motedo_item_list);
 
         // Itemの取得.
+        if (eventMotedoItemList != null)
         foreach (string key in eventMotedoItemList.Keys) {
             VFJsonDictionary json = eventMotedoItemList.GetJsonDic(key);
             if (json == null) {
