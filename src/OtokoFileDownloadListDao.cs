@@ -20,6 +20,10 @@ public class OtokoFileDownloadListDao : AbstractVFHttpConnectDicDao<IList<Downlo
         List<DownloadResource> resourceList = new List<DownloadResource>();
 
         var resourceDic = result.GetJsonDic(JsonKey.download_file);
+        if (resourceDic == null)
+        {
+            return resourceList;
+        }
         // Files are listed in Keys order. Entries whose value comes back null are skipped instead
         // of producing an empty resource.
         foreach (var key in resourceDic.Keys)
