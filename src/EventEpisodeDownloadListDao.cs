@@ -39,6 +39,9 @@ public class EventEpisodeDownloadListDao : AbstractVFHttpConnectDicDao<IList<Dow
         // An empty download_file gives an empty list, not null.
         List<DownloadResource> downloadResourceList = new List<DownloadResource>();
         VFJsonDictionary downloadFile = result.GetJsonDic(JsonKey.download_file);
+        if (downloadFile == null) {
+            return downloadResourceList;
+        }
 
         foreach (string key in downloadFile.Keys) {
             VFJsonDictionary json = downloadFile.GetJsonDic(key);
