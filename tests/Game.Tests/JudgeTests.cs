@@ -1,4 +1,5 @@
 using System.IO;
+using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -101,6 +102,22 @@ public class JudgeTests
 			Assert.Contains("RewardRarity label=\"★★★\"", output);
 			Assert.Contains("Scene: JudgeResultMypageScene", output);
 			Assert.Contains("NextJudgeStartDate label=\"1月15日 12:00～\"", output);
+		}
+	}
+
+	// With two result files to fetch, the judge button moves on once, after both are ready.
+	[Fact]
+	public void ClosedJudgeWithTwoResultFilesMovesToTheResultEffectOnce()
+	{
+		using (GameRun run = Route.AtMyPage(dir => {
+			Route.Edit(Path.Combine(dir, "mypage_api.php.json"), json => json["judge_open_flag"] = false);
+			Route.Edit(Path.Combine(dir, "judge_result_display_check_api.php.json"), json => json["download_file"]["2"] = new JsonObject { ["file_name"] = "bg_judge_result_initdownload_02.png" });
+		}))
+		{
+			string output = run.Play(Route.FromMyPage("tap JudgeButton", "wait 6"));
+			string fromMyPage = output.Substring(output.IndexOf("Scene: MyPageScene"));
+			Assert.Single(Regex.Matches(fromMyPage, "Scene: InitDownloadScene"));
+			Assert.Single(Regex.Matches(fromMyPage, "Scene: JudgeResultEffectScene"));
 		}
 	}
 
