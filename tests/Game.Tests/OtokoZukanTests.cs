@@ -65,4 +65,34 @@ public class OtokoZukanTests
 		}
 	}
 
+	// The ranking scrolled to the player's own rank lays rows out from it, below and above in turn; when the rows below
+	// run out, the remaining rows above are still built.
+	[Fact]
+	public void TheRankingAtTheOwnRankShowsEveryRowAboveItWhenFewerAreBelow()
+	{
+		using (GameRun run = Route.AtMyPage(dir => Route.Edit(Path.Combine(dir, "zukan_ranking_api.php.json"), json => {
+			json["border_list"][0]["scroll_view_position_type"] = 1;
+			JsonArray ranks = new JsonArray();
+			string[] names = { "赤井", "青木", "黒田", "白石", "山田" };
+			for (int i = 0; i < names.Length; i++)
+			{
+				JsonNode rank = json["rank_list"][1].DeepClone();
+				rank["rank"] = i + 1;
+				rank["name"] = names[i];
+				rank["myrank_flag"] = i == names.Length - 1;
+				ranks.Add(rank);
+			}
+			json["rank_list"] = ranks;
+		})))
+		{
+			string output = run.Play(Route.FromMyPage("tap EventOtokozukanButton", "wait 4", "tap storymap_end_explain_close_button", "wait 2",
+				"tap OffZukanRankingTab", "wait 3", "tree"));
+			string ranking = output.Substring(output.IndexOf("OnZukanRankingTab"));
+			foreach (string name in new[] { "赤井", "青木", "黒田", "白石", "山田" })
+			{
+				Assert.Contains("UserNameLabel label=\"" + name + "さん\"", ranking);
+			}
+		}
+	}
+
 }
