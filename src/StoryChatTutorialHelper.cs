@@ -319,7 +319,7 @@ public static class StoryChatTutorialHelper
     {
         var resultDto = new TutorialDto();
         resultDto.TutorialNumber = TutorialChat.TD02Arrow3;
-        // This points back to TD02WaitTriggerSaveImage, as in step 6 of the summary.
+        // This points back to TD02WaitTriggerSaveImage.
         // NextTutorialNumber is only followed by the Popup1 OK callback; the other moves come from
         // callers passing the step.
         resultDto.NextTutorialNumber = TutorialChat.TD02WaitTriggerSaveImage;

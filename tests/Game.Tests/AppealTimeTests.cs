@@ -1,7 +1,7 @@
 using System.IO;
 using Xunit;
 
-// Job 11: appeal time (question, choice, result).
+// Appeal time (question, choice, result).
 public class AppealTimeTests
 {
 	[Fact]

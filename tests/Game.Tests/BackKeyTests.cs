@@ -1,6 +1,6 @@
 using Xunit;
 
-// Job 20: the back key through DoubtDelegate.OnBackKeyEvent.
+// The back key through DoubtDelegate.OnBackKeyEvent.
 public class BackKeyTests
 {
 	[Fact]

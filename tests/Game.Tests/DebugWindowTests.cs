@@ -8,7 +8,7 @@ using Microsoft.AspNetCore.Builder;
 using UnityEngine;
 using Xunit;
 
-// Job 21: the debug window and its scene portal. A Player process always runs DoubtConfig (not debug), so this test
+// The debug window and its scene portal. A Player process always runs DoubtConfig (not debug), so this test
 // hosts the game in-process under the frame loop, as the Player does, and hands in a config that says debug.
 [Collection(InProcessGame.Name)]
 public class DebugWindowTests

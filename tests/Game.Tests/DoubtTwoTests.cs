@@ -1,7 +1,7 @@
 using System.IO;
 using Xunit;
 
-// Job 17: the second season, switched to from the season select of the my page's status popup.
+// The second season, switched to from the season select of the my page's status popup.
 public class DoubtTwoTests
 {
 	// A second-season player (season 3, reg_step DOUBT_TWO_PROLOGUE_FINISH): the start tap downloads into the second-season my page.

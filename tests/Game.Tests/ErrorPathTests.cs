@@ -1,7 +1,7 @@
 using System.IO;
 using Xunit;
 
-// Job 19: error paths through DoubtDelegate.
+// Error paths through DoubtDelegate.
 public class ErrorPathTests
 {
 	// From the start screen to the first-start download, taps spaced past the button lockout.

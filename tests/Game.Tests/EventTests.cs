@@ -1,7 +1,7 @@
 using System.IO;
 using Xunit;
 
-// Job 16: the event, entered from the my page's event button. Its story screens are reached as the story
+// The event, entered from the my page's event button. Its story screens are reached as the story
 // type named by the event story start and end replies, after the event episode download.
 public class EventTests
 {

@@ -3,7 +3,7 @@ using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
 using Xunit;
 
-// Job 18: the judge, entered from the my page's judge button.
+// The judge, entered from the my page's judge button.
 public class JudgeTests
 {
 	[Fact]

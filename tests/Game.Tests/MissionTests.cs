@@ -2,7 +2,7 @@ using System.IO;
 using System.Text.Json.Nodes;
 using Xunit;
 
-// Job 12: motedo mission, achievement and end select, reached as the story type the server names;
+// Motedo mission, achievement and end select, reached as the story type the server names;
 // doubt part info and end info, reached when the story start and end replies carry their blocks.
 public class MissionTests
 {

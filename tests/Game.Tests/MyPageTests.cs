@@ -2,7 +2,7 @@ using System.IO;
 using System.Text.RegularExpressions;
 using Xunit;
 
-// Job 4: the my page (header, banners, notice bar, login bonus, news, present box).
+// The my page (header, banners, notice bar, login bonus, news, present box).
 public class MyPageTests
 {
 	[Fact]

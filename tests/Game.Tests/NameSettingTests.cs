@@ -1,6 +1,6 @@
 using Xunit;
 
-// Job 3: name setting for a new player (an empty name refused, a random one offered, a typed one confirmed and sent), then the prologue story
+// Name setting for a new player (an empty name refused, a random one offered, a typed one confirmed and sent), then the prologue story
 // and the my page it leads to.
 public class NameSettingTests
 {

@@ -2,7 +2,7 @@ using System.IO;
 using System.Text.Json.Nodes;
 using Xunit;
 
-// Job 15: the otoko zukan (catalog and ranking); otoko file gain with the zukan level up, and chara file gain,
+// The otoko zukan (catalog and ranking); otoko file gain with the zukan level up, and chara file gain,
 // reached as the story types the server names.
 public class OtokoZukanTests
 {

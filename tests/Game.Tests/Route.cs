@@ -3,7 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Text.Json.Nodes;
 
-// The routes and server-data edits the job tests share.
+// The routes and server-data edits the tests share.
 static class Route
 {
 	// A player past the tutorial (reg_step 200) lands on my page; the login bonus popup is left out.

@@ -1,6 +1,6 @@
 using Xunit;
 
-// Job 14: help and settings; the BGM and SE switches are kept across a restart (the help screen offers no vibration switch);
+// Help and settings; the BGM and SE switches are kept across a restart (the help screen offers no vibration switch);
 // the transfer ID, the empty or own transfer ID refused and a typed one transferred, the web pages, the name (profile) popup, and the story menu's
 // profile and how-to-play pages.
 public class SettingsTests

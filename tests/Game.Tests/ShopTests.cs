@@ -1,7 +1,7 @@
 using System.IO;
 using Xunit;
 
-// Job 13: the shop (coins bought through the billing stand-in, which answers unpaid; tickets; motedo exchange; bargain), ask using ticket, campaign benefit.
+// The shop (coins bought through the billing stand-in, which answers unpaid; tickets; motedo exchange; bargain), ask using ticket, campaign benefit.
 public class ShopTests
 {
 	[Fact]

@@ -1,6 +1,6 @@
 using Xunit;
 
-// Job 2: the start screen (policy popup, transfer-ID popup, start).
+// The start screen (policy popup, transfer-ID popup, start).
 public class StartScreenTests
 {
 	[Fact]

@@ -1,7 +1,7 @@
 using System.IO;
 using Xunit;
 
-// Job 1: start-up (top API, first-start movie, start screen).
+// Start-up (top API, first-start movie, start screen).
 public class StartUpTests
 {
 	[Fact]

@@ -1,7 +1,7 @@
 using System.IO;
 using Xunit;
 
-// Job 7: story chat list and detail, opened from the story's mobile menu.
+// Story chat list and detail, opened from the story's mobile menu.
 public class StoryChatTests
 {
 	// A registered player short of the confirmation period: the start screen goes straight into the story.

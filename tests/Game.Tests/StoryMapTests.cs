@@ -2,7 +2,7 @@ using System.IO;
 using System.Text.Json.Nodes;
 using Xunit;
 
-// Job 5: story map (doubt and love tabs), status popup, episode download.
+// Story map (doubt and love tabs), status popup, episode download.
 public class StoryMapTests
 {
 	// A player past the tutorial (reg_step 210) lands on my page after the first download.

@@ -1,6 +1,6 @@
 using Xunit;
 
-// Job 6: story play from the save slot: lines, evidence box, memo, history, fast forward, end.
+// Story play from the save slot: lines, evidence box, memo, history, fast forward, end.
 public class StoryPlayTests
 {
 	[Fact]

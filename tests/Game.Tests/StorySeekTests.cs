@@ -1,6 +1,6 @@
 using Xunit;
 
-// Job 9: story seek: a room's objects, a comment, then the evidence got and counted on the bar.
+// Story seek: a room's objects, a comment, then the evidence got and counted on the bar.
 public class StorySeekTests
 {
 	[Fact]

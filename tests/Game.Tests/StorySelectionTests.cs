@@ -1,6 +1,6 @@
 using Xunit;
 
-// Job 10: the selection scenes a story's type leads to, each showing its story data.
+// The selection scenes a story's type leads to, each showing its story data.
 public class StorySelectionTests
 {
 	[Theory]

@@ -1,6 +1,6 @@
 using Xunit;
 
-// Job 8: story SNS timeline, comments and profile, opened from the story's mobile menu.
+// Story SNS timeline, comments and profile, opened from the story's mobile menu.
 public class StorySnsTests
 {
 	[Fact]
