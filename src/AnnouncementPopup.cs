@@ -39,8 +39,9 @@ public class AnnouncementPopup : IMyPagePopup
 	{
 		WebViewBuilder webViewBuilder = new WebViewBuilder(0);
 		webViewBuilder.Url = this.AnnouncementUrl;
-		// Combine keeps any existing AfterDestroy handler and appends afterClosePopup after it.
-		webViewBuilder.AfterDestroy = (Action)System.Delegate.Combine(webViewBuilder.AfterDestroy, (Action)(() => VFSceneManager.IsBackKeyEnabled = true), afterClosePopup);
+		// Keeps any existing AfterDestroy handler and appends the back-key switch and afterClosePopup after it.
+		webViewBuilder.AfterDestroy += () => VFSceneManager.IsBackKeyEnabled = true;
+		webViewBuilder.AfterDestroy += afterClosePopup;
 		return webViewBuilder;
 	}
 }

@@ -57,8 +57,8 @@ public class EventItemAppealPopup : IMyPagePopup
 		vFPanelBuilder.NameAndDepth = PanelDepth.MyPagePopup;
 		vFPanelBuilder.Children.Add(CreateMask());
 		vFPanelBuilder.Children.Add(CreateBackground(close));
-		vFPanelBuilder.IsDestroy = (Func<bool>)Delegate.Combine(vFPanelBuilder.IsDestroy, (Func<bool>)(() => !isExist));
-		vFPanelBuilder.AfterDestroy = (Action)Delegate.Combine(vFPanelBuilder.AfterDestroy, afterClosePopup);
+		vFPanelBuilder.IsDestroy += () => !isExist;
+		vFPanelBuilder.AfterDestroy += afterClosePopup;
 		return vFPanelBuilder;
 	}
 
@@ -108,7 +108,7 @@ public class EventItemAppealPopup : IMyPagePopup
 			UrlScheme = SiteSettings.UrlScheme,
 			WebViewHeight = 615f,
 			WebViewWidth = 400f,
-			OnRetry = (RetryDelegate)Delegate.Combine(default(RetryDelegate), new RetryDelegate(WebViewUtility.Retry))
+			OnRetry = WebViewUtility.Retry
 		};
 	}
 
@@ -120,8 +120,8 @@ public class EventItemAppealPopup : IMyPagePopup
 			Sprite = PopUpAtlas.ButtonPopupClose,
 			Position = new VFPosition(5f, -352f, 0f),
 			SE = ResourceSE.SE_02,
-			AddSetting = (Action<GameObject>)Delegate.Combine(default(Action<GameObject>), new Action<GameObject>(ButtonUtility.PressedScaleUpEffect)),
-			OnClick = (Action)Delegate.Combine(default(Action), closeEvent)
+			AddSetting = ButtonUtility.PressedScaleUpEffect,
+			OnClick = closeEvent
 		};
 	}
 }

@@ -63,7 +63,7 @@ public class EventMyPageBadgeBuildHelper
 			NameAndDepth = EventMyPageScene.ControlDepth.FeverBadgeIcon02,
 			Sprite = EventMypageAtlas.FeverIcon2,
 			HasBoxCollider = false,
-			AddSetting = (Action<GameObject>)Delegate.Combine(default(Action<GameObject>), (Action<GameObject>)delegate(GameObject gameObject)
+			AddSetting = delegate(GameObject gameObject)
 			{
 				TweenAlpha tweenAlpha = gameObject.AddComponent<TweenAlpha>();
 				// Fades from opaque to clear over 0.8 s and back again, repeating.
@@ -71,7 +71,7 @@ public class EventMyPageBadgeBuildHelper
 				tweenAlpha.from = 1f;
 				tweenAlpha.to = 0f;
 				tweenAlpha.style = UITweener.Style.PingPong;
-			})
+			}
 		};
 	}
 

@@ -211,7 +211,7 @@ public class EventMyPageScene : AbstractVFScene
 			Sprite = EventMypageAtlas.NormalMypage,
 			LocalPosition = new VFPosition(-242f, -354f, 0f),
 			SE = ResourceSE.SE_01,
-			AddSetting = (Action<GameObject>)Delegate.Combine(default(Action<GameObject>), (Action<GameObject>)delegate(GameObject gameObject)
+			AddSetting = delegate(GameObject gameObject)
 			{
 				// Pivot at the bottom left. The sprite steps through the frames named by the
 				// prefix once, without looping.
@@ -221,7 +221,7 @@ public class EventMyPageScene : AbstractVFScene
 				uISpriteAnimationEx.namePrefix = "button_event_mypage_link_normal_";
 				uISpriteAnimationEx.loop = false;
 				uISpriteAnimationEx._frames = new int[8] { 18, 2, 2, 2, 2, 2, 2, 2 };
-			}),
+			},
 			OnClick = delegate
 			{
 				// Clears the event flag and the story SNS and evidence bar prefs before going back
@@ -242,7 +242,7 @@ public class EventMyPageScene : AbstractVFScene
 			Texture = EventMypageTexture.StoryMap,
 			LocalPosition = new VFPosition(-150f, -19f, 0f),
 			SE = ResourceSE.SE_01,
-			AddSetting = (Action<GameObject>)Delegate.Combine(default(Action<GameObject>), new Action<GameObject>(ButtonUtility.PressedScaleUpEffect)),
+			AddSetting = ButtonUtility.PressedScaleUpEffect,
 			OnClick = delegate
 			{
 				EventStorymapDetailPopup.Create(SessionManager.Event.EventId);
@@ -258,7 +258,7 @@ public class EventMyPageScene : AbstractVFScene
 			Texture = EventMypageTexture.EventInfo,
 			LocalPosition = new VFPosition(-150f, -85f, 0f),
 			SE = ResourceSE.SE_01,
-			AddSetting = (Action<GameObject>)Delegate.Combine(default(Action<GameObject>), new Action<GameObject>(ButtonUtility.PressedScaleUpEffect)),
+			AddSetting = ButtonUtility.PressedScaleUpEffect,
 			OnClick = delegate
 			{
 				WebViewPopupBuildHelper.Create(WebCgi.EventInfo.UrlWithParams);
@@ -274,7 +274,7 @@ public class EventMyPageScene : AbstractVFScene
 			Texture = EventMypageTexture.Ranking,
 			LocalPosition = new VFPosition(-150f, 47f, 0f),
 			SE = ResourceSE.SE_01,
-			AddSetting = (Action<GameObject>)Delegate.Combine(default(Action<GameObject>), new Action<GameObject>(ButtonUtility.PressedScaleUpEffect)),
+			AddSetting = ButtonUtility.PressedScaleUpEffect,
 			OnClick = delegate
 			{
 				Scene.EventRanking.Move();
@@ -290,7 +290,7 @@ public class EventMyPageScene : AbstractVFScene
 			Texture = EventMypageTexture.OtokoZukan,
 			LocalPosition = new VFPosition(-159f, -163f, 0f),
 			SE = ResourceSE.SE_01,
-			AddSetting = (Action<GameObject>)Delegate.Combine(default(Action<GameObject>), new Action<GameObject>(ButtonUtility.PressedScaleUpEffect)),
+			AddSetting = ButtonUtility.PressedScaleUpEffect,
 			OnClick = delegate
 			{
 				Scene.OtokoZukan.Move();
@@ -306,7 +306,7 @@ public class EventMyPageScene : AbstractVFScene
 			Texture = EventMypageTexture.AppealTime,
 			LocalPosition = new VFPosition(167f, -131f, 0f),
 			SE = ResourceSE.SE_01,
-			AddSetting = (Action<GameObject>)Delegate.Combine(default(Action<GameObject>), new Action<GameObject>(ButtonUtility.PressedScaleUpEffect)),
+			AddSetting = ButtonUtility.PressedScaleUpEffect,
 			OnClick = delegate
 			{
 				Scene.EventAppealTime.Move();
@@ -333,7 +333,7 @@ public class EventMyPageScene : AbstractVFScene
 			Texture = EventMypageTexture.StartButton,
 			LocalPosition = new VFPosition(76f, -273f, 0f),
 			SE = ResourceSE.SE_01,
-			AddSetting = (Action<GameObject>)Delegate.Combine(default(Action<GameObject>), new Action<GameObject>(ButtonUtility.PressedScaleUpEffect)),
+			AddSetting = ButtonUtility.PressedScaleUpEffect,
 			OnClick = delegate
 			{
 				// Marks the story season as the event one before the story starts.

@@ -55,7 +55,7 @@ public static class GetGradeListPopupBuildHelper
 		}));
 		// This combines the panel's existing IsDestroy delegate with one that reads the captured
 		// flag.
-		vFPanelBuilder.IsDestroy = (Func<bool>)Delegate.Combine(vFPanelBuilder.IsDestroy, (Func<bool>)(() => isDestroy));
+		vFPanelBuilder.IsDestroy += () => isDestroy;
 		return vFPanelBuilder;
 	}
 
@@ -169,7 +169,7 @@ public static class GetGradeListPopupBuildHelper
 		}
 		vFButtonBuilder.Children.Add(CreateGradeLabelBuilder(grade.Grade));
 		vFButtonBuilder.SE = ResourceSE.SE_01;
-		vFButtonBuilder.OnClick = (Action)Delegate.Combine(vFButtonBuilder.OnClick, (Action)delegate
+		vFButtonBuilder.OnClick += delegate
 		{
 			// The character id is stored in the session before the request. JudgeGradeListDao is
 			// built with no arguments besides its callback.
@@ -181,7 +181,7 @@ public static class GetGradeListPopupBuildHelper
 				GradeListPopupBuildHelper.Create(gradeList);
 			});
 			judgeGradeListDao.Execute(null);
-		});
+		};
 		return vFButtonBuilder;
 	}
 
@@ -210,11 +210,11 @@ public static class GetGradeListPopupBuildHelper
 		// This aligns the area's top edge with the view's top half-height. For example, a height
 		// of 640 gives y = (533-640)/2 = -53.5.
 		vFGameObjectBuilder.LocalPosition = new VFPosition(0f, (533f - (float)vFGameObjectBuilder.Height) / 2f, 0f);
-		vFGameObjectBuilder.AddSetting = (Action<GameObject>)Delegate.Combine(vFGameObjectBuilder.AddSetting, (Action<GameObject>)delegate(GameObject gameObject)
+		vFGameObjectBuilder.AddSetting += delegate(GameObject gameObject)
 		{
 			// The drag component lets dragging on empty space between icons scroll the view.
 			gameObject.AddComponent<UIDragScrollView>();
-		});
+		};
 		return vFGameObjectBuilder;
 	}
 
@@ -249,9 +249,9 @@ public static class GetGradeListPopupBuildHelper
 		vFButtonBuilder.NameAndDepth = Depth.CloseButton;
 		vFButtonBuilder.Sprite = PopUpAtlas.ButtonPopupClose;
 		vFButtonBuilder.LocalPosition = new VFPosition(5f, -352f, 0f);
-		vFButtonBuilder.AddSetting = (Action<GameObject>)Delegate.Combine(vFButtonBuilder.AddSetting, (Action<GameObject>)ButtonUtility.PressedScaleUpEffect);
+		vFButtonBuilder.AddSetting += ButtonUtility.PressedScaleUpEffect;
 		vFButtonBuilder.SE = ResourceSE.SE_02;
-		vFButtonBuilder.OnClick = (Action)Delegate.Combine(vFButtonBuilder.OnClick, close);
+		vFButtonBuilder.OnClick += close;
 		return vFButtonBuilder;
 	}
 }

@@ -52,7 +52,7 @@ public static class GradeListPopupBuildHelper
 		{
 			isDestroy = true;
 		}));
-		vFPanelBuilder.IsDestroy = (Func<bool>)Delegate.Combine(vFPanelBuilder.IsDestroy, (Func<bool>)(() => isDestroy));
+		vFPanelBuilder.IsDestroy += () => isDestroy;
 		return vFPanelBuilder;
 	}
 
@@ -203,9 +203,9 @@ public static class GradeListPopupBuildHelper
 		vFButtonBuilder.NameAndDepth = Depth.CloseButton;
 		vFButtonBuilder.Sprite = PopUpAtlas.ButtonPopupClose;
 		vFButtonBuilder.LocalPosition = new VFPosition(5f, -352f, 0f);
-		vFButtonBuilder.AddSetting = (Action<GameObject>)Delegate.Combine(vFButtonBuilder.AddSetting, (Action<GameObject>)ButtonUtility.PressedScaleUpEffect);
+		vFButtonBuilder.AddSetting += ButtonUtility.PressedScaleUpEffect;
 		vFButtonBuilder.SE = ResourceSE.SE_02;
-		vFButtonBuilder.OnClick = (Action)Delegate.Combine(vFButtonBuilder.OnClick, close);
+		vFButtonBuilder.OnClick += close;
 		return vFButtonBuilder;
 	}
 }

@@ -178,17 +178,17 @@ public class JudgeMyPageScene : AbstractVFScene
 		VFPrefabBuilder vFPrefabBuilder = new VFPrefabBuilder();
 		vFPrefabBuilder.NameAndDepth = Depth.Effect;
 		vFPrefabBuilder.Prefab = new JudgeMypageOpneningEffectPrefab();
-		vFPrefabBuilder.AddSetting = (Action<GameObject>)Delegate.Combine(vFPrefabBuilder.AddSetting, (Action<GameObject>)delegate(GameObject gameObject)
+		vFPrefabBuilder.AddSetting += delegate(GameObject gameObject)
 		{
 			VFAnimationController componentInChildren = gameObject.GetComponentInChildren<VFAnimationController>();
-			componentInChildren.OnAnimationEnd = (Action)Delegate.Combine(componentInChildren.OnAnimationEnd, (Action)delegate
+			componentInChildren.OnAnimationEnd += delegate
 			{
 				// The entry page and popups run only after the effect finishes.
 				DisplayEntryLp();
 				isDestroy = true;
-			});
-		});
-		vFPrefabBuilder.IsDestroy = (Func<bool>)Delegate.Combine(vFPrefabBuilder.IsDestroy, (Func<bool>)(() => isDestroy));
+			};
+		};
+		vFPrefabBuilder.IsDestroy += () => isDestroy;
 		return vFPrefabBuilder;
 	}
 
@@ -225,7 +225,7 @@ public class JudgeMyPageScene : AbstractVFScene
 		vFButtonBuilder.Sprite = EventMypageAtlas.NormalMypage;
 		vFButtonBuilder.LocalPosition = new VFPosition(-242f, -354f, 0f);
 		vFButtonBuilder.SE = ResourceSE.SE_01;
-		vFButtonBuilder.AddSetting = (Action<GameObject>)Delegate.Combine(vFButtonBuilder.AddSetting, (Action<GameObject>)delegate(GameObject gameObject)
+		vFButtonBuilder.AddSetting += delegate(GameObject gameObject)
 		{
 			UISpriteAnimationEx uISpriteAnimationEx = gameObject.AddComponent<UISpriteAnimationEx>();
 			gameObject.GetComponent<UIWidget>().pivot = UIWidget.Pivot.BottomLeft;
@@ -243,7 +243,7 @@ public class JudgeMyPageScene : AbstractVFScene
 				2,
 				2
 			};
-		});
+		};
 		// Leaves the judging page: clears the judge display flag and the two prefs before moving
 		// to the normal main page.
 		vFButtonBuilder.OnClick = delegate
@@ -263,10 +263,10 @@ public class JudgeMyPageScene : AbstractVFScene
 		vFButtonBuilder.Texture = JudgeMypageTexture.MenuButton;
 		vFButtonBuilder.Position = new VFPosition(-197f, -151f, 0f);
 		vFButtonBuilder.SE = ResourceSE.SE_01;
-		vFButtonBuilder.OnClick = (Action)Delegate.Combine(vFButtonBuilder.OnClick, (Action)delegate
+		vFButtonBuilder.OnClick += delegate
 		{
 			JudgeMypageMenuPopupBuildHelper.Create(Dto.IsMatchingOpen);
-		});
+		};
 		return vFButtonBuilder;
 	}
 
@@ -277,13 +277,13 @@ public class JudgeMyPageScene : AbstractVFScene
 		vFButtonBuilder.Texture = JudgeMypageTexture.ApproachStoryStart;
 		vFButtonBuilder.Position = new VFPosition(62f, -278f, 0f);
 		vFButtonBuilder.SE = ResourceSE.SE_01;
-		vFButtonBuilder.AddSetting = (Action<GameObject>)Delegate.Combine(vFButtonBuilder.AddSetting, (Action<GameObject>)ButtonUtility.PressedScaleUpEffect);
-		vFButtonBuilder.OnClick = (Action)Delegate.Combine(vFButtonBuilder.OnClick, (Action)delegate
+		vFButtonBuilder.AddSetting += ButtonUtility.PressedScaleUpEffect;
+		vFButtonBuilder.OnClick += delegate
 		{
 			// The season must be set before StartStory so the story starts as a judging story.
 			SessionManager.Story.SeasonId = SeasonId.Judge;
 			StoryManager.StartStory();
-		});
+		};
 		return vFButtonBuilder;
 	}
 
@@ -304,16 +304,16 @@ public class JudgeMyPageScene : AbstractVFScene
 		}
 		vFButtonBuilder.Position = new VFPosition(-51f, -154f, 0f);
 		vFButtonBuilder.SE = ResourceSE.SE_01;
-		vFButtonBuilder.AddSetting = (Action<GameObject>)Delegate.Combine(vFButtonBuilder.AddSetting, (Action<GameObject>)ButtonUtility.PressedScaleUpEffect);
+		vFButtonBuilder.AddSetting += ButtonUtility.PressedScaleUpEffect;
 		// The happy-hour badge is added only on the vote button.
 		if (SessionManager.Judge.IsHappyHour)
 		{
 			vFButtonBuilder.Children.Add(CreateFeverIconBadgeOffBuilder());
 		}
-		vFButtonBuilder.OnClick = (Action)Delegate.Combine(vFButtonBuilder.OnClick, (Action)delegate
+		vFButtonBuilder.OnClick += delegate
 		{
 			Scene.JudgeVote.Move();
-		});
+		};
 		return vFButtonBuilder;
 	}
 
@@ -379,7 +379,7 @@ public class JudgeMyPageScene : AbstractVFScene
 		vFGameObjectBuilder.NameAndDepth = Depth.FeverOn;
 		vFGameObjectBuilder.Texture = JudgeMypageTexture.HappyHour2;
 		vFGameObjectBuilder.HasBoxCollider = false;
-		vFGameObjectBuilder.AddSetting = (Action<GameObject>)Delegate.Combine(vFGameObjectBuilder.AddSetting, (Action<GameObject>)delegate(GameObject gameObject)
+		vFGameObjectBuilder.AddSetting += delegate(GameObject gameObject)
 		{
 			TweenAlpha tweenAlpha = gameObject.AddComponent<TweenAlpha>();
 			// Fades from opaque to transparent over 0.8 seconds and back again, repeating.
@@ -387,7 +387,7 @@ public class JudgeMyPageScene : AbstractVFScene
 			tweenAlpha.from = 1f;
 			tweenAlpha.to = 0f;
 			tweenAlpha.style = UITweener.Style.PingPong;
-		});
+		};
 		return vFGameObjectBuilder;
 	}
 
@@ -406,11 +406,11 @@ public class JudgeMyPageScene : AbstractVFScene
 		}
 		vFButtonBuilder.LocalPosition = new VFPosition(143f, -154f, 0f);
 		vFButtonBuilder.SE = ResourceSE.SE_01;
-		vFButtonBuilder.AddSetting = (Action<GameObject>)Delegate.Combine(vFButtonBuilder.AddSetting, (Action<GameObject>)ButtonUtility.PressedScaleUpEffect);
-		vFButtonBuilder.OnClick = (Action)Delegate.Combine(vFButtonBuilder.OnClick, (Action)delegate
+		vFButtonBuilder.AddSetting += ButtonUtility.PressedScaleUpEffect;
+		vFButtonBuilder.OnClick += delegate
 		{
 			Scene.JudgeForecast.Move();
-		});
+		};
 		return vFButtonBuilder;
 	}
 

@@ -57,7 +57,7 @@ public static class JudgeMypageMenuPopupBuildHelper
 			}
 		};
 		// Combined onto any existing destroy check rather than replacing it.
-		vFPanelBuilder.IsDestroy = (Func<bool>)Delegate.Combine(vFPanelBuilder.IsDestroy, (Func<bool>)(() => !isExist));
+		vFPanelBuilder.IsDestroy += () => !isExist;
 		return vFPanelBuilder;
 	}
 
@@ -116,11 +116,11 @@ public static class JudgeMypageMenuPopupBuildHelper
 			vFButtonBuilder.LocalPosition = new VFPosition(2f, 96f, 0f);
 		}
 		vFButtonBuilder.SE = ResourceSE.SE_01;
-		vFButtonBuilder.AddSetting = (Action<GameObject>)Delegate.Combine(vFButtonBuilder.AddSetting, (Action<GameObject>)ButtonUtility.PressedScaleUpEffect);
-		vFButtonBuilder.OnClick = (Action)Delegate.Combine(vFButtonBuilder.OnClick, (Action)delegate
+		vFButtonBuilder.AddSetting += ButtonUtility.PressedScaleUpEffect;
+		vFButtonBuilder.OnClick += delegate
 		{
 			Scene.JudgeCommentSend.Move();
-		});
+		};
 		return vFButtonBuilder;
 	}
 
@@ -140,11 +140,11 @@ public static class JudgeMypageMenuPopupBuildHelper
 			vFButtonBuilder.LocalPosition = new VFPosition(2f, -1f, 0f);
 		}
 		vFButtonBuilder.SE = ResourceSE.SE_01;
-		vFButtonBuilder.AddSetting = (Action<GameObject>)Delegate.Combine(vFButtonBuilder.AddSetting, (Action<GameObject>)ButtonUtility.PressedScaleUpEffect);
-		vFButtonBuilder.OnClick = (Action)Delegate.Combine(vFButtonBuilder.OnClick, (Action)delegate
+		vFButtonBuilder.AddSetting += ButtonUtility.PressedScaleUpEffect;
+		vFButtonBuilder.OnClick += delegate
 		{
 			Scene.VoteRanking.Move();
-		});
+		};
 		return vFButtonBuilder;
 	}
 
@@ -156,11 +156,11 @@ public static class JudgeMypageMenuPopupBuildHelper
 		// Always uses Position, since this button is built only in the matching-open layout.
 		vFButtonBuilder.Position = new VFPosition(2f, -15f, 0f);
 		vFButtonBuilder.SE = ResourceSE.SE_01;
-		vFButtonBuilder.AddSetting = (Action<GameObject>)Delegate.Combine(vFButtonBuilder.AddSetting, (Action<GameObject>)ButtonUtility.PressedScaleUpEffect);
-		vFButtonBuilder.OnClick = (Action)Delegate.Combine(vFButtonBuilder.OnClick, (Action)delegate
+		vFButtonBuilder.AddSetting += ButtonUtility.PressedScaleUpEffect;
+		vFButtonBuilder.OnClick += delegate
 		{
 			Scene.Matching.Move();
-		});
+		};
 		return vFButtonBuilder;
 	}
 
@@ -180,12 +180,12 @@ public static class JudgeMypageMenuPopupBuildHelper
 			vFButtonBuilder.LocalPosition = new VFPosition(2f, -102f, 0f);
 		}
 		vFButtonBuilder.SE = ResourceSE.SE_01;
-		vFButtonBuilder.AddSetting = (Action<GameObject>)Delegate.Combine(vFButtonBuilder.AddSetting, (Action<GameObject>)ButtonUtility.PressedScaleUpEffect);
-		vFButtonBuilder.OnClick = (Action)Delegate.Combine(vFButtonBuilder.OnClick, (Action)delegate
+		vFButtonBuilder.AddSetting += ButtonUtility.PressedScaleUpEffect;
+		vFButtonBuilder.OnClick += delegate
 		{
 			// Opens the news web view directly, with no after-close callback.
 			new JudgeNewsPopup().Create();
-		});
+		};
 		return vFButtonBuilder;
 	}
 
@@ -195,10 +195,10 @@ public static class JudgeMypageMenuPopupBuildHelper
 		vFButtonBuilder.NameAndDepth = Depth.CloseButton;
 		vFButtonBuilder.Sprite = StoryMapDoubtEndExplainAtlas.CloseButton;
 		vFButtonBuilder.LocalPosition = new VFPosition(0f, -279f, 0f);
-		vFButtonBuilder.AddSetting = (Action<GameObject>)Delegate.Combine(vFButtonBuilder.AddSetting, (Action<GameObject>)ButtonUtility.PressedScaleUpEffect);
+		vFButtonBuilder.AddSetting += ButtonUtility.PressedScaleUpEffect;
 		// SE_02 marks closing, while the other menu buttons play SE_01.
 		vFButtonBuilder.SE = ResourceSE.SE_02;
-		vFButtonBuilder.OnClick = (Action)Delegate.Combine(vFButtonBuilder.OnClick, action);
+		vFButtonBuilder.OnClick += action;
 		return vFButtonBuilder;
 	}
 

@@ -16,7 +16,7 @@ public class JudgeNewsPopup : IMyPagePopup
 			Url = WebCgi.JudgeNews.Url
 		};
 		// Runs the caller's callback on close; a null callback adds nothing.
-		webViewBuilder.ClosePopupAction = (Action)Delegate.Combine(webViewBuilder.ClosePopupAction, afterClosePopup);
+		webViewBuilder.ClosePopupAction += afterClosePopup;
 		webViewBuilder.Create();
 	}
 }

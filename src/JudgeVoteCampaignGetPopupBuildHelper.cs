@@ -116,32 +116,28 @@ public class JudgeVoteCampaignGetPopupBuildHelper
 		vFPanelBuilder.Children.Add(CreateStampBoardBuilder());
 		vFPanelBuilder.Children.Add(CreatePrefabBuilder());
 		vFPanelBuilder.Children.Add(CreateCloseButton(close));
-		VFPanelBuilder vFPanelBuilder2 = vFPanelBuilder;
-		vFPanelBuilder2.IsDestroy = (Func<bool>)Delegate.Combine(vFPanelBuilder2.IsDestroy, (Func<bool>)(() => !isExist));
-		VFPanelBuilder vFPanelBuilder3 = vFPanelBuilder;
-		vFPanelBuilder3.AfterDestroy = (Action)Delegate.Combine(vFPanelBuilder3.AfterDestroy, (Action)delegate
+		vFPanelBuilder.IsDestroy += () => !isExist;
+		vFPanelBuilder.AfterDestroy += delegate
 		{
 			afterClosePopup();
-		});
+		};
 		// Fades in from 0 by 0.1 per update and reaches full opacity in about ten updates. Update
 		// relies on uiPanel having been captured in AddSetting.
 		float alpha = 0f;
 		UIPanel uiPanel = null;
-		VFPanelBuilder vFPanelBuilder4 = vFPanelBuilder;
-		vFPanelBuilder4.AddSetting = (Action<GameObject>)Delegate.Combine(vFPanelBuilder4.AddSetting, (Action<GameObject>)delegate(GameObject gameObject)
+		vFPanelBuilder.AddSetting += delegate(GameObject gameObject)
 		{
 			uiPanel = gameObject.GetComponent<UIPanel>();
 			uiPanel.alpha = alpha;
-		});
-		VFPanelBuilder vFPanelBuilder5 = vFPanelBuilder;
-		vFPanelBuilder5.Update = (Action)Delegate.Combine(vFPanelBuilder5.Update, (Action)delegate
+		};
+		vFPanelBuilder.Update += delegate
 		{
 			if (alpha < 1f)
 			{
 				alpha += 0.1f;
 				uiPanel.alpha = alpha;
 			}
-		});
+		};
 		return vFPanelBuilder;
 	}
 
@@ -165,19 +161,17 @@ public class JudgeVoteCampaignGetPopupBuildHelper
 		vFGameObjectBuilder.LocalPosition = new VFPosition(0f, 30f, 0f);
 		vFGameObjectBuilder.NameAndDepth = Depth.Background;
 		UITexture uiTexture = null;
-		VFGameObjectBuilder vFGameObjectBuilder2 = vFGameObjectBuilder;
-		vFGameObjectBuilder2.AddSetting = (Action<GameObject>)Delegate.Combine(vFGameObjectBuilder2.AddSetting, (Action<GameObject>)delegate(GameObject gameObject)
+		vFGameObjectBuilder.AddSetting += delegate(GameObject gameObject)
 		{
 			StampBoardObject = gameObject;
 			uiTexture = StampBoardObject.GetComponent<UITexture>();
 			// Starts hidden. In this class only the FadeoutAnime branch below writes this alpha
 			// again.
 			uiTexture.alpha = 0f;
-		});
+		};
 		vFGameObjectBuilder.Animation = new PopupRotateAnimation();
 		float alpha = 1f;
-		VFGameObjectBuilder vFGameObjectBuilder3 = vFGameObjectBuilder;
-		vFGameObjectBuilder3.Update = (Action)Delegate.Combine(vFGameObjectBuilder3.Update, (Action)delegate
+		vFGameObjectBuilder.Update += delegate
 		{
 			switch (AnimeStatus)
 			{
@@ -197,7 +191,7 @@ public class JudgeVoteCampaignGetPopupBuildHelper
 			case Status.Idle:
 				break;
 			}
-		});
+		};
 		vFGameObjectBuilder.Children.Add(CreateCampaignLimitDateLabelBuilder());
 		for (int i = 0; i < Dto.StampList.Count; i++)
 		{
@@ -252,16 +246,14 @@ public class JudgeVoteCampaignGetPopupBuildHelper
 		vFGameObjectBuilder.Texture = TicketUseBeginnerTexture.GetStamp;
 		vFGameObjectBuilder.NameAndDepth = Depth.Stamp;
 		vFGameObjectBuilder.LocalScale = new Vector3(scale, scale, 1f);
-		VFGameObjectBuilder vFGameObjectBuilder2 = vFGameObjectBuilder;
-		vFGameObjectBuilder2.AddSetting = (Action<GameObject>)Delegate.Combine(vFGameObjectBuilder2.AddSetting, (Action<GameObject>)delegate(GameObject gameObject)
+		vFGameObjectBuilder.AddSetting += delegate(GameObject gameObject)
 		{
 			StampObject = gameObject;
 			stampSprite = StampObject.GetComponent<UITexture>();
 			// Invisible until the first Update sets alpha.
 			stampSprite.alpha = 0f;
-		});
-		VFGameObjectBuilder vFGameObjectBuilder3 = vFGameObjectBuilder;
-		vFGameObjectBuilder3.Update = (Action)Delegate.Combine(vFGameObjectBuilder3.Update, (Action)delegate
+		};
+		vFGameObjectBuilder.Update += delegate
 		{
 			angle -= animeSpeed;
 			if (progress > 0f)
@@ -274,9 +266,8 @@ public class JudgeVoteCampaignGetPopupBuildHelper
 			{
 				scale = 1f;
 			}
-		});
-		VFGameObjectBuilder vFGameObjectBuilder4 = vFGameObjectBuilder;
-		vFGameObjectBuilder4.UpdateScale = (Func<Vector3>)Delegate.Combine(vFGameObjectBuilder4.UpdateScale, (Func<Vector3>)(() => new Vector3(scale, scale)));
+		};
+		vFGameObjectBuilder.UpdateScale += () => new Vector3(scale, scale);
 		return vFGameObjectBuilder;
 	}
 
@@ -287,16 +278,14 @@ public class JudgeVoteCampaignGetPopupBuildHelper
 		vFButtonBuilder.Sprite = PopUpAtlas.ButtonPopupClose;
 		vFButtonBuilder.Position = new VFPosition(5f, -380f, 0f);
 		vFButtonBuilder.SE = ResourceSE.SE_02;
-		VFButtonBuilder vFButtonBuilder2 = vFButtonBuilder;
-		vFButtonBuilder2.AddSetting = (Action<GameObject>)Delegate.Combine(vFButtonBuilder2.AddSetting, (Action<GameObject>)delegate(GameObject gameObject)
+		vFButtonBuilder.AddSetting += delegate(GameObject gameObject)
 		{
 			ButtonUtility.PressedScaleUpEffect(gameObject);
-		});
-		VFButtonBuilder vFButtonBuilder3 = vFButtonBuilder;
-		vFButtonBuilder3.OnClick = (Action)Delegate.Combine(vFButtonBuilder3.OnClick, (Action)delegate
+		};
+		vFButtonBuilder.OnClick += delegate
 		{
 			close();
-		});
+		};
 		return vFButtonBuilder;
 	}
 
@@ -332,8 +321,7 @@ public class JudgeVoteCampaignGetPopupBuildHelper
 		vFGameObjectBuilder.LocalPosition = stampPosition;
 		vFGameObjectBuilder.Texture = TicketUseBeginnerTexture.TalkBalloon1;
 		vFGameObjectBuilder.NameAndDepth = Depth.Balloon;
-		VFGameObjectBuilder vFGameObjectBuilder2 = vFGameObjectBuilder;
-		vFGameObjectBuilder2.Update = (Action)Delegate.Combine(vFGameObjectBuilder2.Update, (Action)delegate
+		vFGameObjectBuilder.Update += delegate
 		{
 			// Stays still until the coroutine sets TalkBalloon1Destroy. It then shrinks from 1 to
 			// 0 in 5° steps, about 18 updates.
@@ -350,9 +338,8 @@ public class JudgeVoteCampaignGetPopupBuildHelper
 					scale = 0f;
 				}
 			}
-		});
-		VFGameObjectBuilder vFGameObjectBuilder3 = vFGameObjectBuilder;
-		vFGameObjectBuilder3.UpdateScale = (Func<Vector3>)Delegate.Combine(vFGameObjectBuilder3.UpdateScale, (Func<Vector3>)(() => new Vector3(scale, scale)));
+		};
+		vFGameObjectBuilder.UpdateScale += () => new Vector3(scale, scale);
 		return vFGameObjectBuilder;
 	}
 
@@ -390,10 +377,8 @@ public class JudgeVoteCampaignGetPopupBuildHelper
 		VFGameObjectBuilder vFGameObjectBuilder = new VFGameObjectBuilder();
 		vFGameObjectBuilder.LocalPosition = new VFPosition(-74f, 162f, 0f);
 		vFGameObjectBuilder.Name = "Balloon2Root";
-		VFGameObjectBuilder vFGameObjectBuilder2 = vFGameObjectBuilder;
-		vFGameObjectBuilder2.IsDestroy = (Func<bool>)Delegate.Combine(vFGameObjectBuilder2.IsDestroy, (Func<bool>)(() => !isExist));
-		VFGameObjectBuilder vFGameObjectBuilder3 = vFGameObjectBuilder;
-		vFGameObjectBuilder3.Update = (Action)Delegate.Combine(vFGameObjectBuilder3.Update, (Action)delegate
+		vFGameObjectBuilder.IsDestroy += () => !isExist;
+		vFGameObjectBuilder.Update += delegate
 		{
 			switch (AnimeStatus)
 			{
@@ -427,9 +412,8 @@ public class JudgeVoteCampaignGetPopupBuildHelper
 				isExist = false;
 				break;
 			}
-		});
-		VFGameObjectBuilder vFGameObjectBuilder4 = vFGameObjectBuilder;
-		vFGameObjectBuilder4.UpdateScale = (Func<Vector3>)Delegate.Combine(vFGameObjectBuilder4.UpdateScale, (Func<Vector3>)(() => new Vector3(scale, scale)));
+		};
+		vFGameObjectBuilder.UpdateScale += () => new Vector3(scale, scale);
 		vFGameObjectBuilder.Children.Add(CreateTalkBalloon2Builder(new VFPosition(134f, 18f, 0f), stampIcon, stampCaption));
 		return vFGameObjectBuilder;
 	}
@@ -447,8 +431,7 @@ public class JudgeVoteCampaignGetPopupBuildHelper
 		// Appears through AppearScaleAnimation. The Update below only shrinks it once
 		// TalkBalloon3Destroy is true, and it has no IsDestroy, so it stays at scale 0.
 		vFGameObjectBuilder.Animation = new AppearScaleAnimation();
-		VFGameObjectBuilder vFGameObjectBuilder2 = vFGameObjectBuilder;
-		vFGameObjectBuilder2.Update = (Action)Delegate.Combine(vFGameObjectBuilder2.Update, (Action)delegate
+		vFGameObjectBuilder.Update += delegate
 		{
 			if (TalkBalloon3Destroy)
 			{
@@ -463,9 +446,8 @@ public class JudgeVoteCampaignGetPopupBuildHelper
 					scale = 0f;
 				}
 			}
-		});
-		VFGameObjectBuilder vFGameObjectBuilder3 = vFGameObjectBuilder;
-		vFGameObjectBuilder3.UpdateScale = (Func<Vector3>)Delegate.Combine(vFGameObjectBuilder3.UpdateScale, (Func<Vector3>)(() => new Vector3(scale, scale)));
+		};
+		vFGameObjectBuilder.UpdateScale += () => new Vector3(scale, scale);
 		vFGameObjectBuilder.Children.Add(CreateTalkBalloon3Builder(new VFPosition(134f, 18f, 0f), stampIcon, stampCaption));
 		return vFGameObjectBuilder;
 	}
@@ -509,17 +491,14 @@ public class JudgeVoteCampaignGetPopupBuildHelper
 		vFGameObjectBuilder.NameAndDepth = Depth.BalloonIcon;
 		vFGameObjectBuilder.Width = 74;
 		vFGameObjectBuilder.Height = 70;
-		VFGameObjectBuilder vFGameObjectBuilder2 = vFGameObjectBuilder;
-		vFGameObjectBuilder2.IsDestroy = (Func<bool>)Delegate.Combine(vFGameObjectBuilder2.IsDestroy, destroy);
+		vFGameObjectBuilder.IsDestroy += destroy;
 		vFGameObjectBuilder.HasBoxCollider = false;
-		VFGameObjectBuilder vFGameObjectBuilder3 = vFGameObjectBuilder;
-		vFGameObjectBuilder3.AddSetting = (Action<GameObject>)Delegate.Combine(vFGameObjectBuilder3.AddSetting, (Action<GameObject>)delegate(GameObject gameObject)
+		vFGameObjectBuilder.AddSetting += delegate(GameObject gameObject)
 		{
 			effectTexture = gameObject.GetComponent<UITexture>();
 			effectTexture.alpha = 1f;
-		});
-		VFGameObjectBuilder vFGameObjectBuilder4 = vFGameObjectBuilder;
-		vFGameObjectBuilder4.Update = (Action)Delegate.Combine(vFGameObjectBuilder4.Update, (Action)delegate
+		};
+		vFGameObjectBuilder.Update += delegate
 		{
 			angle += 3.5f;
 			effectTexture.alpha = Mathf.Sin(angle * ((float)Math.PI / 180f));
@@ -527,7 +506,7 @@ public class JudgeVoteCampaignGetPopupBuildHelper
 			{
 				angle = 20f;
 			}
-		});
+		};
 		return vFGameObjectBuilder;
 	}
 

@@ -226,14 +226,14 @@ public class MatchingScene : AbstractVFScene
 		vFButtonBuilder.Texture = MatchingTexture.WhatsMatching;
 		vFButtonBuilder.Position = new LANNEZO.Core.VFPosition(197f, 316f, 0f);
 		vFButtonBuilder.SE = ResourceSE.SE_01;
-		vFButtonBuilder.AddSetting = (Action<GameObject>)Delegate.Combine(vFButtonBuilder.AddSetting, ButtonUtility.PressedScaleUpEffect);
-		vFButtonBuilder.OnClick = (Action)Delegate.Combine(vFButtonBuilder.OnClick, (Action)delegate
+		vFButtonBuilder.AddSetting += ButtonUtility.PressedScaleUpEffect;
+		vFButtonBuilder.OnClick += delegate
 		{
 			WebViewBuilder webViewBuilder = new WebViewBuilder(1);
 			// The encoded tf parameter is appended to the banner link for the info page.
 			webViewBuilder.Url = WebCgi.FlickBannerToWeb.Url + "&tf=" + VFEncryptUtil.Encode("judge_matching_info");
 			webViewBuilder.Create();
-		});
+		};
 		return vFButtonBuilder;
 	}
 
@@ -265,15 +265,15 @@ public class MatchingScene : AbstractVFScene
 		vFButtonBuilder.Texture = MatchingTexture.GetGradeButton;
 		vFButtonBuilder.Position = new LANNEZO.Core.VFPosition(177f, 99f, 0f);
 		vFButtonBuilder.SE = ResourceSE.SE_01;
-		vFButtonBuilder.AddSetting = (Action<GameObject>)Delegate.Combine(vFButtonBuilder.AddSetting, ButtonUtility.PressedScaleUpEffect);
-		vFButtonBuilder.OnClick = (Action)Delegate.Combine(vFButtonBuilder.OnClick, (Action)delegate
+		vFButtonBuilder.AddSetting += ButtonUtility.PressedScaleUpEffect;
+		vFButtonBuilder.OnClick += delegate
 		{
 			GetGradeListDao dao = new GetGradeListDao(delegate(IList<GetGradeDto> gradeList)
 			{
 				GetGradeListPopupBuildHelper.Create(gradeList);
 			});
 			dao.Execute();
-		});
+		};
 		return vFButtonBuilder;
 	}
 
@@ -331,10 +331,10 @@ public class MatchingScene : AbstractVFScene
 		vFGameObjectBuilder.Texture = MatchingTexture.RankingTabOn;
 		vFGameObjectBuilder.Position = new LANNEZO.Core.VFPosition(-76f, 46.5f, 0f);
 		// The "on" image shows only on the ranking tab; a zero scale hides it.
-		vFGameObjectBuilder.UpdateScale = (Func<Vector3>)Delegate.Combine(vFGameObjectBuilder.UpdateScale, (Func<Vector3>)delegate
+		vFGameObjectBuilder.UpdateScale += delegate
 		{
 			return (SessionManager.Matching.TabType == 2) ? Vector3.zero : Vector3.one;
-		});
+		};
 		return vFGameObjectBuilder;
 	}
 
@@ -349,11 +349,11 @@ public class MatchingScene : AbstractVFScene
 		vFButtonBuilder.LocalScale = new Vector3(0f, 0f);
 		// The ranking "off" button shows only while the map tab is active, so it can be tapped to
 		// switch back.
-		vFButtonBuilder.UpdateScale = (Func<Vector3>)Delegate.Combine(vFButtonBuilder.UpdateScale, (Func<Vector3>)delegate
+		vFButtonBuilder.UpdateScale += delegate
 		{
 			return (SessionManager.Matching.TabType != 2) ? Vector3.zero : Vector3.one;
-		});
-		vFButtonBuilder.OnClick = (Action)Delegate.Combine(vFButtonBuilder.OnClick, (Action)delegate
+		};
+		vFButtonBuilder.OnClick += delegate
 		{
 			SessionManager.Matching.TabType = 1;
 			// Refetches the ranking when switching back to this tab. Unlike the scene Dao, there
@@ -380,7 +380,7 @@ public class MatchingScene : AbstractVFScene
 				CreateRankingTabPanelBuilder().Create();
 			});
 			dao.Execute();
-		});
+		};
 		return vFButtonBuilder;
 	}
 
@@ -392,10 +392,10 @@ public class MatchingScene : AbstractVFScene
 		vFGameObjectBuilder.Position = new LANNEZO.Core.VFPosition(86f, 46.5f, 0f);
 		// Starts hidden until UpdateScale shows it on the map tab.
 		vFGameObjectBuilder.LocalScale = new Vector3(0f, 0f);
-		vFGameObjectBuilder.UpdateScale = (Func<Vector3>)Delegate.Combine(vFGameObjectBuilder.UpdateScale, (Func<Vector3>)delegate
+		vFGameObjectBuilder.UpdateScale += delegate
 		{
 			return (SessionManager.Matching.TabType != 2) ? Vector3.zero : Vector3.one;
-		});
+		};
 		return vFGameObjectBuilder;
 	}
 
@@ -407,11 +407,11 @@ public class MatchingScene : AbstractVFScene
 		vFButtonBuilder.Position = new LANNEZO.Core.VFPosition(129f, 40f, 0f);
 		vFButtonBuilder.SE = ResourceSE.SE_01;
 		// The map "off" button shows only while the ranking tab is active.
-		vFButtonBuilder.UpdateScale = (Func<Vector3>)Delegate.Combine(vFButtonBuilder.UpdateScale, (Func<Vector3>)delegate
+		vFButtonBuilder.UpdateScale += delegate
 		{
 			return (SessionManager.Matching.TabType != 2) ? Vector3.one : Vector3.zero;
-		});
-		vFButtonBuilder.OnClick = (Action)Delegate.Combine(vFButtonBuilder.OnClick, (Action)delegate
+		};
+		vFButtonBuilder.OnClick += delegate
 		{
 			SessionManager.Matching.TabType = 2;
 			JudgeResultMapDao dao = new JudgeResultMapDao(delegate(IList<PastJudgeDto> dto)
@@ -419,7 +419,7 @@ public class MatchingScene : AbstractVFScene
 				CreateJudgeResultMapTabPanelBuilder(dto).Create();
 			});
 			dao.Execute();
-		});
+		};
 		return vFButtonBuilder;
 	}
 
@@ -431,7 +431,7 @@ public class MatchingScene : AbstractVFScene
 		});
 		vFPanelBuilder.NameAndDepth = PanelDepth.Control;
 		// The map panel removes itself whenever the ranking tab is active.
-		vFPanelBuilder.IsDestroy = (Func<bool>)Delegate.Combine(vFPanelBuilder.IsDestroy, (Func<bool>)(() => SessionManager.Matching.TabType != 2));
+		vFPanelBuilder.IsDestroy += () => SessionManager.Matching.TabType != 2;
 		vFPanelBuilder.Children.Add(CreateBonusScrollViewBuilder(dtoList));
 		vFPanelBuilder.Children.Add(CreateMapSelectBuilder());
 		return vFPanelBuilder;
@@ -470,11 +470,11 @@ public class MatchingScene : AbstractVFScene
 		vFButtonBuilder.Texture = dto.JudgeIcon;
 		vFButtonBuilder.LocalPosition = new LANNEZO.Core.VFPosition(x, y, 0f);
 		vFButtonBuilder.SE = ResourceSE.SE_01;
-		vFButtonBuilder.AddSetting = (Action<GameObject>)Delegate.Combine(vFButtonBuilder.AddSetting, ButtonUtility.PressedScaleUpEffect);
-		vFButtonBuilder.OnClick = (Action)Delegate.Combine(vFButtonBuilder.OnClick, (Action)delegate
+		vFButtonBuilder.AddSetting += ButtonUtility.PressedScaleUpEffect;
+		vFButtonBuilder.OnClick += delegate
 		{
 			JudgeResultDetailPopupBuildHelper.Create(dto.JudgeId);
-		});
+		};
 		return vFButtonBuilder;
 	}
 
@@ -520,7 +520,7 @@ public class MatchingScene : AbstractVFScene
 		vFPanelBuilder.Children.Add(CreateCharaSelectButtonBuilder());
 		// The ranking panel removes itself whenever the other tab is active. TabType 1 is the
 		// ranking and 2 is the past-judging map, as in the TabType enum.
-		vFPanelBuilder.IsDestroy = (Func<bool>)Delegate.Combine(vFPanelBuilder.IsDestroy, (Func<bool>)(() => SessionManager.Matching.TabType != 1));
+		vFPanelBuilder.IsDestroy += () => SessionManager.Matching.TabType != 1;
 		return vFPanelBuilder;
 	}
 
@@ -542,16 +542,16 @@ public class MatchingScene : AbstractVFScene
 		vFButtonBuilder.Width = 140;
 		vFButtonBuilder.LocalPosition = new LANNEZO.Core.VFPosition(-142f, -11f, 0f);
 		vFButtonBuilder.SE = ResourceSE.SE_01;
-		vFButtonBuilder.AddSetting = (Action<GameObject>)Delegate.Combine(vFButtonBuilder.AddSetting, (Action<GameObject>)delegate(GameObject gameobject)
+		vFButtonBuilder.AddSetting += delegate(GameObject gameobject)
 		{
 			UITexture texture = gameobject.GetComponent<UITexture>();
 			texture.type = UIBasicSprite.Type.Sliced;
 			// Sliced with fixed left (7) and right (35) caps, so the 140 width stretches only the
 			// middle.
 			texture.border = new Vector4(7f, 0f, 35f, 0f);
-		});
+		};
 		vFButtonBuilder.Children.Add(CreateCurrentSelectedCharaLabelBuilder());
-		vFButtonBuilder.OnClick = (Action)Delegate.Combine(vFButtonBuilder.OnClick, (Action)delegate
+		vFButtonBuilder.OnClick += delegate
 		{
 			MatchingCharaSelectPopupBuildHelper.Create(Dto.CharaList, delegate(MatchingCharaDto chara)
 			{
@@ -584,7 +584,7 @@ public class MatchingScene : AbstractVFScene
 				});
 				dao.Execute();
 			});
-		});
+		};
 		return vFButtonBuilder;
 	}
 
@@ -604,7 +604,7 @@ public class MatchingScene : AbstractVFScene
 		};
 		// A one-shot update: after a character is chosen, the new name is returned once and the
 		// flag cleared; every other frame returns null.
-		vFLabelBuilder.UpdateText = (Func<IVFMessage>)Delegate.Combine(vFLabelBuilder.UpdateText, (Func<IVFMessage>)delegate
+		vFLabelBuilder.UpdateText += delegate
 		{
 			if (!IsCharaSelected)
 			{
@@ -612,7 +612,7 @@ public class MatchingScene : AbstractVFScene
 			}
 			IsCharaSelected = false;
 			return NowDisplayChara.CharaName;
-		});
+		};
 		return vFLabelBuilder;
 	}
 
@@ -628,15 +628,15 @@ public class MatchingScene : AbstractVFScene
 		vFButtonBuilder.Width = 150;
 		vFButtonBuilder.LocalPosition = new LANNEZO.Core.VFPosition(10f, -11f, 0f);
 		vFButtonBuilder.SE = ResourceSE.SE_01;
-		vFButtonBuilder.AddSetting = (Action<GameObject>)Delegate.Combine(vFButtonBuilder.AddSetting, (Action<GameObject>)delegate(GameObject gameobject)
+		vFButtonBuilder.AddSetting += delegate(GameObject gameobject)
 		{
 			UITexture texture = gameobject.GetComponent<UITexture>();
 			texture.type = UIBasicSprite.Type.Sliced;
 			// Same caps as the character button; the width here is 150.
 			texture.border = new Vector4(7f, 0f, 35f, 0f);
-		});
+		};
 		vFButtonBuilder.Children.Add(CreateCurrentSelectedSortTypeLabelBuilder());
-		vFButtonBuilder.OnClick = (Action)Delegate.Combine(vFButtonBuilder.OnClick, (Action)delegate
+		vFButtonBuilder.OnClick += delegate
 		{
 			// Taps toggle between opening and closing. A tap during Closing reopens the list, and
 			// a tap during Opening closes it.
@@ -659,7 +659,7 @@ public class MatchingScene : AbstractVFScene
 				CreateListBaseBuildHelper().Create(parent);
 				CreateMaskButtonBuilder().Create(parent);
 			}
-		});
+		};
 		return vFButtonBuilder;
 	}
 
@@ -678,14 +678,14 @@ public class MatchingScene : AbstractVFScene
 			MaxLine = 1
 		};
 		// The label text is replaced only while the list is closing; all other frames return null.
-		vFLabelBuilder.UpdateText = (Func<IVFMessage>)Delegate.Combine(vFLabelBuilder.UpdateText, (Func<IVFMessage>)delegate
+		vFLabelBuilder.UpdateText += delegate
 		{
 			if (Status != PullDownStatus.Closing)
 			{
 				return null;
 			}
 			return NowDisplayBorder.BorderBody;
-		});
+		};
 		return vFLabelBuilder;
 	}
 
@@ -696,13 +696,13 @@ public class MatchingScene : AbstractVFScene
 		vFButtonBuilder.Width = (int)ScreenUtil.DisplayWidth;
 		vFButtonBuilder.Height = (int)ScreenUtil.BodyAreaHeight;
 		vFButtonBuilder.Position = ScreenUtil.BodyAreaPosition;
-		vFButtonBuilder.OnClick = (Action)Delegate.Combine(vFButtonBuilder.OnClick, (Action)delegate
+		vFButtonBuilder.OnClick += delegate
 		{
 			Status = PullDownStatus.Closing;
-		});
+		};
 		// The mask covers the whole body area, so a tap anywhere outside the list closes it. The
 		// mask removes itself as soon as closing starts.
-		vFButtonBuilder.IsDestroy = (Func<bool>)Delegate.Combine(vFButtonBuilder.IsDestroy, (Func<bool>)(() => Status == PullDownStatus.Closing));
+		vFButtonBuilder.IsDestroy += () => Status == PullDownStatus.Closing;
 		return vFButtonBuilder;
 	}
 
@@ -746,14 +746,14 @@ public class MatchingScene : AbstractVFScene
 				vFGameObjectBuilder.Children.Add(CreateItemButtonBuilder(Dto.BorderList[j], j == Dto.BorderList.Count - 1));
 			}
 		}
-		vFGameObjectBuilder.AddSetting = (Action<GameObject>)Delegate.Combine(vFGameObjectBuilder.AddSetting, (Action<GameObject>)delegate(GameObject gameobject)
+		vFGameObjectBuilder.AddSetting += delegate(GameObject gameobject)
 		{
 			UITexture texture = gameobject.GetComponent<UITexture>();
 			texture.border = new Vector4(10f, 15f, 10f, 15f);
 			// The top pivot makes the list grow downward from the button as its y-scale rises.
 			texture.pivot = UIWidget.Pivot.Top;
-		});
-		vFGameObjectBuilder.Update = (Action)Delegate.Combine(vFGameObjectBuilder.Update, (Action)delegate
+		};
+		vFGameObjectBuilder.Update += delegate
 		{
 			switch (Status)
 			{
@@ -778,17 +778,17 @@ public class MatchingScene : AbstractVFScene
 				}
 				break;
 			}
-		});
+		};
 		// Scale and alpha both follow progress / 0.1, so at 0.05 seconds the list is at half
 		// height and half alpha.
-		vFGameObjectBuilder.UpdateScale = (Func<Vector3>)Delegate.Combine(vFGameObjectBuilder.UpdateScale, (Func<Vector3>)(() => new Vector3(1f, progress / 0.1f)));
-		vFGameObjectBuilder.UpdateAlpha = (Func<float?>)Delegate.Combine(vFGameObjectBuilder.UpdateAlpha, (Func<float?>)delegate
+		vFGameObjectBuilder.UpdateScale += () => new Vector3(1f, progress / 0.1f);
+		vFGameObjectBuilder.UpdateAlpha += delegate
 		{
 			return (!(progress >= 0.1f)) ? new float?(progress / 0.1f) : new float?(1f);
-		});
+		};
 		// The list removes itself only when fully closed, so the next open builds a fresh one with
 		// the current highlight.
-		vFGameObjectBuilder.IsDestroy = (Func<bool>)Delegate.Combine(vFGameObjectBuilder.IsDestroy, (Func<bool>)(() => Status == PullDownStatus.Closed));
+		vFGameObjectBuilder.IsDestroy += () => Status == PullDownStatus.Closed;
 		return vFGameObjectBuilder;
 	}
 
@@ -814,13 +814,13 @@ public class MatchingScene : AbstractVFScene
 		vFButtonBuilder.Pressed = Color.white;
 		if (!dto.IsSelectable)
 		{
-			vFButtonBuilder.IsEnabled = (Func<bool>)Delegate.Combine(vFButtonBuilder.IsEnabled, (Func<bool>)(() => false));
+			vFButtonBuilder.IsEnabled += () => false;
 		}
 		// Items step 48 apart from -48 * (SortNumber + 1). The first is raised by 23, middle ones
 		// by 27 and the last by 31. For example, four borders give -25, -69, -117, -161. Position
 		// follows SortNumber, not list order.
 		vFButtonBuilder.LocalPosition = ((dto.SortNumber != 0) ? ((dto.SortNumber != Dto.BorderList.Count - 1) ? new LANNEZO.Core.VFPosition(-1f, (float)(-48 * (dto.SortNumber + 1)) + 27f, 0f) : new LANNEZO.Core.VFPosition(-1f, (float)(-48 * (dto.SortNumber + 1)) + 31f, 0f)) : new LANNEZO.Core.VFPosition(-1f, (float)(-48 * (dto.SortNumber + 1)) + 23f, 0f));
-		vFButtonBuilder.AddSetting = (Action<GameObject>)Delegate.Combine(vFButtonBuilder.AddSetting, (Action<GameObject>)delegate(GameObject gameobject)
+		vFButtonBuilder.AddSetting += delegate(GameObject gameobject)
 		{
 			UITexture texture = gameobject.GetComponent<UITexture>();
 			if (texture != null)
@@ -828,8 +828,8 @@ public class MatchingScene : AbstractVFScene
 				texture.type = UIBasicSprite.Type.Sliced;
 				texture.border = new Vector4(2f, 2f, 2f, 2f);
 			}
-		});
-		vFButtonBuilder.OnClick = (Action)Delegate.Combine(vFButtonBuilder.OnClick, (Action)delegate
+		};
+		vFButtonBuilder.OnClick += delegate
 		{
 			// The border and session id are set before the request, so the label shows the new
 			// choice while the list closes. The response then replaces them with the ids the
@@ -864,7 +864,7 @@ public class MatchingScene : AbstractVFScene
 				CreateScrollViewBuilder().Create(Parent);
 			});
 			dao.Execute();
-		});
+		};
 		vFButtonBuilder.Children.Add(CreateItemLabelBuilder(dto.BorderBody));
 		if (!isLastItem)
 		{
@@ -910,7 +910,7 @@ public class MatchingScene : AbstractVFScene
 		vFScrollViewBuilder.Width = 430;
 		vFScrollViewBuilder.Height = 282;
 		vFScrollViewBuilder.Position = new LANNEZO.Core.VFPosition(0f, -180f, 0f);
-		vFScrollViewBuilder.IsDestroy = (Func<bool>)Delegate.Combine(vFScrollViewBuilder.IsDestroy, (Func<bool>)(() => IsDestroy));
+		vFScrollViewBuilder.IsDestroy += () => IsDestroy;
 		// With no rows, the scroll view is empty, startPos stays 0 and CreateRanks adds nothing.
 		if (Dto.UserRankList == null || Dto.UserRankList.Count <= 0)
 		{
@@ -1024,7 +1024,7 @@ public class MatchingScene : AbstractVFScene
 		vFGameObjectBuilder.LocalPosition = new LANNEZO.Core.VFPosition(0f, positionY, 0f);
 		// The collider is grown 7 downward (centre -3.5, size +7) so it covers the gap to the next
 		// row. UIDragScrollView lets a drag on a row scroll the view.
-		vFGameObjectBuilder.AddSetting = (Action<GameObject>)Delegate.Combine(vFGameObjectBuilder.AddSetting, (Action<GameObject>)delegate(GameObject gameobject)
+		vFGameObjectBuilder.AddSetting += delegate(GameObject gameobject)
 		{
 			UITexture texture = gameobject.GetComponent<UITexture>();
 			texture.type = UIBasicSprite.Type.Sliced;
@@ -1033,7 +1033,7 @@ public class MatchingScene : AbstractVFScene
 			boxCollider.center += new Vector3(0f, -3.5f);
 			boxCollider.size += new Vector3(0f, 7f);
 			gameobject.AddComponent<UIDragScrollView>();
-		});
+		};
 		if (dto.IsMyRank)
 		{
 			// The own row gets the tappable picture plus a highlight overlay and two icons; other
@@ -1161,12 +1161,12 @@ public class MatchingScene : AbstractVFScene
 		vFGameObjectBuilder.Width = 429;
 		vFGameObjectBuilder.Height = 77;
 		vFGameObjectBuilder.HasBoxCollider = false;
-		vFGameObjectBuilder.AddSetting = (Action<GameObject>)Delegate.Combine(vFGameObjectBuilder.AddSetting, (Action<GameObject>)delegate(GameObject gameobject)
+		vFGameObjectBuilder.AddSetting += delegate(GameObject gameobject)
 		{
 			UITexture texture = gameobject.GetComponent<UITexture>();
 			texture.type = UIBasicSprite.Type.Sliced;
 			texture.border = new Vector4(5f, 5f, 44f, 37f);
-		});
+		};
 		return vFGameObjectBuilder;
 	}
 
@@ -1208,12 +1208,12 @@ public class MatchingScene : AbstractVFScene
 		VFButtonBuilder vFButtonBuilder = new VFButtonBuilder();
 		UITexture uiTexture = null;
 		vFButtonBuilder.Pressed = Color.white;
-		vFButtonBuilder.AddSetting = (Action<GameObject>)Delegate.Combine(vFButtonBuilder.AddSetting, (Action<GameObject>)delegate(GameObject gameobject)
+		vFButtonBuilder.AddSetting += delegate(GameObject gameobject)
 		{
 			uiTexture = gameobject.GetComponent<UITexture>();
 			ButtonUtility.PressedScaleUpEffect(gameobject);
-		});
-		vFButtonBuilder.OnClick = (Action)Delegate.Combine(vFButtonBuilder.OnClick, (Action)delegate
+		};
+		vFButtonBuilder.OnClick += delegate
 		{
 			MyFilePopupBuildHelper.Create(delegate(string thumbNailName)
 			{
@@ -1221,9 +1221,9 @@ public class MatchingScene : AbstractVFScene
 				Dto.MyFile = new DlTexture(thumbNailName == null || thumbNailName.Contains(".png") ? thumbNailName : thumbNailName + ".png");
 				IsScrollMyFileChanged = true;
 			});
-		});
+		};
 		// A one-shot texture swap after a new picture is chosen; null on all other frames.
-		vFButtonBuilder.UpdateTexture = (Func<IVFTexture>)Delegate.Combine(vFButtonBuilder.UpdateTexture, (Func<IVFTexture>)delegate
+		vFButtonBuilder.UpdateTexture += delegate
 		{
 			if (!IsScrollMyFileChanged)
 			{
@@ -1231,17 +1231,17 @@ public class MatchingScene : AbstractVFScene
 			}
 			IsScrollMyFileChanged = false;
 			return Dto.MyFile;
-		});
+		};
 		// Keeps the picture at 70 by 70: any other height, such as after a new texture is applied,
 		// is reset.
-		vFButtonBuilder.Update = (Action)Delegate.Combine(vFButtonBuilder.Update, (Action)delegate
+		vFButtonBuilder.Update += delegate
 		{
 			if (!(uiTexture == null) && uiTexture.height != 70)
 			{
 				uiTexture.height = 70;
 				uiTexture.width = 70;
 			}
-		});
+		};
 		// The own-row button shares position, size and depth with the plain picture of other rows.
 		return SetRankMyFileInfo(vFButtonBuilder, myFile);
 	}

@@ -66,7 +66,7 @@ public class MyPageNoticeBarHelper
 			vFScrollViewBuilder.Children.Add(MyPageNoticeBarHelper.CreateEachLabel(i, myPageDto));
 		}
 		float scrollCount = 0f;
-		vFScrollViewBuilder.Update = (Action)System.Delegate.Combine(vFScrollViewBuilder.Update, new Action(delegate
+		vFScrollViewBuilder.Update += delegate
 		{
 			MyPageNoticeBarHelper.Timer += Time.deltaTime;
 			// After more than 5 seconds, scrolls one label height (23). At 0.5 per frame that
@@ -85,7 +85,7 @@ public class MyPageNoticeBarHelper
 					MyPageNoticeBarHelper.Status = MyPageNoticeBarHelper.AnimeStatus.Idle;
 				}
 			}
-		}));
+		};
 		return vFScrollViewBuilder;
 	}
 
@@ -107,14 +107,14 @@ public class MyPageNoticeBarHelper
 		vFLabelBuilder.FontColor = Color.white;
 		vFLabelBuilder.MaxLine = 1;
 		vFLabelBuilder.Overflow = UILabel.Overflow.ResizeFreely;
-		vFLabelBuilder.AddSetting = (Action<GameObject>)System.Delegate.Combine(vFLabelBuilder.AddSetting, new Action<GameObject>(delegate(GameObject gameObject)
+		vFLabelBuilder.AddSetting += delegate(GameObject gameObject)
 		{
 			UILabel component = gameObject.GetComponent<UILabel>();
 			component.pivot = UIWidget.Pivot.Left;
 			dto.NoticeTransform = gameObject.transform;
-		}));
+		};
 		float y = num;
-		vFLabelBuilder.Update = (Action)System.Delegate.Combine(vFLabelBuilder.Update, new Action(delegate
+		vFLabelBuilder.Update += delegate
 		{
 			if (MyPageNoticeBarHelper.Status == MyPageNoticeBarHelper.AnimeStatus.Anime)
 			{
@@ -126,8 +126,8 @@ public class MyPageNoticeBarHelper
 					y = -23f * (float)(myPageDto.NoticeBarDtoList.Count - 1);
 				}
 			}
-		}));
-		vFLabelBuilder.UpdatePosition = (Func<VFPosition>)System.Delegate.Combine(vFLabelBuilder.UpdatePosition, new Func<VFPosition>(() => new VFPosition(x, y, 0f)));
+		};
+		vFLabelBuilder.UpdatePosition += () => new VFPosition(x, y, 0f);
 		return vFLabelBuilder;
 	}
 }

@@ -421,7 +421,7 @@ public class MyPageScene : AbstractVFScene
 		vFButtonBuilder.Sprite = SessionManager.Event.IsEventOpen ? MyPageAtlas.EventStartButton : MyPageAtlas.StartButton;
 		vFButtonBuilder.LocalPosition = new VFPosition(0f, -267f, 0f);
 		vFButtonBuilder.SE = ResourceSE.SE_01;
-		vFButtonBuilder.AddSetting = (Action<UnityEngine.GameObject>)Delegate.Combine(vFButtonBuilder.AddSetting, new Action<UnityEngine.GameObject>(ButtonUtility.PressedScaleUpEffect));
+		vFButtonBuilder.AddSetting += ButtonUtility.PressedScaleUpEffect;
 		// When the web flag asks for save slots, the slot picker opens first. Otherwise the story
 		// starts directly.
 		vFButtonBuilder.OnClick = delegate {
@@ -570,7 +570,7 @@ public class MyPageScene : AbstractVFScene
 		}
 		vFButtonBuilder.LocalPosition = new VFPosition(9f, -140f, 0f);
 		vFButtonBuilder.SE = ResourceSE.SE_01;
-		vFButtonBuilder.AddSetting = (Action<UnityEngine.GameObject>)Delegate.Combine(vFButtonBuilder.AddSetting, new Action<UnityEngine.GameObject>(ButtonUtility.PressedScaleUpEffect));
+		vFButtonBuilder.AddSetting += ButtonUtility.PressedScaleUpEffect;
 		vFButtonBuilder.OnClick = delegate {
 			// While results are being calculated, the button plays its sound but does nothing.
 			if (!SessionManager.Judge.IsJudgeCalculating) {
@@ -722,7 +722,7 @@ public class MyPageScene : AbstractVFScene
 		prefabBuilder.Name = "MyPageEffectPrefab";
 		// Polled every frame. The flag is cleared right after PlaySlide, so the slide and the
 		// first tutorial step start once per raise of the flag.
-		prefabBuilder.Update = (Action)Delegate.Combine(prefabBuilder.Update, new Action(delegate {
+		prefabBuilder.Update += delegate {
 			if (IsSlideEffectStart) {
 				controller.PlaySlide();
 				IsSlideEffectStart = false;
@@ -731,7 +731,7 @@ public class MyPageScene : AbstractVFScene
 					MyPageTutorialHelper.SetTutorialNumber(MyPageTutorialHelper.TutorialMyPage.TA00Popup1);
 				}
 			}
-		}));
+		};
 		return prefabBuilder;
 	}
 }

@@ -61,21 +61,21 @@ public class OtokoZukanLvUpBuildHelper
 		vFPanelBuilder.Children.Add(OtokoZukanLvUpBuildHelper.CreatePrefabBuilder());
 		float alpha = 1f;
 		UIPanel uiPanel = null;
-		vFPanelBuilder.AddSetting = (Action<GameObject>)System.Delegate.Combine(vFPanelBuilder.AddSetting, new Action<GameObject>(delegate(GameObject gameObject)
+		vFPanelBuilder.AddSetting += delegate(GameObject gameObject)
 		{
 			uiPanel = gameObject.GetComponent<UIPanel>();
 			uiPanel.alpha = alpha;
-		}));
+		};
 		// Only CloseAnime is acted on. The OK button sets it, and the next Update flags the panel
 		// for destruction.
 		this.AnimeStatus = OtokoZukanLvUpBuildHelper.Status.OpenAnime;
-		vFPanelBuilder.Update = (Action)System.Delegate.Combine(vFPanelBuilder.Update, new Action(delegate
+		vFPanelBuilder.Update += delegate
 		{
 			if (this.AnimeStatus == OtokoZukanLvUpBuildHelper.Status.CloseAnime)
 			{
 				this.IsPanelDestroy = true;
 			}
-		}));
+		};
 		return vFPanelBuilder;
 	}
 
@@ -177,14 +177,14 @@ public class OtokoZukanLvUpBuildHelper
 		vFButtonBuilder.Sprite = PopUpAtlas.ButtonPopupOK;
 		vFButtonBuilder.LocalPosition = new VFPosition(0f, -142f, 0f);
 		vFButtonBuilder.NameAndDepth = OtokoZukanLvUpBuildHelper.Depth.OKButton;
-		vFButtonBuilder.AddSetting = (Action<GameObject>)System.Delegate.Combine(vFButtonBuilder.AddSetting, new Action<GameObject>(delegate(GameObject gameObject)
+		vFButtonBuilder.AddSetting += delegate(GameObject gameObject)
 		{
 			ButtonUtility.PressedScaleUpEffect(gameObject);
-		}));
-		vFButtonBuilder.OnClick = (Action)System.Delegate.Combine(vFButtonBuilder.OnClick, new Action(delegate
+		};
+		vFButtonBuilder.OnClick += delegate
 		{
 			this.AnimeStatus = OtokoZukanLvUpBuildHelper.Status.CloseAnime;
-		}));
+		};
 		return vFButtonBuilder;
 	}
 }

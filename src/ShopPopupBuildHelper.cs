@@ -907,27 +907,27 @@ public static class ShopPopupBuildHelper
         {
             // Combine appends closeAction after the caller's handler. The handler, for example
             // opening the next popup, runs first, and then this panel is marked as gone.
-            okButton.OnClick = (Action)Delegate.Combine(okButton.OnClick, closeAction);
+            okButton.OnClick += closeAction;
             background.Children.Add(okButton);
         }
         if (ngButton != null)
         {
-            ngButton.OnClick = (Action)Delegate.Combine(ngButton.OnClick, closeAction);
+            ngButton.OnClick += closeAction;
             background.Children.Add(ngButton);
         }
         if (otherButton != null)
         {
-            otherButton.OnClick = (Action)Delegate.Combine(otherButton.OnClick, closeAction);
+            otherButton.OnClick += closeAction;
             background.Children.Add(otherButton);
         }
         if (callback != null)
         {
             // Runs after the background is destroyed, whichever button closed it.
-            background.AfterDestroy = (Action)Delegate.Combine(background.AfterDestroy, callback);
+            background.AfterDestroy += callback;
         }
         if (closeButton != null)
         {
-            closeButton.OnClick = (Action)Delegate.Combine(closeButton.OnClick, closeAction);
+            closeButton.OnClick += closeAction;
             background.Children.Add(closeButton);
         }
         if (iconCaution != null)
@@ -940,10 +940,10 @@ public static class ShopPopupBuildHelper
         }
         // A multicast Func<bool> returns only the last delegate's result. If IsDestroy already
         // held a delegate, its result is discarded and !isExist alone decides.
-        panelBuilder.IsDestroy = (Func<bool>)Delegate.Combine(panelBuilder.IsDestroy, new Func<bool>(delegate
+        panelBuilder.IsDestroy += delegate
         {
             return !isExist;
-        }));
+        };
 
         return panelBuilder;
     }
@@ -1071,9 +1071,9 @@ public static class ShopPopupBuildHelper
         buttonBuilder.Sprite = sprite ?? PopUpAtlas.Back;
         buttonBuilder.Position = position;
         buttonBuilder.SE = ResourceSE.SE_01;
-        buttonBuilder.AddSetting = (Action<GameObject>)Delegate.Combine(buttonBuilder.AddSetting, new Action<GameObject>((gameObject) => {
+        buttonBuilder.AddSetting += (gameObject) => {
             ButtonUtility.PressedScaleUpEffect(gameObject);
-        }));
+        };
 
         // Width and height are applied only when positive. Zero or negative keeps the builder's
         // own value.
@@ -1092,7 +1092,7 @@ public static class ShopPopupBuildHelper
         // A null action leaves OnClick to hold only the closeAction that CreatePanel appends.
         if (action != null)
         {
-            buttonBuilder.OnClick = (Action)Delegate.Combine(buttonBuilder.OnClick, action);
+            buttonBuilder.OnClick += action;
         }
         return buttonBuilder;
     }
@@ -1104,9 +1104,9 @@ public static class ShopPopupBuildHelper
         buttonBuilder.Sprite = sprite ?? PopUpAtlas.Back;
         buttonBuilder.Position = position;
         buttonBuilder.SE = ResourceSE.SE_01;
-        buttonBuilder.AddSetting = (Action<GameObject>)Delegate.Combine(buttonBuilder.AddSetting, new Action<GameObject>((gameObject) => {
+        buttonBuilder.AddSetting += (gameObject) => {
             ButtonUtility.PressedScaleUpEffect(gameObject);
-        }));
+        };
 
         if (0 < width)
         {
@@ -1122,7 +1122,7 @@ public static class ShopPopupBuildHelper
         }
         if (action != null)
         {
-            buttonBuilder.OnClick = (Action)Delegate.Combine(buttonBuilder.OnClick, action);
+            buttonBuilder.OnClick += action;
         }
         return buttonBuilder;
     }
@@ -1134,9 +1134,9 @@ public static class ShopPopupBuildHelper
         buttonBuilder.Sprite = sprite ?? PopUpAtlas.Back;
         buttonBuilder.Position = position;
         buttonBuilder.SE = ResourceSE.SE_01;
-        buttonBuilder.AddSetting = (Action<GameObject>)Delegate.Combine(buttonBuilder.AddSetting, new Action<GameObject>((gameObject) => {
+        buttonBuilder.AddSetting += (gameObject) => {
             ButtonUtility.PressedScaleUpEffect(gameObject);
-        }));
+        };
 
         if (0 < width)
         {
@@ -1152,7 +1152,7 @@ public static class ShopPopupBuildHelper
         }
         if (action != null)
         {
-            buttonBuilder.OnClick = (Action)Delegate.Combine(buttonBuilder.OnClick, action);
+            buttonBuilder.OnClick += action;
         }
         return buttonBuilder;
     }
@@ -1181,13 +1181,13 @@ public static class ShopPopupBuildHelper
         buttonBuilder.Sprite = sprite ?? PopUpAtlas.Back;
         buttonBuilder.Position = position;
         buttonBuilder.SE = ResourceSE.SE_02;
-        buttonBuilder.AddSetting = (Action<GameObject>)Delegate.Combine(buttonBuilder.AddSetting, new Action<GameObject>((gameObject) => {
+        buttonBuilder.AddSetting += (gameObject) => {
             ButtonUtility.PressedScaleUpEffect(gameObject);
-        }));
+        };
 
         if (action != null)
         {
-            buttonBuilder.OnClick = (Action)Delegate.Combine(buttonBuilder.OnClick, action);
+            buttonBuilder.OnClick += action;
         }
 
         return buttonBuilder;

@@ -293,14 +293,14 @@ public class StorySelectionCharaScene : AbstractVFScene
         vFButtonBuilder.NameAndDepth = (StorySelectionCharaScene.Depth.EnterBtn);
         vFButtonBuilder.LocalPosition = (new VFPosition(-89f, -296f, 0f));
         vFButtonBuilder.Sprite = (StorySelectionAtlas.PinkSelectButton);
-        vFButtonBuilder.AddSetting = (Action<GameObject>)Delegate.Combine(vFButtonBuilder.AddSetting, new Action<GameObject>(delegate(GameObject gameObject)
+        vFButtonBuilder.AddSetting += delegate(GameObject gameObject)
         {
             UISprite component = gameObject.GetComponent<UISprite>();
             // The button is invisible until an icon click sets alpha to 1. Taps before then are
             // also ignored by the IsOKButtonActive check.
             component.alpha = 0f;
-        }));
-        vFButtonBuilder.OnClick = (Action)Delegate.Combine(vFButtonBuilder.OnClick, new Action(delegate()
+        };
+        vFButtonBuilder.OnClick += delegate()
 			{
                 if (StorySelectionCharaScene.IsOKButtonActive && !StorySelectionCharaScene.IsOKButtonDecided)
 				{
@@ -311,7 +311,7 @@ public class StorySelectionCharaScene : AbstractVFScene
 					StoryManager.ContinueStory(null);
  					SessionManager.Story.IsShowIndicator = true;
 				}
-			}));
+			};
         return vFButtonBuilder;
     }
     
@@ -352,11 +352,11 @@ public class StorySelectionCharaScene : AbstractVFScene
         vFGameObjectBuilder.LocalPosition = (ScreenUtil.OffscreenPosition);
         vFGameObjectBuilder.Width = (280);
         vFGameObjectBuilder.Height = (266);
-        vFGameObjectBuilder.AddSetting = (Action<GameObject>)Delegate.Combine(vFGameObjectBuilder.AddSetting, new Action<GameObject>(delegate(GameObject gameObject)
+        vFGameObjectBuilder.AddSetting += delegate(GameObject gameObject)
         {
             UITexture component = gameObject.GetComponent<UITexture>();
             component.alpha = 0f;
-        }));
+        };
         return vFGameObjectBuilder;
     }
     
@@ -371,11 +371,11 @@ public class StorySelectionCharaScene : AbstractVFScene
         vFGameObjectBuilder.LocalPosition = (new VFPosition(-90f, -166f, 0f));
         vFGameObjectBuilder.Width = (300);
         vFGameObjectBuilder.Height = (185);
-        vFGameObjectBuilder.AddSetting = (Action<GameObject>)Delegate.Combine(vFGameObjectBuilder.AddSetting, new Action<GameObject>(delegate(GameObject gameObject)
+        vFGameObjectBuilder.AddSetting += delegate(GameObject gameObject)
         {
             UITexture component = gameObject.GetComponent<UITexture>();
             component.alpha = 0f;
-        }));
+        };
         return vFGameObjectBuilder;
     }
     
@@ -396,12 +396,12 @@ public class StorySelectionCharaScene : AbstractVFScene
         }
         // The marker stays offscreen until the first icon click moves it onto a slot.
         vFGameObjectBuilder.LocalPosition = (ScreenUtil.OffscreenPosition);
-        vFGameObjectBuilder.AddSetting = (Action<GameObject>)Delegate.Combine(vFGameObjectBuilder.AddSetting, new Action<GameObject>(delegate(GameObject gameObject)
+        vFGameObjectBuilder.AddSetting += delegate(GameObject gameObject)
 			{
                 StorySelectionCharaScene.HiliteIconSprite = gameObject.GetComponent<UISprite>();
                 StorySelectionCharaScene.HiliteIconSprite.type = (UIBasicSprite.Type.Sliced);
                 StorySelectionCharaScene.HiliteIconSprite.alpha = 1f;
-			}));
+			};
         return vFGameObjectBuilder;
     }
     
@@ -429,7 +429,7 @@ public class StorySelectionCharaScene : AbstractVFScene
         // Every icon starts at the same point. The slot table is used here only to place the
         // hilite marker.
         vFButtonBuilder.Position = (new VFPosition(-370f, 0f, 0f));
-        vFButtonBuilder.OnClick = (Action)Delegate.Combine(vFButtonBuilder.OnClick, new Action(delegate()
+        vFButtonBuilder.OnClick += delegate()
 			{
                 // The closure captures this icon's dto, count and index, so each icon shows its
                 // own image and caption.
@@ -450,7 +450,7 @@ public class StorySelectionCharaScene : AbstractVFScene
                 StorySelectionCharaScene.HiliteIconSprite.transform.localPosition = new Vector3(StorySelectionCharaScene.CharaPositionList[charaNum - 2][charaIndex].X, StorySelectionCharaScene.CharaPositionList[charaNum - 2][charaIndex].Y, 0f);
                 StorySelectionCharaScene.IsOKButtonActive = true;
                 SessionManager.Story.ChoiceNumber = dto.SelectionCharaChoiceId;
-			}));
+			};
         return vFButtonBuilder;
     }
 }
