@@ -50,8 +50,8 @@ public class GetEvidenceSearchEffect : ISearchEffect
 		CurrentStatus = Status.Open;
 		VFPanelBuilder vFPanelBuilder = new VFPanelBuilder((IVFComponent)null);
 		vFPanelBuilder.NameAndDepth = PanelDepth.GetEvidencePopup;
-		vFPanelBuilder.IsDestroy = vFPanelBuilder.IsDestroy + (Func<bool>)(() => CurrentStatus == Status.Destroy);
-		vFPanelBuilder.AfterDestroy = vFPanelBuilder.AfterDestroy + (Action)delegate
+		vFPanelBuilder.IsDestroy += () => CurrentStatus == Status.Destroy;
+		vFPanelBuilder.AfterDestroy += delegate
 		{
 			// Ids of zero or below skip the gain-state update.
 			if (EvidenceId > 0)
@@ -120,7 +120,7 @@ public class GetEvidenceSearchEffect : ISearchEffect
 		vFGameObjectBuilder.LocalPosition = position;
 		vFGameObjectBuilder.Height = 305;
 		vFGameObjectBuilder.Width = 305;
-		vFGameObjectBuilder.UpdatePosition = vFGameObjectBuilder.UpdatePosition + (Func<VFPosition>)delegate
+		vFGameObjectBuilder.UpdatePosition += delegate
 		{
 			switch (CurrentStatus)
 			{
@@ -174,7 +174,7 @@ public class GetEvidenceSearchEffect : ISearchEffect
 			}
 			return position;
 		};
-		vFGameObjectBuilder.UpdateScale = vFGameObjectBuilder.UpdateScale + (Func<Vector3>)delegate
+		vFGameObjectBuilder.UpdateScale += delegate
 		{
 			switch (CurrentStatus)
 			{
@@ -193,7 +193,7 @@ public class GetEvidenceSearchEffect : ISearchEffect
 				return Vector3.zero;
 			}
 		};
-		vFGameObjectBuilder.Update = vFGameObjectBuilder.Update + (Action)delegate
+		vFGameObjectBuilder.Update += delegate
 		{
 			// progressRate is taken before Timer advances, so it trails the timer by one frame. It
 			// reaches 1 after 0.4 s.
@@ -201,7 +201,7 @@ public class GetEvidenceSearchEffect : ISearchEffect
 			Timer += Time.deltaTime;
 		};
 		// Added after the progress delegate, so alpha uses this frame's progressRate.
-		vFGameObjectBuilder.Update = vFGameObjectBuilder.Update + (Action)delegate
+		vFGameObjectBuilder.Update += delegate
 		{
 			switch (CurrentStatus)
 			{
@@ -243,14 +243,14 @@ public class GetEvidenceSearchEffect : ISearchEffect
 		vFButtonBuilder.LocalPosition = new VFPosition(0f, 0f, 0f);
 		vFButtonBuilder.Height = 305;
 		vFButtonBuilder.Width = 305;
-		vFButtonBuilder.OnClick = vFButtonBuilder.OnClick + (Action)delegate
+		vFButtonBuilder.OnClick += delegate
 		{
 			Timer = 0f;
 			CurrentStatus = Status.Close;
 		};
 		// The button goes away as soon as closing starts and only takes taps while waiting.
-		vFButtonBuilder.IsDestroy = vFButtonBuilder.IsDestroy + (Func<bool>)(() => CurrentStatus == Status.Close);
-		vFButtonBuilder.IsEnabled = vFButtonBuilder.IsEnabled + (Func<bool>)(() => CurrentStatus == Status.Wait);
+		vFButtonBuilder.IsDestroy += () => CurrentStatus == Status.Close;
+		vFButtonBuilder.IsEnabled += () => CurrentStatus == Status.Wait;
 		return vFButtonBuilder;
 	}
 
@@ -262,7 +262,7 @@ public class GetEvidenceSearchEffect : ISearchEffect
 		VFPanelBuilder vFPanelBuilder = new VFPanelBuilder((IVFComponent)null);
 		vFPanelBuilder.NameAndDepth = PanelDepth.GetEvidenceTape;
 		vFPanelBuilder.Children.Add(CreateTapeImageBuilder());
-		vFPanelBuilder.AddSetting = vFPanelBuilder.AddSetting + (Action<GameObject>)delegate(GameObject gameObject)
+		vFPanelBuilder.AddSetting += delegate(GameObject gameObject)
 		{
 			uiPanel = gameObject.GetComponent<UIPanel>();
 			uiPanel.clipSoftness = Vector2.zero;
@@ -271,7 +271,7 @@ public class GetEvidenceSearchEffect : ISearchEffect
 			// width.
 			uiPanel.baseClipRegion = new Vector4(-152.5f, 0f, 0f, 80f);
 		};
-		vFPanelBuilder.Update = vFPanelBuilder.Update + (Action)delegate
+		vFPanelBuilder.Update += delegate
 		{
 			waitTime += Time.deltaTime;
 			// The tape holds for 1 s before it starts to unroll.
@@ -305,12 +305,12 @@ public class GetEvidenceSearchEffect : ISearchEffect
 		vFButtonBuilder.Sprite = GetEvidenceAtlas.Tape;
 		vFButtonBuilder.Hover = Color.white;
 		vFButtonBuilder.Pressed = Color.white;
-		vFButtonBuilder.OnClick = vFButtonBuilder.OnClick + (Action)delegate
+		vFButtonBuilder.OnClick += delegate
 		{
 			Timer = 0f;
 			CurrentStatus = Status.Close;
 		};
-		vFButtonBuilder.IsEnabled = vFButtonBuilder.IsEnabled + (Func<bool>)(() => CurrentStatus == Status.Wait);
+		vFButtonBuilder.IsEnabled += () => CurrentStatus == Status.Wait;
 		return vFButtonBuilder;
 	}
 
@@ -326,13 +326,12 @@ public class GetEvidenceSearchEffect : ISearchEffect
 		vFButtonBuilder.Sprite = GetEvidenceAtlas.CameraIcon;
 		vFButtonBuilder.Hover = Color.white;
 		vFButtonBuilder.Pressed = Color.white;
-		VFButtonBuilder builder = vFButtonBuilder;
-		builder.AddSetting = builder.AddSetting + (Action<GameObject>)delegate(GameObject gameObject)
+		vFButtonBuilder.AddSetting += delegate(GameObject gameObject)
 		{
 			uiButton = gameObject.GetComponent<UIButton>();
 			uiButton.pressedSprite = GetEvidenceAtlas.CameraIconPressed.SpriteName;
 		};
-		builder.UpdateSprite = builder.UpdateSprite + (Func<IVFSprite>)delegate
+		vFButtonBuilder.UpdateSprite += delegate
 		{
 			waitTime += Time.deltaTime;
 			// waitTime keeps counting even while the button is held.
@@ -353,20 +352,20 @@ public class GetEvidenceSearchEffect : ISearchEffect
 			}
 			return GetEvidenceAtlas.CameraIcon;
 		};
-		builder.SE = ResourceSE.GetEvidence;
-		builder.OnClick = builder.OnClick + (Action)delegate
+		vFButtonBuilder.SE = ResourceSE.GetEvidence;
+		vFButtonBuilder.OnClick += delegate
 		{
 			// The flash goes under the same parent panel, so the frame it builds afterwards lands
 			// in this pop-up.
-			CreateCameraFlashBuilder().Create(builder.Parent);
+			CreateCameraFlashBuilder().Create(vFButtonBuilder.Parent);
 			isDestroy = true;
 			if (SessionManager.UserStatus.RegStep == UStatusRegStep.TUTORIAL_TD11)
 			{
 				StorySnsTutorialHelper.SetTutorialNumber(StorySnsTutorialHelper.TutorialSns.TD11WaitTutorialFinish);
 			}
 		};
-		builder.IsDestroy = () => isDestroy;
-		return builder;
+		vFButtonBuilder.IsDestroy = () => isDestroy;
+		return vFButtonBuilder;
 	}
 
 	private IVFGameObjectBuilder CreateCameraFlashBuilder()
@@ -383,8 +382,7 @@ public class GetEvidenceSearchEffect : ISearchEffect
 		vFGameObjectBuilder.Width = VFSettingManager.Config.BaseWidth;
 		vFGameObjectBuilder.Height = VFSettingManager.Config.BaseHeight;
 		vFGameObjectBuilder.HasBoxCollider = false;
-		VFGameObjectBuilder builder = vFGameObjectBuilder;
-		builder.AddSetting = builder.AddSetting + (Action<GameObject>)delegate(GameObject gameObject)
+		vFGameObjectBuilder.AddSetting += delegate(GameObject gameObject)
 		{
 			texture = gameObject.GetComponent<UITexture>();
 			texture.type = UIBasicSprite.Type.Sliced;
@@ -392,7 +390,7 @@ public class GetEvidenceSearchEffect : ISearchEffect
 			// out over 1 s.
 			texture.alpha = 0f;
 		};
-		builder.Update = builder.Update + (Action)delegate
+		vFGameObjectBuilder.Update += delegate
 		{
 			if (!(waitTime >= 1f))
 			{
@@ -405,14 +403,14 @@ public class GetEvidenceSearchEffect : ISearchEffect
 				isDestroy = true;
 			}
 		};
-		builder.IsDestroy = builder.IsDestroy + (Func<bool>)(() => isDestroy);
-		builder.AfterDestroy = builder.AfterDestroy + (Action)delegate
+		vFGameObjectBuilder.IsDestroy += () => isDestroy;
+		vFGameObjectBuilder.AfterDestroy += delegate
 		{
 			// The frame is built only after the flash is gone.
 			CurrentStatus = Status.Open;
-			CreateGetEvidenceBuilder().Create(builder.Parent);
+			CreateGetEvidenceBuilder().Create(vFGameObjectBuilder.Parent);
 		};
-		return builder;
+		return vFGameObjectBuilder;
 	}
 
 	private IVFGameObjectBuilder CreateSaveButtonBuilder()
@@ -424,9 +422,8 @@ public class GetEvidenceSearchEffect : ISearchEffect
 		VFButtonBuilder vFButtonBuilder = new VFButtonBuilder((IVFComponent)null);
 		vFButtonBuilder.NameAndDepth = Depth.SaveButton;
 		vFButtonBuilder.LocalPosition = new VFPosition(193f, -296f, 0f);
-		Scene.Name? callerScene = CallerScene;
 		// A null CallerScene takes the Sns branch, the same as any scene other than StoryChat.
-		if (callerScene.GetValueOrDefault() == Scene.Name.StoryChat && callerScene.HasValue)
+		if (CallerScene == Scene.Name.StoryChat)
 		{
 			vFButtonBuilder.Sprite = GetEvidenceAtlas.ButtonStoryChatSave;
 			// This tutorial step is set when the button is built, not when it is tapped.
@@ -445,12 +442,10 @@ public class GetEvidenceSearchEffect : ISearchEffect
 		}
 		vFButtonBuilder.Hover = Color.white;
 		vFButtonBuilder.Pressed = Color.white;
-		VFButtonBuilder builder = vFButtonBuilder;
-		builder.AddSetting = builder.AddSetting + (Action<GameObject>)delegate(GameObject gameObject)
+		vFButtonBuilder.AddSetting += delegate(GameObject gameObject)
 		{
 			uiButton = gameObject.GetComponent<UIButton>();
-			Scene.Name? callerScene2 = CallerScene;
-			if (callerScene2.GetValueOrDefault() == Scene.Name.StoryChat && callerScene2.HasValue)
+			if (CallerScene == Scene.Name.StoryChat)
 			{
 				uiButton.pressedSprite = GetEvidenceAtlas.ButtonStoryChatSavePressed.SpriteName;
 			}
@@ -459,7 +454,7 @@ public class GetEvidenceSearchEffect : ISearchEffect
 				uiButton.pressedSprite = GetEvidenceAtlas.ButtonStorySnsSavePressed.SpriteName;
 			}
 		};
-		builder.UpdateSprite = builder.UpdateSprite + (Func<IVFSprite>)delegate
+		vFButtonBuilder.UpdateSprite += delegate
 		{
 			waitTime += Time.deltaTime;
 			if (uiButton.state == UIButtonColor.State.Pressed)
@@ -473,27 +468,24 @@ public class GetEvidenceSearchEffect : ISearchEffect
 			if (waitTime >= totalSpriteTime)
 			{
 				waitTime = 0f;
-				Scene.Name? callerScene3 = CallerScene;
-				return (callerScene3.GetValueOrDefault() == Scene.Name.StoryChat && callerScene3.HasValue) ? GetEvidenceAtlas.ButtonStoryChatSavePressed : GetEvidenceAtlas.ButtonStorySnsSavePressed;
+				return (CallerScene == Scene.Name.StoryChat) ? GetEvidenceAtlas.ButtonStoryChatSavePressed : GetEvidenceAtlas.ButtonStorySnsSavePressed;
 			}
-			Scene.Name? callerScene4 = CallerScene;
-			if (callerScene4.GetValueOrDefault() == Scene.Name.StoryChat && callerScene4.HasValue)
+			if (CallerScene == Scene.Name.StoryChat)
 			{
 				return GetEvidenceAtlas.ButtonStoryChatSave;
 			}
 			return GetEvidenceAtlas.ButtonStorySnsSave;
 		};
-		builder.OnClick = builder.OnClick + (Action)delegate
+		vFButtonBuilder.OnClick += delegate
 		{
 			isDestroy = true;
 		};
-		builder.IsDestroy = () => isDestroy;
+		vFButtonBuilder.IsDestroy = () => isDestroy;
 		// Tapping only marks the button for removal; the tutorial step and the frame follow once
 		// it is destroyed.
-		builder.AfterDestroy = builder.AfterDestroy + (Action)delegate
+		vFButtonBuilder.AfterDestroy += delegate
 		{
-			Scene.Name? callerScene5 = CallerScene;
-			if (callerScene5.GetValueOrDefault() == Scene.Name.StoryChat && callerScene5.HasValue)
+			if (CallerScene == Scene.Name.StoryChat)
 			{
 				if (SessionManager.UserStatus.RegStep == UStatusRegStep.TUTORIAL_TD02)
 				{
@@ -505,9 +497,9 @@ public class GetEvidenceSearchEffect : ISearchEffect
 				StorySnsTutorialHelper.SetTutorialNumber(StorySnsTutorialHelper.TutorialSns.TD00WaitAnimationEvidenceGet);
 			}
 			CurrentStatus = Status.Open;
-			CreateGetEvidenceBuilder().Create(builder.Parent);
+			CreateGetEvidenceBuilder().Create(vFButtonBuilder.Parent);
 		};
-		return builder;
+		return vFButtonBuilder;
 	}
 
 	private class FlashTexture : AbstractVFTexture

@@ -42,7 +42,7 @@ public class NoticeSearchEffect : ISearchEffect
 		VFPosition position = new VFPosition(0f, StartY, 0f);
 		VFPanelBuilder vFPanelBuilder = new VFPanelBuilder((IVFComponent)null);
 		vFPanelBuilder.NameAndDepth = PanelDepth.NoticeBar;
-		vFPanelBuilder.Update = vFPanelBuilder.Update + (Action)delegate
+		vFPanelBuilder.Update += delegate
 		{
 			switch (status)
 			{
@@ -80,8 +80,8 @@ public class NoticeSearchEffect : ISearchEffect
 				break;
 			}
 		};
-		vFPanelBuilder.IsDestroy = vFPanelBuilder.IsDestroy + (Func<bool>)(() => status == Status.Destroy);
-		vFPanelBuilder.AfterDestroy = vFPanelBuilder.AfterDestroy + (Action)delegate
+		vFPanelBuilder.IsDestroy += () => status == Status.Destroy;
+		vFPanelBuilder.AfterDestroy += delegate
 		{
 			if (callback != null)
 			{
@@ -102,7 +102,7 @@ public class NoticeSearchEffect : ISearchEffect
 		vFGameObjectBuilder.LocalPosition = position;
 		vFGameObjectBuilder.Height = 50;
 		vFGameObjectBuilder.Width = VFSettingManager.Config.BaseWidth;
-		vFGameObjectBuilder.UpdatePosition = vFGameObjectBuilder.UpdatePosition + (Func<VFPosition>)(() => position);
+		vFGameObjectBuilder.UpdatePosition += () => position;
 		vFGameObjectBuilder.Children.Add(CreateMessageBuilder());
 		return vFGameObjectBuilder;
 	}
