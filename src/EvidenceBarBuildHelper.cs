@@ -182,7 +182,7 @@ public static class EvidenceBarBuildHelper
         });
         // The button works only once the registration step has reached SeekScene. The steps are
         // compared by their int values.
-        builder.IsEnabled = builder.IsEnabled + (System.Func<bool>)(() => (int)SessionManager.UserStatus.RegStep >= (int)RegStep.SeekScene);
+        builder.IsEnabled += () => (int)SessionManager.UserStatus.RegStep >= (int)RegStep.SeekScene;
         return builder;
     }
 
@@ -240,7 +240,7 @@ public static class EvidenceBarBuildHelper
                 PopUpAtlas.CommonMaskBackground);
         });
         // The button works only once the registration step has reached FindFriendScene.
-        builder.IsEnabled = builder.IsEnabled + (System.Func<bool>)(() => (int)SessionManager.UserStatus.RegStep >= (int)RegStep.FindFriendScene);
+        builder.IsEnabled += () => (int)SessionManager.UserStatus.RegStep >= (int)RegStep.FindFriendScene;
         return builder;
     }
 
