@@ -130,9 +130,9 @@ public static class GradeListPopupBuildHelper
 		// Otherwise the list is anchored so the last entry is at y -220, near the view's bottom,
 		// and earlier entries stack upward by 60. For example, with 12 grades, index 11 is at -220
 		// and index 0 is at 440.
-		for (int num2 = gradeList.Count - 1; num2 >= 0; num2--)
+		for (int i = gradeList.Count - 1; i >= 0; i--)
 		{
-			vFScrollViewBuilder.Children.Add(CreateColliderBuilder(gradeList[num2], -220f + (float)(gradeList.Count - 1 - num2) * 60f));
+			vFScrollViewBuilder.Children.Add(CreateColliderBuilder(gradeList[i], -220f + (float)(gradeList.Count - 1 - i) * 60f));
 		}
 		return vFScrollViewBuilder;
 	}

@@ -185,10 +185,10 @@ public class NameSettingBuildHelper {
 		// Overwrites both inputs with random picks. This needs both AddSetting callbacks to have
 		// run first.
 		builder.OnClick = () => {
-			UIInput input = LastNameGameObject.GetComponent<UIInput>();
-			input.value = GenerateLastName();
-			UIInput input2 = FirstNameGameObject.GetComponent<UIInput>();
-			input2.value = GenerateFirstName();
+			UIInput lastNameInput = LastNameGameObject.GetComponent<UIInput>();
+			lastNameInput.value = GenerateLastName();
+			UIInput firstNameInput = FirstNameGameObject.GetComponent<UIInput>();
+			firstNameInput.value = GenerateFirstName();
 		};
 		
 		return builder;

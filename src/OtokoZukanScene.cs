@@ -693,7 +693,7 @@ public class OtokoZukanScene : AbstractVFScene
       targetList.Sort((a, b) => a.OtokoFileDto.FileNumber - b.OtokoFileDto.FileNumber);
       break;
     case SortType.Rarity:
-      var list5 = new List<OtokoZukanGainedFileThumbNailDto>();
+      var rarityOrderList = new List<OtokoZukanGainedFileThumbNailDto>();
       for (int i = 5; i >= 1; i--)
       {
         var rarityGroupList = targetList.FindAll(delegate(OtokoZukanGainedFileThumbNailDto elem)
@@ -701,9 +701,9 @@ public class OtokoZukanScene : AbstractVFScene
           return elem.OtokoFileDto.Rarity == i;
         });
         rarityGroupList.Sort((a, b) => b.OtokoFileDto.FileNumber - a.OtokoFileDto.FileNumber);
-        list5.AddRange(rarityGroupList);
+        rarityOrderList.AddRange(rarityGroupList);
       }
-      targetList = list5;
+      targetList = rarityOrderList;
       break;
     case SortType.NewArrival:
       targetList.Sort((a, b) => b.OtokoFileDto.FileNumber - a.OtokoFileDto.FileNumber);

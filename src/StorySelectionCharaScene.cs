@@ -433,15 +433,15 @@ public class StorySelectionCharaScene : AbstractVFScene
 			{
                 // The closure captures this icon's dto, count and index, so each icon shows its
                 // own image and caption.
-                UITexture component = StorySelectionCharaScene.Target.GetComponent<UITexture>();
-                component.mainTexture = (dto.ImageFileName.GetTexture());
-                component.alpha = 1f;
-                UITexture component2 = StorySelectionCharaScene.Text.GetComponent<UITexture>();
-                component2.mainTexture = (dto.SuspicionImageFileName.GetTexture());
-                component2.alpha = 1f;
+                UITexture targetTexture = StorySelectionCharaScene.Target.GetComponent<UITexture>();
+                targetTexture.mainTexture = (dto.ImageFileName.GetTexture());
+                targetTexture.alpha = 1f;
+                UITexture textTexture = StorySelectionCharaScene.Text.GetComponent<UITexture>();
+                textTexture.mainTexture = (dto.SuspicionImageFileName.GetTexture());
+                textTexture.alpha = 1f;
                 StorySelectionCharaScene.Controller.PlayTarget(StorySelectionCharaScene.Target, StorySelectionCharaScene.Text);
-                UISprite component3 = StorySelectionCharaScene.Button.GetComponent<UISprite>();
-                component3.alpha = 1f;
+                UISprite buttonSprite = StorySelectionCharaScene.Button.GetComponent<UISprite>();
+                buttonSprite.alpha = 1f;
                 StorySelectionCharaScene.Controller.Play(StorySelectionCharaScene.Button);
                 // Slot lists are indexed by choice count minus two, so only 2 to 5 choices have a
                 // slot; with 3 choices, icon index 2 gets CharaPositionList[1][2], which is
