@@ -261,7 +261,7 @@ public class EventRankingScene: AbstractVFScene
             // マイファイルボタンがタップされた時の登録ポップアップ
             MyFilePopupBuildHelper.Create(
                 thumbNailName=>{
-                    this.Dto.MyFile = new DlTexture(thumbNailName == null || thumbNailName.Contains(".png") ? thumbNailName : thumbNailName + ".png");
+                    this.Dto.MyFile = new DlTexture(thumbNailName);
                     this.IsMyFileChanged = true;
                     this.IsScrollMyFileChanged = true;
         });
@@ -1455,7 +1455,7 @@ public class EventRankingScene: AbstractVFScene
             // マイファイルボタンがタップされた時の登録ポップアップ
             MyFilePopupBuildHelper.Create(thumbNailName=>
             {
-                this.Dto.MyFile = new DlTexture(thumbNailName == null || thumbNailName.Contains(".png") ? thumbNailName : thumbNailName + ".png");
+                this.Dto.MyFile = new DlTexture(thumbNailName);
                 this.IsScrollMyFileChanged = true;
                 IsMyFileChanged = true;
             });

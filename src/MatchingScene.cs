@@ -1218,7 +1218,7 @@ public class MatchingScene : AbstractVFScene
 			MyFilePopupBuildHelper.Create(delegate(string thumbNailName)
 			{
 				// The chosen picture is stored in Dto so rows built later also show it.
-				Dto.MyFile = new DlTexture(thumbNailName == null || thumbNailName.Contains(".png") ? thumbNailName : thumbNailName + ".png");
+				Dto.MyFile = new DlTexture(thumbNailName);
 				IsScrollMyFileChanged = true;
 			});
 		};

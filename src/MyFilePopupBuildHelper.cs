@@ -279,8 +279,10 @@ public class MyFilePopupBuildHelper {
                 }
                 // 最初に現在のアイコンに表示する
                 CreateCurrentMyFileFrameBuilder().Create(CurrentSelectedFrameObject.transform.parent.gameObject);
-                // The file name passed on may be null for a file without a thumbnail.
-                RankingMyFileChangeCallback(CurrentSelectedThumbNailDto.ThumbNailFileName);
+                // The file name passed on may be null for a file without a thumbnail; otherwise it
+                // is the name the grid draws, with .png.
+                string fileName = CurrentSelectedThumbNailDto.ThumbNailFileName;
+                RankingMyFileChangeCallback(fileName == null ? null : CreateDlTexture(fileName).FileName);
             }
         };
         // Only the on button is enabled; Disabled is white so the off button is drawn without

@@ -2504,7 +2504,7 @@ public class OtokoZukanScene : AbstractVFScene
     {
       MyFilePopupBuildHelper.Create(delegate(string thumbNailName)
       {
-        myfileTexture = new DlTexture(thumbNailName == null || thumbNailName.Contains(".png") ? thumbNailName : thumbNailName + ".png");
+        myfileTexture = new DlTexture(thumbNailName);
         isChange = true;
       });
     };

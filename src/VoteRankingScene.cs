@@ -153,7 +153,7 @@ public class VoteRankingScene : AbstractVFScene
         {
             MyFilePopupBuildHelper.Create(thumbNailName =>
             {
-                Dto.MyFile = new DlTexture(thumbNailName == null || thumbNailName.Contains(".png") ? thumbNailName : thumbNailName + ".png");
+                Dto.MyFile = new DlTexture(thumbNailName);
                 IsMyFileChanged = true;
                 IsScrollMyFileChanged = true;
             });
@@ -1085,7 +1085,7 @@ public class VoteRankingScene : AbstractVFScene
         {
             MyFilePopupBuildHelper.Create(thumbNailName =>
             {
-                Dto.MyFile = new DlTexture(thumbNailName == null || thumbNailName.Contains(".png") ? thumbNailName : thumbNailName + ".png");
+                Dto.MyFile = new DlTexture(thumbNailName);
                 IsScrollMyFileChanged = true;
                 IsMyFileChanged = true;
             });
