@@ -171,9 +171,6 @@ public static class EvidenceBoxBuildHelper {
         LookIndexNum = 0;
         LookPageNum = 0;  
         LookPosition = new VFPosition(StartPositionX, UpperPositoinY);
-
-        // On an empty list the panel is built with no evidence shown.
-        if (EvidenceList.Count == 0) return;
     }
 
     private static void DaoCallback(IList<EvidenceDto> evidenceList)
