@@ -123,6 +123,7 @@ public abstract class AbstractStoryDao : AbstractVFHttpConnectDicDao<bool>
 	{
 		judge_story_id,
 		judge_chapter_id,
+		judge_chapter_name,
 		judge_story_type_id,
 		judge_episode_id,
 		judge_episode_name,
@@ -420,7 +421,7 @@ public abstract class AbstractStoryDao : AbstractVFHttpConnectDicDao<bool>
 	{
 		SessionManager.Story.EpisodeTypeId = 0;
 		SessionManager.Story.ChapterId = result.GetInt(JudgeJsonKey.judge_chapter_id);
-		SessionManager.Story.ChapterName = result.GetString(JudgeJsonKey.judge_chapter_id);
+		SessionManager.Story.ChapterName = result.GetString(JudgeJsonKey.judge_chapter_name);
 		SessionManager.Story.EpisodeId = result.GetInt(JudgeJsonKey.judge_episode_id);
 		SessionManager.Story.StoryId = result.GetInt(JudgeJsonKey.judge_story_id);
 		SessionManager.Story.StoryTypeId = result.GetInt(JudgeJsonKey.judge_story_type_id);
