@@ -63,7 +63,7 @@ public class JudgeVoteDao : AbstractVFHttpConnectDicDao<JudgeVoteDto>
 	protected override IVFCgi Cgi { get { return WebCgi.JudgeVote; } }
 
 	/// <summary>
-	/// Both lists below follow the SortedKeys order of their server dictionaries rather than
+	/// The lists below follow the SortedKeys order of their server dictionaries rather than
 	/// arrival order, so callers find a plan by its position in the sorted key sequence.
 	/// </summary>
 	protected override JudgeVoteDto GetResult(VFJsonDictionary result)
@@ -90,6 +90,21 @@ public class JudgeVoteDao : AbstractVFHttpConnectDicDao<JudgeVoteDto>
 		dto.NeedCoinPerVote = result.GetInt(JsonKey.need_coin_per_vote);
 		// 1票あたり必要な審査員候補割符消費枚数
 		dto.NeedJudgeCardPerVote = result.GetInt(JsonKey.need_judge_card_per_vote);
+
+		// 初回特典獲得条件投票数
+		dto.EarlyBonusNeedVoteCount = result.GetInt(JsonKey.early_bonus_need_vote_count);
+		// 初回特典有効期限
+		dto.EarlyBonusLimitDate = result.GetString(JsonKey.early_bonus_limit_date, string.Empty);
+		// 初回特典リスト
+		List<JudgeVoteEarlyBonusDto> earlyBonusList = new List<JudgeVoteEarlyBonusDto>();
+		var earlyBonusDictionary = result.GetJsonDic(JsonKey.early_bonus_list);
+		foreach (var bonusKey in earlyBonusDictionary.SortedKeys)
+		{
+			earlyBonusList.Add(CreateJudgeVoteEarlyBonusDto(earlyBonusDictionary.GetJsonDic(bonusKey)));
+		}
+		dto.EarlyBonusDtoList = earlyBonusList;
+		// 初回特典詳細URL
+		dto.EarlyBonusDetailUrl = result.GetString(JsonKey.early_bonus_detail_url, string.Empty);
 
 		// 順位特典リスト
 		List<JudgeVoteRankBonusDto> rankBonusList = new List<JudgeVoteRankBonusDto>();
