@@ -9,8 +9,8 @@ public class StorySnsTimelineLinkBuildHelper
 {
 	private enum Depth
 	{
-		FriendIcon,
 		FriendBackground,
+		FriendIcon,
 		FriendNameButton,
 		FriendNameLabel,
 		FriendMutualCountLabel,
