@@ -52,7 +52,16 @@ public class StorySelectionChoiceScene : AbstractVFScene
         VFPanelBuilder vFPanelBuilder = new VFPanelBuilder(null);
         vFPanelBuilder.NameAndDepth = (PanelDepth.StorySelectionChoice);
         StorySelectionDto selectionDto = SelectionDto;
-        IList<StorySelectionChoiceDto> choiceDtoList = ChoiceDtoList;
+        // The table holds the choices of every selection; only those of the selection shown go on
+        // the drum.
+        IList<StorySelectionChoiceDto> choiceDtoList = new List<StorySelectionChoiceDto>();
+        foreach (StorySelectionChoiceDto choiceDto in ChoiceDtoList)
+        {
+            if (choiceDto.StorySelectionId == selectionDto.StorySelectionId)
+            {
+                choiceDtoList.Add(choiceDto);
+            }
+        }
         StorySelectionChoiceBuildHelper storySelectionChoiceBuildHelper = new StorySelectionChoiceBuildHelper();
         IList<IVFGameObjectBuilder> iVFGameObjectBuilders = storySelectionChoiceBuildHelper.Create(selectionDto, choiceDtoList);
         using (IEnumerator<IVFGameObjectBuilder> enumerator = iVFGameObjectBuilders.GetEnumerator())

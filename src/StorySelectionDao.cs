@@ -57,6 +57,7 @@ public class StorySelectionDao : AbstractVFSqliteSelectDao<StorySelectionDto>
 			}
 			StorySelectionDto dto = new StorySelectionDto();
 
+			dto.StorySelectionId = data.GetInt(Key.m_story_selection__m_story_selection_id, 0);
 			dto.Question = new VFMessage(data.GetString(Key.m_story_selection__question, string.Empty));
 
 			// Unlike the other image names, the background name gets no ".png" appended. An empty

@@ -5,6 +5,7 @@ using LANNEZO.Core;
 /// </summary>
 public class StorySelectionDto
 {
+	public int StorySelectionId { get; set; }
 	public IVFMessage Question { get; set; }
 	/// <summary>
 	/// Background texture; null when the row names none.
