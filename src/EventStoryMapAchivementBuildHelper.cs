@@ -29,16 +29,16 @@ public static class EventStoryMapAchivementBuildHelper
     /// <summary>
     /// 作成
     /// </summary>
-    public static void Create()
+    public static void Create(EventStoryMapAchivementDto eventStoryMapAchivementDto)
     {
-		CreatePanelBuilder().Create();
+		CreatePanelBuilder(eventStoryMapAchivementDto).Create();
 	}
 	
     /// <summary>
     /// PanelBuilder
     /// </summary>
     /// <returns>PanelBuilder</returns>
-    static IVFGameObjectBuilder CreatePanelBuilder()
+    static IVFGameObjectBuilder CreatePanelBuilder(EventStoryMapAchivementDto eventStoryMapAchivementDto)
     {
         // This flag runs opposite to the ranking help popup's flag: it starts false, the close
         // action sets it true, and IsDestroy returns it directly, so the panel goes away once
@@ -49,7 +49,7 @@ public static class EventStoryMapAchivementBuildHelper
         var panelBuilder = new VFPanelBuilder();
 		panelBuilder.NameAndDepth = PanelDepth.CommonPopup;
         panelBuilder.Children.Add(CreateMask());
-        panelBuilder.Children.Add(CreateBackground(close));
+        panelBuilder.Children.Add(CreateBackground(close, eventStoryMapAchivementDto));
 		panelBuilder.IsDestroy += () => isExist;
 		return panelBuilder;
     }
@@ -74,12 +74,10 @@ public static class EventStoryMapAchivementBuildHelper
     /// 背景
     /// </summary>
     /// <returns>背景</returns>
-    static IVFGameObjectBuilder CreateBackground(System.Action close)
+    static IVFGameObjectBuilder CreateBackground(System.Action close, EventStoryMapAchivementDto eventStoryMapAchivementDto)
     {
         var background = new VFGameObjectBuilder(); background.NameAndDepth = Depth.Background;
-		// Rank and item count both come from this freshly constructed Dto; nothing is passed in by
-		// the caller.
-		var eventStoryMapAchivementDto = new EventStoryMapAchivementDto();
+		// Rank and item count both come from the Dto the caller passes to Create.
         switch (eventStoryMapAchivementDto.Rank)
         {
 			case "S":
