@@ -172,7 +172,7 @@ public class StorySnsCommentBuildHelper {
 			status = Status.Execute;
 		};
 		// 演出のないコメントは演出をスキップ
-		if (SessionManager.StorySns.IsSearch && commentDto.EffectSetId == 0) {
+		if (!SessionManager.StorySns.IsSearch || commentDto.EffectSetId == 0) {
 			status = Status.Disable;
 		}
 
