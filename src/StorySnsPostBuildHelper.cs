@@ -369,8 +369,8 @@ public class StorySnsPostBuildHelper
 			status = Status.Execute;
 		};
 
-		// Only a post without an effect set, seen while searching, skips the scroll-stop sequence.
-		if (SessionManager.StorySns.IsSearch && postDto.EffectSetId == 0)
+		// A post seen outside search, or without an effect set, skips the scroll-stop sequence.
+		if (!SessionManager.StorySns.IsSearch || postDto.EffectSetId == 0)
 		{
 			status = Status.Disable;
 		}
@@ -424,7 +424,7 @@ public class StorySnsPostBuildHelper
 					if (!SessionManager.StorySns.IsSearch ||
 						StorySnsPrefs.IsSaved(postDto.EffectSetId))
 					{
-						// Already-run or non-search posts end here and scrolling resumes.
+						// Already-run posts end here and scrolling resumes (posts outside search start disabled).
 						status = Status.Disable;
 						StorySnsScrollBuildHelper.Start();
 						return;
