@@ -169,8 +169,8 @@ public class StorySnsProfileBuildHelper
         Func<bool> isMaskDestroy = () => (status != Status.Wait);
         Action clickMaskAction = () => status = Status.Execute;
 
-        // In search mode an entry without an effect set never triggers.
-        if (SessionManager.StorySns.IsSearch && profileDto.EffectSetId == 0)
+        // Outside search, or in search mode without an effect set, an entry never triggers.
+        if (!SessionManager.StorySns.IsSearch || profileDto.EffectSetId == 0)
         {
             status = Status.Disable;
         }
