@@ -3,13 +3,13 @@ using LANNEZO.Core;
 
 public static class EventAppealTimeExplainPopupBuildHelper {
 	/// <summary>
-	/// CloseButton is declared before Background here, so its depth value is lower than the
-	/// background's. The sibling popups order these two the other way.
+	/// CloseButton is declared after Background, so its depth value is higher than the
+	/// background's and it is drawn over it, as in the sibling popups.
 	/// </summary>
 	private enum Depth {
 		Mask,
-		CloseButton,
 		Background,
+		CloseButton,
 		Body,
         Charm,
 	}
