@@ -67,7 +67,7 @@ public static class SecondDownloadBuildHelper {
     public static void DownloadJudge() {
         Init();
         SaveLastUpdate = delegate {
-            DownloadPrefs.SetJudgeLastUpdate(SessionManager.Download.LastUpdate);
+            DownloadPrefs.SetJudgeLastUpdate(SessionManager.Download.JudgeLastUpdate);
         };
         Callback = MoveNextScene;
         var dao = new InitDownloadListDao(StartEventDownload);

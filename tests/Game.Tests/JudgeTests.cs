@@ -210,4 +210,19 @@ public class JudgeTests
 			Assert.Contains("Scene: MyPageScene", output.Substring(output.IndexOf("Scene: JudgeFinishScene")));
 		}
 	}
+
+	// A judge story updated since the entry's download is fetched at its start; the next judge entry then downloads nothing.
+	[Fact]
+	public void JudgeStoryDownloadKeepsTheJudgeUpdateTimeSoTheNextEntryGoesStraightToTheJudgeMyPage()
+	{
+		using (GameRun run = Route.AtMyPage(dir => Route.Edit(Path.Combine(dir, "judge_story_start_api.php.json"), json => json["judge_last_update"] = 2)))
+		{
+			string output = run.Play(Route.FromMyPage("tap JudgeButton", "wait 5", "tap StartButton", "wait 6", "tap JudgeMypage", "wait 1", "tap OKButton", "wait 4",
+				"tap NormalMypageButton", "wait 4", "tap JudgeButton", "wait 5"));
+			Assert.Contains("Scene: JudgeApproachSelectionScene", output);
+			string fromMyPage = output.Substring(output.LastIndexOf("Scene: MyPageScene"));
+			Assert.Contains("Scene: JudgeMyPageScene", fromMyPage);
+			Assert.DoesNotContain("Scene: InitDownloadScene", fromMyPage);
+		}
+	}
 }
