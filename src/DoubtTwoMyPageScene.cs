@@ -836,7 +836,7 @@ public class DoubtTwoMyPageScene : AbstractVFScene
                 SessionManager.Story.SeasonId = SeasonId.Judge;
 
                 // Same rule as the event entry: a stored time of zero or one older than
-                // Download.LastUpdate goes through InitDownload with JudgeMypage as the next
+                // Download.JudgeLastUpdate goes through InitDownload with JudgeMypage as the next
                 // scene.
                 long lastUpdate = DownloadPrefs.GetJudgeLastUpdate();
                 if (lastUpdate == 0)
@@ -844,7 +844,7 @@ public class DoubtTwoMyPageScene : AbstractVFScene
                     SessionManager.Download.NextSceneName = Scene.Name.JudgeMypage.ToString();
                     Scene.InitDownload.Move();
                 }
-                else if (lastUpdate < SessionManager.Download.LastUpdate)
+                else if (lastUpdate < SessionManager.Download.JudgeLastUpdate)
                 {
                     SessionManager.Download.NextSceneName = Scene.Name.JudgeMypage.ToString();
                     Scene.InitDownload.Move();

@@ -225,4 +225,23 @@ public class JudgeTests
 			Assert.DoesNotContain("Scene: InitDownloadScene", fromMyPage);
 		}
 	}
+
+	// A judge updated since the player's last judge download: on the next start, the second-season my page's judge button
+	// downloads it before the judge my page.
+	[Fact]
+	public void SecondSeasonJudgeEntryDownloadsAJudgeUpdatedSinceTheLastEntry()
+	{
+		using (GameRun run = Route.AtMyPage(dir => {
+			Route.Edit(Path.Combine(dir, "top_api.php.json"), json => { json["season_id"] = 3; json["reg_step"] = 240; });
+			Route.Edit(Path.Combine(dir, "doubt2_mypage_api.php.json"), json => json["judge_open_flag"] = true);
+		}))
+		{
+			run.Play(Route.FromMyPage("tap JudgeButton", "wait 5"));
+			Route.Edit(Path.Combine(run.ServerData, "judge_entry_status_api.php.json"), json => json["judge_last_update"] = 2);
+			string output = run.Play("wait 4", "tap CloseButton", "wait 1", "tap Background", "wait 12", "tap CloseButton", "wait 1", "tap JudgeButton", "wait 5");
+			string fromMyPage = output.Substring(output.IndexOf("Scene: DoubtTwoMyPageScene"));
+			Assert.Contains("Scene: InitDownloadScene", fromMyPage);
+			Assert.Contains("Scene: JudgeMyPageScene", fromMyPage);
+		}
+	}
 }
