@@ -242,7 +242,7 @@ public class JudgeEntryPopup : IMyPagePopup
                     Scene.InitDownload.Move();
                     return;
                 }
-                else if (judgeLastUpdate < SessionManager.Download.LastUpdate)
+                else if (judgeLastUpdate < SessionManager.Download.JudgeLastUpdate)
                 {
                     SessionManager.Download.NextSceneName = Scene.Name.StartStory.ToString();
                     Scene.InitDownload.Move();
