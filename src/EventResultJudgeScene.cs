@@ -190,14 +190,18 @@ public class EventResultJudgeScene : AbstractVFScene
         // -CenterPosX cancels the frame's x offset of -5. That gives 5 - 36 = -31 inside the
         // frame, or -36 relative to the frame's parent.
         builder.LocalPosition = new VFPosition(-CenterPosX - 9 * 4f, -134);
-        // The miss count is created only after the title has finished revealing, plus 0.8 s.
+        // The miss count is created only after the title has finished revealing, plus 0.8 s, and
+        // only when the reply gave a Dto.
         builder.OnFinished += () =>
         {
             VFSceneManager.SceneController.StartCoroutine(
             WaitNextAction(0.8f,
                     () =>
                     {
-                        CreateMissCountLabelBuilder().Create(builder.Parent);
+                        if (Dto != null)
+                        {
+                            CreateMissCountLabelBuilder().Create(builder.Parent);
+                        }
                     }
                )
                );
@@ -318,8 +322,12 @@ public class EventResultJudgeScene : AbstractVFScene
         var builder = new VFLabelBuilder();
         builder.NameAndDepth = Depth.ClearConditionLabel;
         // Dto is read when this builder is made, which happens while PanelList is being read. The
-        // Dao callback must have set Dto before that.
-        builder.Message = new VFMessage(Dto.ClearCondition + "回以下");
+        // Dao callback must have set Dto before that; an empty reply leaves it null and the label
+        // without text.
+        if (Dto != null)
+        {
+            builder.Message = new VFMessage(Dto.ClearCondition + "回以下");
+        }
         builder.Height = 16;
         builder.Width = 60;
         builder.FontSize = 16;

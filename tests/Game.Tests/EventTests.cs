@@ -163,4 +163,20 @@ public class EventTests
 			Assert.Contains("12月31日 23:59をもって", output);
 		}
 	}
+
+	// An empty result judge reply: the result judge shows without its counts, and its next button goes on with the story.
+	[Fact]
+	public void AnEmptyResultJudgeReplyShowsTheResultJudgeWithoutItsCounts()
+	{
+		using (GameRun run = StoryTypes("EventDoubtPartInfo", "EventResultJudge"))
+		{
+			File.WriteAllText(Path.Combine(run.ServerData, "event_result_judge_api.php.json"), "{}");
+			string output = run.Play(FromEventStart("tap GoDoubtButton", "wait 5", "tree", "tap NextButton", "wait 2"));
+			string fromResultJudge = output.Substring(output.IndexOf("Scene: EventResultJudgeScene"));
+			Assert.Contains("ClearConditionLabel label=\"\"", fromResultJudge);
+			Assert.DoesNotContain("MissCountLabel", fromResultJudge);
+			Assert.DoesNotContain("Exception", fromResultJudge);
+			Assert.Contains("Next Scene:EventResultJudge", fromResultJudge);
+		}
+	}
 }
