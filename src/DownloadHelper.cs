@@ -146,12 +146,13 @@ public static class DownloadHelper
         {
 	        ProgressDto.NextCount();
 
-	        dao.Execute();
+	        bool isFinished = false;
+	        dao.Execute(result => isFinished = true);
 	        yield return 0;
 
 	        // Waits until the download reports a size, so the read loop cannot end at once on 0 ==
-	        // 0.
-	        while (dao.FileSize == 0)
+	        // 0, or until the download has ended without one (failed, or empty).
+	        while (dao.FileSize == 0 && !isFinished)
 	        {
 		        yield return 0;
 	        }
@@ -164,8 +165,9 @@ public static class DownloadHelper
 		        Progress(ProgressDto);
 	        } while (ProgressDto.ReadSize != ProgressDto.FileSize);
 
-			// Same idea for unzip: waits for a non-zero entry total before tracking progress.
-			while (dao.UnzipTotalCount == 0)
+			// Same idea for unzip: waits for a non-zero entry total before tracking progress, or until
+			// the download has ended without one (a file with no zip entries).
+			while (dao.UnzipTotalCount == 0 && !isFinished)
 			{
 				yield return 0;
 			}

@@ -53,6 +53,22 @@ public class ErrorPathTests
 		}
 	}
 
+	// The download list's first file is a picture, with no zip entries: the first-start download goes on past it through
+	// the other files to the name setting.
+	[Fact]
+	public void AListedFileWithNoZipEntriesStillLetsTheFirstStartDownloadFinish()
+	{
+		using (GameRun run = new GameRun(dir => Route.Edit(Path.Combine(dir, "common_download_api.php.json"), json => {
+			json["download_file"]["3"] = json["download_file"]["1"].DeepClone();
+			json["download_file"]["1"]["file_name"] = "bg_initdownload_extra.png";
+		})))
+		{
+			string output = run.Play([.. ToInitDownload, "wait 15"]);
+			Assert.Contains("Scene: NameSettingScene", output);
+			Assert.True(File.Exists(Path.Combine(run.Data, "player", "bg_initdownload_01.png")));
+		}
+	}
+
 	internal static int Count(string text, string part)
 	{
 		int count = 0;
